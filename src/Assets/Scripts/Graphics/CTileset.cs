@@ -1,0 +1,19 @@
+using UnityEngine;
+
+public class CTileset
+{
+public static Vector2 Get_Tile_Offset(float animation, int[] tileset_size)
+{
+int tile_position = (int)(animation*tileset_size[0]*tileset_size[1]);
+if(tile_position>=tileset_size[0]*tileset_size[1])
+{
+tile_position=0;
+}
+int x = tile_position%tileset_size[0];
+int y = tile_position/tileset_size[0];
+float x_coord = (float)x/(float)tileset_size[0];
+float y_coord = (float)y/(float)tileset_size[1];
+Vector2 result = new Vector2(x_coord,y_coord);
+return result;
+}
+}

@@ -1,0 +1,110 @@
+using UnityEngine;
+using System;
+
+public class Detail_Collision : MonoBehaviour
+{
+public float Mute_time=0;
+public const float MAX_MUTE_TIME = 0.15f;
+private const float SOUND_MIN_VELOCITY = 4;
+private const float SOUND_MAX_VELOCITY = 70;
+Vector2[] Last_velocity = new Vector2[]{new Vector2(0,0),new Vector2(0,0)};
+
+public Vector2 Last_Velocity()
+{
+return Last_velocity[0];
+}
+
+void FixedUpdate()
+{
+Last_velocity[0] = Last_velocity[1];
+Last_velocity[1] =transform.root.rigidbody2D.velocity;
+if (Mute_time>0) 
+{
+Mute_time-=Time.deltaTime;
+if (Mute_time<0) Mute_time=0;
+}
+}
+
+
+void OnCollisionEnter2D(Collision2D col)
+{
+if (Mute_time==0f)
+{
+float relative_velocity = col.relativeVelocity.magnitude;
+if (relative_velocity<Last_velocity[0].magnitude) relative_velocity = Last_velocity[0].magnitude;
+
+float mass = transform.root.rigidbody2D.mass;
+float mass2 = 100000000;//гигантская масса чтобы не играть звук
+if (col.transform.root.rigidbody2D!=null&&!col.transform.root.rigidbody2D.isKinematic) mass2=col.transform.root.rigidbody2D.mass;
+
+//если деталь под управлением игрока считать как тяжёлую или лёгкую, по отношению к другой детали
+if (CGlobal.Detail_catched)
+{
+if (CGlobal.Selected_detail==transform.root.gameObject) 
+{
+if (CGlobal.Selected_detail.GetComponent<Detail_Update>().Kinematic_object) 
+{
+mass/=0.75f*0.01f;
+}
+else
+{
+mass/=0.5f;
+}
+}
+else if (CGlobal.Selected_detail==col.transform.root.gameObject)
+{
+if (CGlobal.Selected_detail.GetComponent<Detail_Update>().Kinematic_object) 
+{
+mass2/=0.75f*0.01f;
+}
+else 
+{
+mass2/=0.5f;
+}
+}
+}
+
+
+//отыгрывать звук столкновения
+if ((mass<=mass2)&&relative_velocity>=SOUND_MIN_VELOCITY&&transform.root.GetComponent<Detail_Update>().Disappearing<=0) 
+{
+float sound_volume = 0.0025f + ((relative_velocity-SOUND_MIN_VELOCITY)/(SOUND_MAX_VELOCITY-SOUND_MIN_VELOCITY)*(1-0.0025f));
+float sound_vol_1 = sound_volume;
+float sound_pitch_1 = Sound.Mass_to_Pitch(mass);
+
+Mute_time = MAX_MUTE_TIME;
+Sound_Effect.Create_Sound3D(col.contacts[0].point, Get_Material_HitSound(transform.collider2D.sharedMaterial), sound_vol_1, sound_pitch_1);
+}
+}
+}
+
+	public static string Get_Material_HitSound(PhysicsMaterial2D material)
+	{
+		// No sound if there isn't one
+		string result = string.Empty;
+
+		switch (material.name)
+		{
+			default:
+				break;
+
+			case "Crystal": result = "hit_crystal"; break;
+			case "Glass":   result = "hit_crystal"; break;
+			case "Ice":     result = "hit_crystal"; break;
+
+			case "Medium_Steel": result = "hit_metal_medium"; break;
+			case "Heavy_Steel":  result = "hit_metal_heavy"; break;
+			case "Light_Steel":  result = "hit_metal_medium"; break;
+			case "Plastic":      result = "hit_metal_medium"; break;
+
+			case "Angrybird": result = "hit_angrybird_" + UnityEngine.Random.Range(1, 6); break;
+
+			case "Rubber": break;
+			case "Stone":  result = "hit_stone"; break;
+			case "Wood":   result = "hit_wood"; break;
+			case "Bone":   result = "hit_bone"; break;
+		}
+
+		return result;
+	}
+}
