@@ -49,6 +49,10 @@ public class CGlobal : MonoBehaviour
 
 	public static float Music_stop_time = 0.0f;
 
+	// Volumes of full sound and music sliders.
+	public const float DEFAULT_SOUND_VOLUME = 1.0f;
+	public const float DEFAULT_MUSIC_VOLUME = 1.0f;
+
 	#region Cursor textures
 	public static Texture2D Cursor_normal;
 	public static Texture2D Cursor_attack;

@@ -55,7 +55,7 @@ public class Sound_Effect : MonoBehaviour {
 	}
 
 /*========= Create_Sound3D =========*/
-	public static void Create_Sound3D(Vector3 position, string type, float volume, float pitch)
+	public static void Create_Sound3D(Vector3 position, string type, float volume = 1, float pitch = 1)
 	{
 		if(Save.Master_sound_volume*Save.Sound_volume>0)
 		{

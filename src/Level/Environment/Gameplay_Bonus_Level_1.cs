@@ -1,0 +1,26 @@
+using UnityEngine;
+
+public class Gameplay_Bonus_Level_1 : MonoBehaviour
+{
+    public const int MAX_LIVES = 3;
+    public static int Lives = MAX_LIVES;
+
+    void Awake()
+    {
+        Lives = MAX_LIVES;
+    }
+
+    public static void Decrase_Live()
+    {
+        if(Lives <= 0)
+        {
+            return;
+        }
+
+        Lives--;
+        if(Lives == 0)
+        {
+            CGlobal.Start_Fading_Level();
+        }
+    }
+}
