@@ -70,6 +70,20 @@ public static class Game
 		Frames(2);
 	}
 
+	public static Vector2 Screen_Point(string path) { return Camera.main.WorldToScreenPoint(Find(path).transform.position); }
+
+	// Presses the left button at the first point, moves through the others a frame each, and releases.
+	public static void Swipe(params Vector2[] points)
+	{
+		Input.mousePosition = points[0];
+		Frames(1);
+		Input.Press(0);
+		Frames(1);
+		foreach (Vector2 p in points) { Input.mousePosition = p; Frames(1); }
+		Input.Release(0);
+		Frames(2);
+	}
+
 	// Clicks the middle of an active GUI texture of the given button object.
 	public static void Click(GameObject button)
 	{

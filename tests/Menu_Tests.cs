@@ -64,7 +64,8 @@ public class Menu_Tests
 		Game.Click(CGlobal.GUI_Button_Start_Game);
 		Game.Click(CGlobal.GUI_Worlds[1]);
 		Game.Click(Level_Button(0, "Unlocked"));
-		Assert.Contains(Host.Printed, p => p.StartsWith("scene 4 is missing"));
+		Assert.Equal(4, Application.loadedLevel);
+		Assert.Equal("level", CGlobal.Type_of_level);
 		Assert.Equal(1, CGlobal.Current_level);
 		Assert.True(Heard("Select_Button") && Heard("Button_Click") && Heard("music_menu"));
 	}

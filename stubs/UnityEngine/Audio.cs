@@ -52,11 +52,11 @@ namespace UnityEngine
 			foreach (AudioSource source in playing.ToArray())
 			{
 				if (source.Is_Gone()) { playing.Remove(source); continue; }
+				if (source.loop && (!source.enabled || !source.gameObject.activeInHierarchy)) { source.is_playing = false; playing.Remove(source); continue; }
 				if (!source.heard) Host.Print(string.Format("sound {0} (volume {1:0.##}, pitch {2:0.##})", source.clip.name, source.volume * AudioListener.volume, source.pitch));
 				source.heard = true;
 				source.time += dt;
 				if (!source.loop && source.time >= source.clip.length) { source.is_playing = false; playing.Remove(source); }
-				else if (source.loop && (!source.enabled || !source.gameObject.activeInHierarchy)) { source.is_playing = false; playing.Remove(source); }
 			}
 		}
 	}
