@@ -49,6 +49,14 @@ public static class Game
 
 	public static void Load(int scene) { Host.Load_Scene(scene); Frames(2); }
 
+	// The sample level with the objects of a test scene file added to it.
+	public static void Load_Level_With(string scene)
+	{
+		Start_Fresh();
+		Host.Load_Scene(4);
+		Load(File.ReadAllText(Path.Combine(Scenes, scene + ".json")));
+	}
+
 	public static void Load(string json) { Host.Load_Objects(Prefab_File.Read_Scene(json)); Frames(2); }
 
 	public static void Frames(int n) { for (int i = 0; i < n; i++) Host.Run_Frame(); }
