@@ -30,15 +30,16 @@ namespace UnityEngine
 
 		internal void Step(float dt)
 		{
+			// A kinematic body keeps its velocity: neither gravity nor forces change it.
 			if (!isKinematic && mass > 0)
 			{
 				Vector3 scale = transform.lossyScale;
 				float inertia = Mathf.Abs(mass * (scale.x * scale.x + scale.y * scale.y) / 12f);
 				velocity += (Physics2D.gravity * gravityScale + force / mass) * dt;
 				if (inertia > 0) angularVelocity += torque / inertia * Mathf.Rad2Deg * dt;
-				transform.position += (Vector3)(velocity * dt);
-				transform.rotation = Quaternion.Euler(0, 0, transform.rotation.eulerAngles.z + angularVelocity * dt);
 			}
+			transform.position += (Vector3)(velocity * dt);
+			transform.rotation = Quaternion.Euler(0, 0, transform.rotation.eulerAngles.z + angularVelocity * dt);
 			force = Vector2.zero;
 			torque = 0;
 		}
