@@ -113,6 +113,8 @@ public class Mechanism_Tests
 		Input.mousePosition = new Vector2(Input.mousePosition.x, 5);
 		Game.Frames(5);
 		Assert.True(gear.Stopped);
+		Assert.True(Find("Chain/Sound").audio.enabled);
+		Assert.True(Find("Chain/Sound").audio.volume > 0);
 		Game.Frames(10);
 		Assert.True(gear.Stopped);
 		Assert.True(Find("Gear/Gear_Model").activeSelf);

@@ -103,6 +103,12 @@ public static class Player
 		Console.WriteLine(Path_Of(t) + ": active " + go.activeInHierarchy + ", position " + t.position + ", rotation " + t.rotation.eulerAngles.z.ToString("0.##") + ", scale " + t.localScale + ", layer " + go.layer);
 		Rigidbody2D body = go.rigidbody2D;
 		if (body != null) Console.WriteLine("  Rigidbody2D: velocity " + body.velocity + ", angular velocity " + body.angularVelocity.ToString("0.##") + ", mass " + body.mass.ToString("0.###") + ", kinematic " + body.isKinematic);
+		Renderer renderer = go.renderer;
+		if (renderer != null)
+		{
+			Material m = renderer.material;
+			Console.WriteLine("  Renderer: " + (renderer.enabled ? "shown" : "hidden") + ", colour " + m.color + ", texture " + (m.mainTexture == null ? "none" : m.mainTexture.name) + ", offset " + m.mainTextureOffset + ", scale " + m.mainTextureScale);
+		}
 		foreach (MonoBehaviour script in go.GetComponentsInChildren<Component>(true).OfType<MonoBehaviour>().Where(s => s.gameObject == go))
 		{
 			var fields = script.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public)
