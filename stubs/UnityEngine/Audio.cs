@@ -37,8 +37,6 @@ namespace UnityEngine
 			if (!playing.Contains(this)) playing.Add(this);
 		}
 
-		public void Stop() { is_playing = false; }
-
 		public void PlayOneShot(AudioClip one_shot, float volume_scale)
 		{
 			if (one_shot != null) Host.Print(string.Format("sound {0} (volume {1:0.##})", one_shot.name, volume_scale * volume * AudioListener.volume));

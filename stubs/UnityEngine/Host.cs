@@ -117,21 +117,18 @@ namespace UnityEngine
 			foreach (Transform child in go.transform.children) Mark_Destroyed(child.gameObject);
 		}
 
-		static void Send_All(string message, params object[] args)
+		// Sends a message to every enabled script of the active objects (Update, OnApplicationFocus and the like).
+		public static void Send_Everywhere(string message, params object[] args)
 		{
 			foreach (MonoBehaviour script in Active<MonoBehaviour>().ToArray())
 				if (!script.Is_Gone() && script.enabled && script.gameObject.activeInHierarchy) script.Send(message, args);
 		}
-
-		// Sends a message to every script of an object (OnApplicationFocus and the like).
-		public static void Send_Everywhere(string message, params object[] args) { Send_All(message, args); }
 
 		// Runs one frame of the given length, as Unity's player loop does.
 		public static void Run_Frame(float frame_time = 0.02f)
 		{
 			Time.deltaTime = frame_time * Time.timeScale;
 			Time.timeSinceLevelLoad += Time.deltaTime;
-			Time.time += Time.deltaTime;
 			foreach (MonoBehaviour script in Active<MonoBehaviour>().ToArray())
 			{
 				if (!script.started && script.enabled && !script.Is_Gone() && script.gameObject.activeInHierarchy)
@@ -142,12 +139,12 @@ namespace UnityEngine
 			}
 			if (Time.timeScale > 0)
 			{
-				Send_All("FixedUpdate");
+				Send_Everywhere("FixedUpdate");
 				Physics2D.Step(Time.deltaTime);
 			}
-			Send_All("Update");
+			Send_Everywhere("Update");
 			GUI.Drawn.Clear();
-			Send_All("OnGUI");
+			Send_Everywhere("OnGUI");
 			AudioSource.Advance(Time.deltaTime);
 			Input.End_Frame();
 			foreach (Object obj in to_destroy.ToArray())
@@ -171,10 +168,7 @@ namespace UnityEngine
 		}
 	}
 
-	public class AsyncOperation
-	{
-		public bool isDone;
-	}
+	public class AsyncOperation { }
 
 	public enum RuntimePlatform
 	{
@@ -225,7 +219,6 @@ namespace UnityEngine
 	{
 		public static float deltaTime;
 		public static float timeScale = 1;
-		public static float time;
 		public static float timeSinceLevelLoad;
 	}
 

@@ -25,7 +25,6 @@ namespace UnityEngine
 		public static bool GetKeyDown(KeyCode key) { return keys_down.Contains(key); }
 		public static bool GetMouseButtonDown(int button) { return buttons_down[button]; }
 		public static bool GetMouseButtonUp(int button) { return buttons_up[button]; }
-		public static bool GetMouseButton(int button) { return buttons[button]; }
 		public static float GetAxis(string name) { float v; return axes.TryGetValue(name, out v) ? v : 0; }
 		public static Touch[] touches { get { return touch_list.ToArray(); } }
 		public static int touchCount { get { return touch_list.Count; } }

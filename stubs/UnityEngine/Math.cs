@@ -54,7 +54,6 @@ namespace UnityEngine
 	public struct Quaternion
 	{
 		internal float z;
-		public static Quaternion identity { get { return new Quaternion(); } }
 		public static Quaternion Euler(float x, float y, float z) { Quaternion q; q.z = Mathf.Repeat(z, 360); return q; }
 		public static Quaternion Euler(Vector3 angles) { return Euler(angles.x, angles.y, angles.z); }
 		public Vector3 eulerAngles { get { return new Vector3(0, 0, Mathf.Repeat(z, 360)); } }
@@ -78,8 +77,6 @@ namespace UnityEngine
 	{
 		public float x, y, width, height;
 		public Rect(float x, float y, float width, float height) { this.x = x; this.y = y; this.width = width; this.height = height; }
-		public float xMin { get { return x; } }
-		public float yMin { get { return y; } }
 		public float xMax { get { return x + width; } }
 		public float yMax { get { return y + height; } }
 		public bool Contains(Vector2 p) { return p.x >= Math.Min(x, xMax) && p.x < Math.Max(x, xMax) && p.y >= Math.Min(y, yMax) && p.y < Math.Max(y, yMax); }
