@@ -211,7 +211,6 @@ public class Level_Tests
 		Input.Set_Axis("Mouse ScrollWheel", -1);
 		Game.Frames(30);
 		Assert.Equal(Camera_Zoom.MAX_ZOOM, camera.orthographicSize);
-		Input.Set_Axis("Mouse ScrollWheel", 0);
 		Input.Set_Axis("Mouse ScrollWheel", 1);
 		Game.Frames(15);
 		Input.Set_Axis("Mouse ScrollWheel", 0);
@@ -228,15 +227,18 @@ public class Level_Tests
 		Assert.True(camera.transform.position.x > 0 && camera.transform.position.y > 0);
 		Assert.NotEqual(offset, Game.Find("Background").renderer.material.mainTextureOffset);
 
-		Input.mousePosition = new Vector3(600, 400, 0);
-		Input.Press(2);
-		Game.Frames(1);
-		Input.mousePosition = new Vector3(100, 400, 0);
-		for (int i = 0; i < 10; i++) { Input.mousePosition = new Vector3(600 - 50 * (i % 2), 400, 0); Game.Frames(1); }
-		Input.Release(2);
-		Game.Frames(1);
+		for (int drag = 0; drag < 2; drag++)
+		{
+			Input.mousePosition = new Vector3(1000, 400, 0);
+			Input.Press(2);
+			Game.Frames(1);
+			for (int x = 900; x >= 0; x -= 100) { Input.mousePosition = new Vector3(x, 400, 0); Game.Frames(1); }
+			Input.Release(2);
+			Game.Frames(1);
+		}
 		Vector3 right_top = camera.ScreenToWorldPoint(new Vector3(Screen.width, Screen.height, 0));
 		Assert.True(right_top.x <= CGlobal.Map_Size.xMax + 0.01f);
+		Assert.True(right_top.x > CGlobal.Map_Size.xMax - 0.1f);
 	}
 
 	[Fact]
