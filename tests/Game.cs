@@ -61,12 +61,7 @@ public static class Game
 
 	public static void Frames(int n) { for (int i = 0; i < n; i++) Host.Run_Frame(); }
 
-	public static GameObject Find(string path)
-	{
-		string[] parts = path.Split('/');
-		GameObject root = Host.Roots.Where(g => g.name == parts[0] && g.activeSelf).FirstOrDefault() ?? Host.Roots.FirstOrDefault(g => g.name == parts[0]);
-		return parts.Length == 1 ? root : root.transform.FindChild(string.Join("/", parts.Skip(1))).gameObject;
-	}
+	public static GameObject Find(string path) { return Host.Find(path); }
 
 	public static void Click(Vector2 point)
 	{

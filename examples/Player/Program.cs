@@ -66,17 +66,11 @@ public static class Player
 		}
 	}
 
-	// An object by its path of names from a root object, such as Stone/Model.
 	static GameObject Find(string path)
 	{
-		string[] names = path.Split('/');
-		var roots = Host.Roots.Where(g => g.name == names[0]).OrderByDescending(g => g.activeSelf);
-		foreach (GameObject root in roots)
-		{
-			Transform t = names.Length == 1 ? root.transform : root.transform.FindChild(string.Join("/", names.Skip(1)));
-			if (t != null) return t.gameObject;
-		}
-		throw new ArgumentException("no object " + path);
+		GameObject found = Host.Find(path);
+		if (found == null) throw new ArgumentException("no object " + path);
+		return found;
 	}
 
 	static string Path_Of(Transform t) { return t.parent == null ? t.name : Path_Of(t.parent) + "/" + t.name; }

@@ -24,6 +24,18 @@ namespace UnityEngine
 
 		public static IEnumerable<GameObject> Roots { get { return roots.ToArray(); } }
 
+		// An object by its path of names from a root object, such as Stone/Model (an active root first); null if none.
+		public static GameObject Find(string path)
+		{
+			string[] names = path.Split('/');
+			foreach (GameObject root in roots.Where(g => g.name == names[0]).OrderByDescending(g => g.activeSelf))
+			{
+				Transform t = names.Length == 1 ? root.transform : root.transform.FindChild(string.Join("/", names.Skip(1)));
+				if (t != null) return t.gameObject;
+			}
+			return null;
+		}
+
 		internal static void Add_Root(GameObject go) { if (!roots.Contains(go)) roots.Add(go); }
 		internal static void Remove_Root(GameObject go) { roots.Remove(go); }
 		internal static bool Is_Live(GameObject go) { return roots.Contains(go.transform.root.gameObject) && !go.destroyed; }
