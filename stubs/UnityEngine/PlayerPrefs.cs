@@ -20,7 +20,10 @@ namespace UnityEngine
 			get
 			{
 				if (values == null)
-					values = File.Exists(file_path) ? JsonSerializer.Deserialize<Dictionary<string, JsonElement>>(File.ReadAllText(file_path)) : new Dictionary<string, JsonElement>();
+				{
+					string text = File.Exists(file_path) ? File.ReadAllText(file_path) : "";
+					values = text.Trim() == "" ? new Dictionary<string, JsonElement>() : JsonSerializer.Deserialize<Dictionary<string, JsonElement>>(text);
+				}
 				return values;
 			}
 		}
