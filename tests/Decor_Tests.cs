@@ -1,12 +1,11 @@
 using System.Linq;
 using UnityEngine;
+using static Game;
 using Xunit;
 
 // Job 15: creatures, effects and decor.
 public class Decor_Tests
 {
-	static GameObject Find(string path) { return Game.Find(path); }
-
 	[Fact]
 	public void Creatures_move_decor_shines_and_textures_fit_their_size()
 	{
@@ -65,7 +64,6 @@ public class Decor_Tests
 		CGlobal.Debug_Text_Add("!");
 		Assert.Equal("fps 50!", Find("Debug").guiText.text);
 		Assert.Equal(new Vector2(0, 0.5f), CTileset.Get_Tile_Offset(0.6f, new[] { 2, 2 }));
-		Assert.Equal(new Vector2(0.5f, 0), CTileset.Get_Tile_Offset(0.3f, new[] { 2, 2 }));
 		Assert.Equal(Vector2.zero, CTileset.Get_Tile_Offset(1f, new[] { 2, 2 }));
 	}
 

@@ -63,12 +63,18 @@ public static class Game
 
 	public static GameObject Find(string path) { return Host.Find(path); }
 
-	public static void Click(Vector2 point)
+	// Moves the mouse to the point and presses the left button there, a frame each.
+	public static void Grab(Vector2 point)
 	{
 		Input.mousePosition = point;
 		Frames(1);
 		Input.Press(0);
 		Frames(1);
+	}
+
+	public static void Click(Vector2 point)
+	{
+		Grab(point);
 		Input.Release(0);
 		Frames(2);
 	}
@@ -78,10 +84,7 @@ public static class Game
 	// Presses the left button at the first point, moves through the others a frame each, and releases.
 	public static void Swipe(params Vector2[] points)
 	{
-		Input.mousePosition = points[0];
-		Frames(1);
-		Input.Press(0);
-		Frames(1);
+		Grab(points[0]);
 		foreach (Vector2 p in points) { Input.mousePosition = p; Frames(1); }
 		Input.Release(0);
 		Frames(2);

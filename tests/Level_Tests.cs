@@ -31,10 +31,7 @@ public class Level_Tests
 		Start_Level();
 		GameObject stone = Game.Find("Stone");
 		Vector2 at = Game.Screen_Point("Stone");
-		Input.mousePosition = at;
-		Game.Frames(1);
-		Input.Press(0);
-		Game.Frames(1);
+		Game.Grab(at);
 		Assert.True(CGlobal.Detail_catched);
 		Assert.Same(stone, CGlobal.Selected_detail);
 		Assert.True(CGlobal.Shift_pivot.activeSelf && CGlobal.Levitation_sound.activeSelf);
@@ -63,10 +60,7 @@ public class Level_Tests
 		GameObject box = Game.Find("Wooden_Box");
 		box.GetComponent<Detail_Update>().Kinematic_object = true;
 		Vector2 at = Game.Screen_Point("Wooden_Box");
-		Input.mousePosition = Offset(at, 10, 0);
-		Game.Frames(1);
-		Input.Press(0);
-		Game.Frames(1);
+		Game.Grab(Offset(at, 10, 0));
 		Input.mousePosition = Offset(at, 80, 0);
 		Game.Frames(1);
 		Assert.True(box.rigidbody2D.velocity.magnitude > 0);
@@ -75,10 +69,7 @@ public class Level_Tests
 
 		Game.Load("[{\"name\": \"Obstacle\", \"layer\": 14, \"position\": [-2, 1, 5], \"components\": [{\"type\": \"BoxCollider2D\", \"size\": [3, 3]}]}]");
 		at = Game.Screen_Point("Stone");
-		Input.mousePosition = at;
-		Game.Frames(1);
-		Input.Press(0);
-		Game.Frames(1);
+		Game.Grab(at);
 		Assert.True(CGlobal.Detail_catched);
 		Input.mousePosition = Game.Screen_Point("Obstacle");
 		Game.Frames(30);
@@ -246,10 +237,7 @@ public class Level_Tests
 	{
 		Start_Level();
 		Vector2 at = Game.Screen_Point("Stone");
-		Input.mousePosition = at;
-		Game.Frames(1);
-		Input.Press(0);
-		Game.Frames(1);
+		Game.Grab(at);
 		Input.mousePosition = new Vector3(at.x, 300, 0);
 		Game.Frames(20);
 		Input.mousePosition = new Vector3(5, 300, 0);

@@ -1,19 +1,12 @@
 using System.Linq;
 using UnityEngine;
+using static Game;
 using Xunit;
 
 // Job 11: activators drive the On_Trigger objects whose names they target, and each kind acts.
 public class Mechanism_Tests
 {
-	static GameObject Find(string path) { return Game.Find(path); }
-
-	static void Grab(string name)
-	{
-		Input.mousePosition = Game.Screen_Point(name);
-		Game.Frames(1);
-		Input.Press(0);
-		Game.Frames(1);
-	}
+	static void Grab(string name) { Game.Grab(Game.Screen_Point(name)); }
 
 	[Fact]
 	public void Pressure_plate_moves_and_rotates_its_targets_past_its_threshold_only()

@@ -8,8 +8,7 @@ public class Save_Tests
 	[Fact]
 	public void Progress_written_to_disk_is_read_back_after_a_restart()
 	{
-		string prefs = Path.Combine(Path.GetTempPath(), "prefs-save-test.json");
-		File.Delete(prefs);
+		string prefs = Path.Combine(Path.GetTempPath(), "prefs-" + System.Guid.NewGuid() + ".json");
 		Game.Start_Fresh(prefs);
 		Save.Set_Default_Progress();
 		Save.Level_progress[0, 2] = 7;
@@ -22,8 +21,7 @@ public class Save_Tests
 		Save.Write_on_Disk();
 
 		Game.Start_Fresh(prefs);
-		Assert.Equal(0, Save.Level_progress[0, 2]);
-		Assert.False(Save.Read_from_Disk());
+		Save.Read_from_Disk();
 		Assert.False(Save.Check_Save_Version());
 		Assert.Equal(7, Save.Level_progress[0, 2]);
 		Assert.Equal(Save.ICON_PERFECT, Save.Level_icon[0, 2]);

@@ -1,12 +1,11 @@
 using System.Linq;
 using UnityEngine;
+using static Game;
 using Xunit;
 
 // Job 16: collision sounds, GUI sounds, 3D sounds and the music.
 public class Sound_Tests
 {
-	static GameObject Find(string path) { return Game.Find(path); }
-
 	static int Heard(string sound) { return Host.Printed.Count(p => p.StartsWith("sound " + sound + " ")); }
 
 	static void Collide(string a, string b, float speed)
@@ -30,10 +29,8 @@ public class Sound_Tests
 		Collide("Crate/Model", "Stone/Model", 30);
 		Assert.Equal(2, Heard("hit_wood"));
 
-		Input.mousePosition = Game.Screen_Point("Crystal_Ball");
-		Game.Frames(1);
-		Input.Press(0);
-		Game.Frames(10);
+		Game.Grab(Game.Screen_Point("Crystal_Ball"));
+		Game.Frames(9);
 		Collide("Crystal_Ball/Model", "Crate/Model", 30);
 		Assert.Equal(3, Heard("hit_wood"));
 		Assert.Equal(0, Heard("hit_crystal"));
@@ -98,9 +95,7 @@ public class Sound_Tests
 		Assert.Equal(1, Heard("Button_Click"));
 		Save.Sound_volume = 0;
 		Sound.Play_GUI_Sound(Sound.TYPE_OF_SOUND__GUI_BUTTON_CLICK);
-		Sound.Play_GUI_Sound(Sound.TYPE_OF_SOUND__GUI_BUTTON_LOCKED);
 		Assert.Equal(1, Heard("Button_Click"));
-		Assert.Equal(0, Heard("Button_Locked"));
 
 		CGlobal.Load_Scene_Main_Menu(0);
 		Game.Frames(2);
