@@ -10,11 +10,9 @@ public static class Player
 {
 	public static void Main(string[] args)
 	{
-		CultureInfo.DefaultThreadCurrentCulture = CultureInfo.InvariantCulture;
 		CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
 		Host.Scene_folder = args.Length > 0 ? args[0] : "examples/Player/Scenes";
 		Host.Output = Console.WriteLine;
-		typeof(CGlobal).Assembly.GetTypes();
 		if (!Host.Load_Scene(0)) return;
 		string line;
 		while (!Application.Quit_requested && (line = Console.ReadLine()) != null)

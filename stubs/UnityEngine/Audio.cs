@@ -22,7 +22,6 @@ namespace UnityEngine
 		public float volume = 1;
 		public float pitch = 1;
 		public bool loop;
-		public bool playOnAwake = true;
 		public float time;
 		bool is_playing, heard;
 
@@ -42,7 +41,7 @@ namespace UnityEngine
 			if (one_shot != null) Host.Print(string.Format("sound {0} (volume {1:0.##})", one_shot.name, volume_scale * volume * AudioListener.volume));
 		}
 
-		internal override void On_Enable() { if (playOnAwake) Play(); }
+		internal override void On_Enable() { Play(); }
 
 		// Prints each sound started in the frame with its volume and pitch. A clip ends when its length has played; a looping one goes on while its source is active and enabled.
 		internal static void Advance(float dt)

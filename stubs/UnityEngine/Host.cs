@@ -185,10 +185,10 @@ namespace UnityEngine
 	public enum RuntimePlatform
 	{
 		OSXEditor, OSXPlayer, WindowsPlayer, OSXWebPlayer, OSXDashboardPlayer, WindowsWebPlayer, WindowsEditor,
-		IPhonePlayer, Android, LinuxPlayer, FlashPlayer, MetroPlayerX86, MetroPlayerX64, MetroPlayerARM, NaCl
+		Android, LinuxPlayer, FlashPlayer, MetroPlayerX86, MetroPlayerX64, MetroPlayerARM, NaCl
 	}
 
-	public enum SystemLanguage { English, Russian, German, French, Spanish, Unknown }
+	public enum SystemLanguage { English, Russian, Unknown }
 
 	public static class Application
 	{
@@ -206,9 +206,6 @@ namespace UnityEngine
 				string lang = (Environment.GetEnvironmentVariable("LANG") ?? string.Empty).ToLowerInvariant();
 				if (lang.StartsWith("ru")) return SystemLanguage.Russian;
 				if (lang.StartsWith("en")) return SystemLanguage.English;
-				if (lang.StartsWith("de")) return SystemLanguage.German;
-				if (lang.StartsWith("fr")) return SystemLanguage.French;
-				if (lang.StartsWith("es")) return SystemLanguage.Spanish;
 				return SystemLanguage.Unknown;
 			}
 		}
@@ -235,7 +232,7 @@ namespace UnityEngine
 	}
 
 	public struct Resolution { public int width, height; }
-	public enum ScreenOrientation { Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, AutoRotation }
+	public enum ScreenOrientation { AutoRotation }
 
 	public static class Screen
 	{

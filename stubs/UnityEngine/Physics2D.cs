@@ -49,7 +49,6 @@ namespace UnityEngine
 	{
 		public PhysicsMaterial2D sharedMaterial;
 		public bool isTrigger;
-		public Vector2 center;
 		public Rigidbody2D attachedRigidbody
 		{
 			get
@@ -60,7 +59,7 @@ namespace UnityEngine
 			}
 		}
 		internal abstract bool Holds(Vector2 local_point);
-		internal bool Overlap_Point(Vector2 world_point) { return Holds((Vector2)transform.Inverse_Transform_Point(world_point) - center); }
+		internal bool Overlap_Point(Vector2 world_point) { return Holds((Vector2)transform.Inverse_Transform_Point(world_point)); }
 	}
 
 	public class CircleCollider2D : Collider2D

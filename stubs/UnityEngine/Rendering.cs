@@ -41,11 +41,7 @@ namespace UnityEngine
 
 		public static Camera main
 		{
-			get
-			{
-				Camera[] cameras = Host.Active<Camera>().Where(c => c.enabled).ToArray();
-				return cameras.FirstOrDefault(c => c.tag == "MainCamera") ?? cameras.FirstOrDefault();
-			}
+			get { return Host.Active<Camera>().FirstOrDefault(c => c.enabled && c.tag == "MainCamera"); }
 		}
 
 		float Units_Per_Pixel { get { return 2 * orthographicSize / Screen.height; } }
@@ -81,7 +77,7 @@ namespace UnityEngine
 		}
 	}
 
-	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
+	public enum TextAnchor { UpperLeft, MiddleCenter }
 
 	public class GUIText : GUIElement
 	{
