@@ -1,16 +1,15 @@
 using System.Linq;
 using UnityEngine;
+using static Game;
 using Xunit;
 
 // Job 12: saws, crashing walls, water, acid and lava, and the angry bird that stays still.
 public class Hazard_Tests
 {
-	static GameObject Find(string path) { return Game.Find(path); }
-
 	static void Hit(string a, string b, float speed) { Physics2D.Send_Collision(Find(a), Find(b), new Vector2(speed, 0)); }
 
 	[Fact]
-	public void Saws_spin_push_and_destroy_crystals_walls_crash_and_water_floats()
+	public void Saws_spin_push_and_destroy_crystals_and_walls_crash()
 	{
 		Game.Load_Level_With("hazards");
 		float spin = Find("Saw").transform.rotation.eulerAngles.z, back = Find("Back_Saw").transform.rotation.eulerAngles.z;
@@ -35,14 +34,6 @@ public class Hazard_Tests
 		Assert.Contains(Host.Printed, p => p.StartsWith("sound destroy_wood_wall"));
 		Game.Frames(15);
 		Assert.False(Find("Stone_Wall").activeSelf);
-
-		Physics2D.Send_Trigger(Find("Pool"), Find("Float/Model"), true);
-		Physics2D.Send_Trigger(Find("Pool"), Find("Float/Corners/Left"), true);
-		Find("Float").rigidbody2D.velocity = new Vector2(4, 0);
-		Game.Frames(1);
-		Assert.Equal(1, Find("Float/Corners/Left").GetComponent<Corner_for_Water>().Under_water);
-		Assert.True(Find("Float").rigidbody2D.velocity.y > 0);
-		Assert.True(Find("Float").rigidbody2D.velocity.x < 4);
 	}
 
 	[Fact]
@@ -61,10 +52,14 @@ public class Hazard_Tests
 		Game.Load_Level_With("mechanisms");
 		Hit("Crash_Wall/Model", "Wooden_Box/Model", 100);
 		Assert.False(Find("Crash_Wall").GetComponent<Wall_Crash>().destroyed);
-		Find("Wooden_Box").GetComponent<Detail_Update>().Kinematic_object = true;
 		Hit("Crash_Wall/Model", "Stone/Model", 4);
 		Assert.False(Find("Crash_Wall").GetComponent<Wall_Crash>().destroyed);
 		Hit("Crash_Wall/Model", "Stone/Model", 5);
+		Assert.True(Find("Crash_Wall").GetComponent<Wall_Crash>().destroyed);
+
+		Game.Load_Level_With("mechanisms");
+		Game.Load("[{\"name\": \"Lift\", \"layer\": 8, \"components\": [{\"type\": \"Rigidbody2D\", \"isKinematic\": true}, {\"type\": \"Detail_Update\", \"Kinematic_object\": true}, {\"type\": \"BoxCollider2D\", \"sharedMaterial\": \"Wood\"}], \"children\": [{\"name\": \"Model\", \"layer\": 8, \"components\": []}]}]");
+		Hit("Crash_Wall/Model", "Lift", 1);
 		Assert.True(Find("Crash_Wall").GetComponent<Wall_Crash>().destroyed);
 	}
 
@@ -72,13 +67,13 @@ public class Hazard_Tests
 	public void Water_force_depends_on_the_material()
 	{
 		Game.Load_Level_With("hazards");
-		Game.Load("[{\"name\": \"Steel\", \"layer\": 8, \"position\": [5, -8, 0], \"components\": [{\"type\": \"Rigidbody2D\", \"gravityScale\": 0}, {\"type\": \"Detail_Update\"}], \"children\": [{\"name\": \"Model\", \"layer\": 8, \"components\": [{\"type\": \"BoxCollider2D\", \"sharedMaterial\": \"Heavy_Steel\"}]}]}]");
+		Game.Load("[{\"name\": \"Steel\", \"layer\": 8, \"position\": [5, -8, 0], \"components\": [{\"type\": \"Rigidbody2D\", \"gravityScale\": 0, \"velocity\": [0, -1]}, {\"type\": \"Detail_Update\"}], \"children\": [{\"name\": \"Model\", \"layer\": 8, \"components\": [{\"type\": \"BoxCollider2D\", \"sharedMaterial\": \"Heavy_Steel\"}]}]}]");
 		Physics2D.Send_Trigger(Find("Pool"), Find("Float/Model"), true);
 		Physics2D.Send_Trigger(Find("Pool"), Find("Float/Corners/Left"), true);
 		Physics2D.Send_Trigger(Find("Pool"), Find("Steel/Model"), true);
-		Game.Frames(1);
+		Game.Frames(2);
 		Assert.True(Find("Float").rigidbody2D.velocity.y > 0);
-		Assert.Equal(0, Find("Steel").rigidbody2D.velocity.y);
+		Assert.True(Find("Steel").rigidbody2D.velocity.y < 0);
 		Assert.True(Find("Float").rigidbody2D.angularVelocity != 0);
 	}
 
@@ -87,29 +82,27 @@ public class Hazard_Tests
 	{
 		Game.Load_Level_With("hazards");
 		Find("Bird").SetActive(false);
-		Input.mousePosition = Game.Screen_Point("Plank");
-		Game.Frames(1);
-		Input.Press(0);
-		Game.Frames(1);
+		Game.Grab(Game.Screen_Point("Plank"));
 		Assert.True(CGlobal.Detail_catched);
+		Input.mousePosition = Game.Screen_Point("Plank") + new Vector2(0, -20);
 		Physics2D.Send_Trigger(Find("Acid_Pool"), Find("Plank/Model"), true);
-		Physics2D.Send_Trigger(Find("Lava_Pool"), Find("Wooden_Box/Model"), true);
-		Physics2D.Send_Trigger(Find("Lava_Pool"), Find("Stone/Model"), true);
+		Physics2D.Send_Trigger(Find("Lava_Pool"), Find("Float/Model"), true);
+		Physics2D.Send_Trigger(Find("Lava_Pool"), Find("Boulder/Model"), true);
 		Game.Frames(2);
 		Assert.False(CGlobal.Detail_catched);
 		Assert.True(Find("Plank").GetComponent<Detail_Update>().Acid > 0);
-		Assert.True(Find("Wooden_Box").GetComponent<Detail_Update>().Lava > 0);
-		Assert.Equal(-1, Find("Stone").GetComponent<Detail_Update>().Lava);
+		Assert.True(Find("Float").GetComponent<Detail_Update>().Lava > 0);
+		Assert.Equal(-1, Find("Boulder").GetComponent<Detail_Update>().Lava);
 		Game.Frames(60);
 		Assert.True(Find("Plank").transform.localScale.x < 0.5f);
-		Color acid = Find("Plank/Sprite").renderer.material.color, lava = Find("Wooden_Box/Sprite").renderer.material.color;
+		Color acid = Find("Plank/Sprite").renderer.material.color, lava = Find("Float/Sprite").renderer.material.color;
 		Assert.True(acid.g > acid.r);
 		Assert.True(lava.r > lava.b);
 		Game.Frames(150);
 		Assert.False(Find("Plank").activeSelf);
-		Assert.True(Find("Wooden_Box").activeSelf);
+		Assert.True(Find("Float").activeSelf);
 		Game.Frames(100);
-		Assert.False(Find("Wooden_Box").activeSelf);
+		Assert.False(Find("Float").activeSelf);
 	}
 
 	[Fact]

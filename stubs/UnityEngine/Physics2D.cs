@@ -25,8 +25,8 @@ namespace UnityEngine
 			Vector2 arm = position - (Vector2)transform.position;
 			torque += arm.x * f.y - arm.y * f.x;
 		}
-		// Bodies of this plain physics never come to rest on anything, so none sleeps.
-		public bool IsSleeping() { return false; }
+		// A body sleeps while it neither moves nor turns.
+		public bool IsSleeping() { return velocity == Vector2.zero && angularVelocity == 0; }
 
 		internal void Step(float dt)
 		{
