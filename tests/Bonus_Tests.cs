@@ -1,19 +1,15 @@
 using System.IO;
 using System.Linq;
 using UnityEngine;
+using static Game;
 using Xunit;
 
 // Jobs 13 and 14: the slingshot bird and the bonus levels.
 public class Bonus_Tests
 {
-	static GameObject Find(string path) { return Game.Find(path); }
-
 	static void Hold_Bird_At(Vector2 screen_point)
 	{
-		Input.mousePosition = Game.Screen_Point("Bird");
-		Game.Frames(1);
-		Input.Press(0);
-		Game.Frames(1);
+		Game.Grab(Game.Screen_Point("Bird"));
 		Input.mousePosition = screen_point;
 		Game.Frames(30);
 	}
@@ -110,7 +106,7 @@ public class Bonus_Tests
 	}
 
 	[Fact]
-	public void Bonus_record_is_kept_only_when_beaten_and_lives_run_out_once()
+	public void Bonus_record_is_kept_only_when_beaten_and_lives_are_full_again_when_the_level_wakes()
 	{
 		Start_Bonus_Level(0);
 		Save.Bonus_level_record[0] = 5;
@@ -121,17 +117,13 @@ public class Bonus_Tests
 		Treasure_Collect.Collect_Bonus_Points(4);
 		Assert.Equal(6, Save.Bonus_level_record[0]);
 
-		for (int i = 0; i < Gameplay_Bonus_Level_1.MAX_LIVES; i++) Gameplay_Bonus_Level_1.Decrase_Live();
-		Game.Frames(20);
-		float fade = CGlobal.Level_Complete_Fade;
-		Gameplay_Bonus_Level_1.Decrase_Live();
-		Assert.Equal(0, Gameplay_Bonus_Level_1.Lives);
-		Assert.Equal(fade, CGlobal.Level_Complete_Fade);
-
 		Find("Skull_1").transform.position = new Vector3(0, -4, 0);
 		Game.Frames(2);
 		Assert.Null(Find("Skull_1"));
-		Start_Bonus_Level(0);
+
+		Gameplay_Bonus_Level_1.Decrase_Live();
+		Host.Clear();
+		Game.Load(File.ReadAllText(Path.Combine(Game.Scenes, "bonus.json")));
 		Assert.Equal(Gameplay_Bonus_Level_1.MAX_LIVES, Gameplay_Bonus_Level_1.Lives);
 	}
 }

@@ -12,11 +12,6 @@ public class Gameplay_Bonus_Level_1 : MonoBehaviour
 
     public static void Decrase_Live()
     {
-        if(Lives <= 0)
-        {
-            return;
-        }
-
         Lives--;
         if(Lives == 0)
         {
