@@ -1,4 +1,3 @@
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using static Game;
@@ -18,7 +17,7 @@ public class Bonus_Tests
 	{
 		Game.Start_Fresh();
 		CGlobal.Current_level = level;
-		Game.Load(File.ReadAllText(Path.Combine(Game.Scenes, "bonus.json")));
+		Game.Load_File("bonus");
 	}
 
 	[Fact]
@@ -123,7 +122,7 @@ public class Bonus_Tests
 
 		Gameplay_Bonus_Level_1.Decrase_Live();
 		Host.Clear();
-		Game.Load(File.ReadAllText(Path.Combine(Game.Scenes, "bonus.json")));
+		Game.Load_File("bonus");
 		Assert.Equal(Gameplay_Bonus_Level_1.MAX_LIVES, Gameplay_Bonus_Level_1.Lives);
 	}
 }

@@ -12,7 +12,7 @@ public class Decor_Tests
 		Game.Start_Fresh();
 		Input.mousePosition = new Vector3(900, 600, 0);
 		Host.Load_Scene(4);
-		Game.Load(System.IO.File.ReadAllText(System.IO.Path.Combine(Game.Scenes, "decor.json")));
+		Game.Load_File("decor");
 		GameObject ghost = Find("Ghost");
 		Physics2D.Send_Trigger(ghost, Find("Stone/Model"), true);
 		Game.Frames(5);

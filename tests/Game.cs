@@ -54,8 +54,11 @@ public static class Game
 	{
 		Start_Fresh();
 		Host.Load_Scene(4);
-		Load(File.ReadAllText(Path.Combine(Scenes, scene + ".json")));
+		Load_File(scene);
 	}
+
+	// Adds the objects of a test scene file to the current scene.
+	public static void Load_File(string scene) { Load(File.ReadAllText(Path.Combine(Scenes, scene + ".json"))); }
 
 	public static void Load(string json) { Host.Load_Objects(Prefab_File.Read_Scene(json)); Frames(2); }
 

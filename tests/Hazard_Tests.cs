@@ -82,9 +82,10 @@ public class Hazard_Tests
 	{
 		Game.Load_Level_With("hazards");
 		Find("Bird").SetActive(false);
-		Game.Grab(Game.Screen_Point("Plank"));
+		Vector2 plank = Game.Screen_Point("Plank");
+		Game.Grab(plank);
 		Assert.True(CGlobal.Detail_catched);
-		Input.mousePosition = Game.Screen_Point("Plank") + new Vector2(0, -20);
+		Input.mousePosition = plank + new Vector2(0, -20);
 		Physics2D.Send_Trigger(Find("Acid_Pool"), Find("Plank/Model"), true);
 		Physics2D.Send_Trigger(Find("Lava_Pool"), Find("Float/Model"), true);
 		Physics2D.Send_Trigger(Find("Lava_Pool"), Find("Boulder/Model"), true);
