@@ -22,7 +22,7 @@ namespace UnityEngine
 				if (values == null)
 				{
 					string text = File.Exists(file_path) ? File.ReadAllText(file_path) : "";
-					values = text.Trim() == "" ? new Dictionary<string, JsonElement>() : JsonSerializer.Deserialize<Dictionary<string, JsonElement>>(text);
+					values = string.IsNullOrWhiteSpace(text) ? new Dictionary<string, JsonElement>() : JsonSerializer.Deserialize<Dictionary<string, JsonElement>>(text);
 				}
 				return values;
 			}
