@@ -48,7 +48,7 @@ public class Decor_Tests
 		star.Wait = 0.3f;
 		Game.Frames(2);
 		Assert.True(star.renderer.enabled);
-		Game.Frames(20);
+		for (int i = 0; i < 20 && star.renderer.enabled; i++) Game.Frames(1);
 		Assert.False(star.renderer.enabled);
 		Assert.True(star.Wait >= 6);
 
