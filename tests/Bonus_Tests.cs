@@ -121,7 +121,8 @@ public class Bonus_Tests
 		Assert.Null(Find("Skull_1"));
 
 		Gameplay_Bonus_Level_1.Decrase_Live();
-		Host.Clear();
+		foreach (GameObject root in Host.Roots) if (root != CGlobal.Game_Object_Music) Object.Destroy(root);
+		Game.Frames(1);
 		Game.Load_File("bonus");
 		Assert.Equal(Gameplay_Bonus_Level_1.MAX_LIVES, Gameplay_Bonus_Level_1.Lives);
 	}

@@ -75,6 +75,13 @@ public class Hazard_Tests
 		Assert.True(Find("Float").rigidbody2D.velocity.y > 0);
 		Assert.True(Find("Steel").rigidbody2D.velocity.y < 0);
 		Assert.True(Find("Float").rigidbody2D.angularVelocity != 0);
+
+		Game.Load("[{\"name\": \"Skull\", \"layer\": 8, \"position\": [3, -3, 0], \"components\": [{\"type\": \"Rigidbody2D\", \"gravityScale\": 0}, {\"type\": \"Detail_Update\", \"Is_flying_skull\": true}], \"children\": [{\"name\": \"Model\", \"layer\": 8, \"components\": [{\"type\": \"BoxCollider2D\", \"sharedMaterial\": \"Stone\"}]}]}]");
+		Physics2D.Send_Trigger(Find("Pool"), Find("Skull/Model"), true);
+		Find("Skull").transform.position = new Vector3(3, -8, 0);
+		Game.Frames(2);
+		Assert.Null(Find("Skull"));
+		Assert.True(Find("Float").rigidbody2D.velocity.y > 0);
 	}
 
 	[Fact]

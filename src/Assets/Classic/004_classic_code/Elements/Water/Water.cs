@@ -81,6 +81,8 @@ public class Water : MonoBehaviour
 
 	void Water_Update()
 	{
+		//A destroyed object gets no exit callback, so it is dropped here
+		Objects_in_water.RemoveAll(obj => obj == null);
 		for (int index = 0; index < Objects_in_water.Count; index ++) 
 		{
 			if (Objects_in_water[index].layer == 8 && Objects_in_water[index].rigidbody2D.IsSleeping() == false) 
