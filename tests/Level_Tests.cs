@@ -60,10 +60,10 @@ public class Level_Tests
 		GameObject box = Game.Find("Wooden_Box");
 		box.GetComponent<Detail_Update>().Kinematic_object = true;
 		Vector2 at = Game.Screen_Point("Wooden_Box");
-		Game.Grab(Offset(at, 10, 0));
-		Input.mousePosition = Offset(at, 80, 0);
-		Game.Frames(1);
-		Assert.True(box.rigidbody2D.velocity.magnitude > 0);
+		Game.Grab(Offset(at, 0, 10));
+		Input.mousePosition = Offset(at, 80, 10);
+		Game.Frames(2);
+		Assert.True(box.rigidbody2D.velocity.x > 0 && box.rigidbody2D.angularVelocity < 0);
 		Input.Release(0);
 		Game.Frames(1);
 

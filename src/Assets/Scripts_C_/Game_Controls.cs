@@ -731,12 +731,12 @@ public class Game_Controls : MonoBehaviour {
 			CGlobal.Selected_detail.rigidbody2D.velocity = velocity;
 		} else {
 			//Если деталь кинематическая, то не перемещаем, а добавляем ей ускорение
-			Vector2 force = (shift_from_finger_object-raycast.point)*50;
+			Vector2 force = (raycast.point-shift_from_finger_object)*50;
 			//Если скорость больше некоторой, то сбрасываем её до неё
 			if (force.magnitude>600) {
-				force = (shift_from_finger_object-raycast.point).normalized*600;
+				force = (raycast.point-shift_from_finger_object).normalized*600;
 			}
-			CGlobal.Selected_detail.rigidbody2D.AddForceAtPosition(shift_from_finger_object-new Vector2(CGlobal.Selected_detail.transform.position.x,CGlobal.Selected_detail.transform.position.y),force*2);
+			CGlobal.Selected_detail.rigidbody2D.AddForceAtPosition(force*2,shift_from_finger_object);
 		}
 		//Выбираем особые элементы перемещения для соблюдения физики
 		if (!CGlobal.Selected_detail.GetComponent<Detail_Update>().Kinematic_object) {
