@@ -53,7 +53,7 @@ public class Save_Tests
 		Assert.Equal(Save.ICON_LOCKED, Save.Level_icon[0, 1]);
 		Assert.Equal(Save.WORLD_UNLOCKED, Save.World_locked[0]);
 		Assert.Equal(Save.WORLD_LOCKED, Save.World_locked[1]);
-		Assert.Equal(1.0f, Save.Sound_volume);
+		Assert.Equal(Save.DEFAULT_SOUND_VOLUME, Save.Sound_volume);
 		Assert.Equal(1, Save.Current_world);
 	}
 }

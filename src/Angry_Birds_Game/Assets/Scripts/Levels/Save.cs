@@ -175,8 +175,8 @@ public class Save {
 		CGlobal.Bonus_level_select_scroll=Save.Current_bonus_level;
 
 		Save.Master_sound_volume=PlayerPrefs.GetFloat(Save.PLAYER_PREFS__MASTER_SOUND_VOLUME,DEFAULT_MASTER_SOUND_VOLUME);
-		Save.Sound_volume=PlayerPrefs.GetFloat(Save.PLAYER_PREFS__SOUND_VOLUME,1.0f);
-		Save.Music_volume=PlayerPrefs.GetFloat(Save.PLAYER_PREFS__MUSIC_VOLUME,1.0f);
+		Save.Sound_volume=PlayerPrefs.GetFloat(Save.PLAYER_PREFS__SOUND_VOLUME,DEFAULT_SOUND_VOLUME);
+		Save.Music_volume=PlayerPrefs.GetFloat(Save.PLAYER_PREFS__MUSIC_VOLUME,DEFAULT_MUSIC_VOLUME);
 
 		return out_of_date;
 	}
