@@ -558,11 +558,11 @@ public class Detail_Update: MonoBehaviour{
 		
 		int shards_count = 0;
 		if(death_type == DESTROY_DEATH_TYPE__COLLECTED){
-			shards_count = Random.Range((int)SHARD_MIN_NUMBER_COLLECTED, (int)SHARD_MAX_NUMBER_COLLECTED);
+			shards_count = Random.Range((int)SHARD_MIN_NUMBER_COLLECTED, (int)SHARD_MAX_NUMBER_COLLECTED+1);
 		}else if(death_type == DESTROY_DEATH_TYPE__KILLED){
-			shards_count = Random.Range((int)SHARD_MIN_NUMBER_KILLED, (int)SHARD_MAX_NUMBER_KILLED);
+			shards_count = Random.Range((int)SHARD_MIN_NUMBER_KILLED, (int)SHARD_MAX_NUMBER_KILLED+1);
 		}else if(death_type == DESTROY_DEATH_TYPE__ANGRYBIRD){
-			shards_count = Random.Range((int)(ANGRYBIRD_MIN_NUMBER_KILLED), (int)(ANGRYBIRD_MAX_NUMBER_KILLED));
+			shards_count = Random.Range((int)(ANGRYBIRD_MIN_NUMBER_KILLED), (int)(ANGRYBIRD_MAX_NUMBER_KILLED)+1);
 		}
 		for(int i = 0; i < shards_count; ++i){
 			GameObject shard = Instantiate(Resources.Load("Objects/Treasures/Shards/Crystal_Shard_Blue_" + Random.Range(1, RANDOM_SHARD_NUMBER+1))) as GameObject;

@@ -27,7 +27,7 @@ public class GUI_Animation : MonoBehaviour {
         if (Animation >= Mathf.PI * 2f) {
           Animation -= Mathf.PI * 2f;
         }
-        float Alfa = GUI_UNLOCKED_LEVEL_GLOW_ALFA_MIN + (GUI_UNLOCKED_LEVEL_GLOW_ALFA_MAX - GUI_UNLOCKED_LEVEL_GLOW_ALFA_MIN) * Mathf.Cos(Animation);
+        float Alfa = GUI_UNLOCKED_LEVEL_GLOW_ALFA_MIN + (GUI_UNLOCKED_LEVEL_GLOW_ALFA_MAX - GUI_UNLOCKED_LEVEL_GLOW_ALFA_MIN) * (Mathf.Cos(Animation) + 1f) / 2f;
         gameObject.guiTexture.color = new Color(gameObject.guiTexture.color.r, gameObject.guiTexture.color.g, gameObject.guiTexture.color.b, Alfa);
         guiTexture.pixelInset = new Rect(transform.parent.guiTexture.pixelInset.x + (transform.parent.guiTexture.pixelInset.width / 2f) - (transform.parent.guiTexture.pixelInset.width * GUI_UNLOCKED_LEVEL_GLOW_SIZE / 2f), transform.parent.guiTexture.pixelInset.y + (transform.parent.guiTexture.pixelInset.height / 2f) - (transform.parent.guiTexture.pixelInset.height * GUI_UNLOCKED_LEVEL_GLOW_SIZE / 2f), transform.parent.guiTexture.pixelInset.width * GUI_UNLOCKED_LEVEL_GLOW_SIZE, transform.parent.guiTexture.pixelInset.height * GUI_UNLOCKED_LEVEL_GLOW_SIZE);
       }

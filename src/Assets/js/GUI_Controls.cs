@@ -76,6 +76,8 @@ public class GUI_Controls : MonoBehaviour {
 				CGlobal.GUI_Button_Quit.guiTexture.color = BUTTON_QUIT_COLOR;
 			if(CGlobal.GUI_Button_Next != null)
 				CGlobal.GUI_Button_Next.guiTexture.color = BUTTON_NEXT_COLOR;
+			if(CGlobal.GUI_Button_Win != null)
+				CGlobal.GUI_Button_Win.guiTexture.color = BUTTON_WIN_COLOR;
 		}
 	}
 

@@ -516,7 +516,7 @@ public class CGlobal : MonoBehaviour
 				else
 				{
 					Save.Current_world = 0;
-					Current_level = System.Convert.ToInt32(temp_world_and_level[1]) - 1;
+					Current_level = System.Convert.ToInt32(temp_world_and_level[2]) - 1;
 				}
 
 				Debug_restart = true;
