@@ -12,13 +12,14 @@ public class Monster : MonoBehaviour {
 	private bool Right_diraction=true;
 
 	private List<GameObject> Objects_collide=new List<GameObject>();
+	private List<Collider2D> Colliders_collide=new List<Collider2D>();
 	
 	void Start () {
 		Target=(Vector2)Camera.main.ScreenToWorldPoint(Input.mousePosition);
 	}
 	
 	void Update () {
-		for(int i=0;i<Objects_collide.Count;i++)
+		for(int i=Objects_collide.Count-1;i>=0;i--)
 		{
 			Vector3 position=Objects_collide[i].transform.position;
 			if(Vector2.Distance(new Vector2(position.x,Objects_collide[i].transform.position.y),new Vector2(transform.position.x,transform.position.y))>=(Objects_collide[i].transform.localScale.x+Objects_collide[i].transform.localScale.y)/2*MAX_DISTANCE_COLLIDE)
@@ -74,6 +75,7 @@ public class Monster : MonoBehaviour {
 		{
 			if(other.transform.root.rigidbody2D!=null)
 			{
+				Colliders_collide.Add(other);
 				bool flag=false;
 				for(int i=0;i<Objects_collide.Count;i++)
 				{
@@ -97,7 +99,11 @@ public class Monster : MonoBehaviour {
 		{
 			if(other.transform.root.rigidbody2D!=null)
 			{
-				Objects_collide.Remove(other.transform.root.gameObject);
+				Colliders_collide.Remove(other);
+				//An object with several colliders stays while any of them is inside
+				Transform root=other.transform.root;
+				if(!Colliders_collide.Exists(c=>c!=null && c.transform.root==root))
+					Objects_collide.Remove(other.transform.root.gameObject);
 			}
 		}
 	}

@@ -25,6 +25,7 @@ public class Water : MonoBehaviour
 	public bool Lava;
 
 	private List<GameObject> Objects_in_water = new List<GameObject>(); 
+	private List<Collider2D> Colliders_in_water = new List<Collider2D>();
 
 
 	void Start ()
@@ -47,6 +48,7 @@ public class Water : MonoBehaviour
 	{
 		if (other.transform.collider2D.isTrigger == false) {
 			
+			Colliders_in_water.Add(other);
 			bool add = false;
 			
 			for (int index = 0; index < Objects_in_water.Count; index ++) 
@@ -69,7 +71,11 @@ public class Water : MonoBehaviour
 	{
 		if (other.transform.collider2D.isTrigger == false) {
 			
-			Objects_in_water.Remove(other.transform.root.gameObject as GameObject);
+			Colliders_in_water.Remove(other);
+			//An object with several colliders stays in the water while any of them is inside
+			Transform root = other.transform.root;
+			if (!Colliders_in_water.Exists(c => c != null && c.transform.root == root))
+				Objects_in_water.Remove(other.transform.root.gameObject as GameObject);
 			
 		}
 	}
