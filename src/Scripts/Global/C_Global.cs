@@ -4,10 +4,10 @@ using System.Collections.Generic;
 
 public class CGlobal : MonoBehaviour 
 {	
-	private const int MAX_FPS = 100; //OK
+	private const int MAX_FPS = 100;
 
 	#region Debug -- Prefabs to some objects
-	//Prefab to debug text (or null if not using in-game debug text) //OK
+	//Prefab to debug text (or null if not using in-game debug text)
 	public static GameObject Debug_Text;
 	#endregion
 
@@ -68,7 +68,7 @@ public class CGlobal : MonoBehaviour
 	#endregion
 
 	#region Some Zooming Parameters
-	//Zooming flags. 0 = no, 1 = waiting, 2 = yes. //OK
+	//Zooming flags. 0 = no, 1 = waiting, 2 = yes.
 	public const int ZOOMING_NO = 0;
 	public const int ZOOMING_READY = 1;
 	public const int ZOOMING_YES = 2;
@@ -332,7 +332,7 @@ public class CGlobal : MonoBehaviour
 	#endregion
 
 	#region GUI Parameters
-	//GUI texts and buttons //OK
+	//GUI texts and buttons
 	public static GameObject GUI_Text_Continue;
 	public static GameObject GUI_Text_Quit;
 	public static GameObject GUI_Text_Restart;
@@ -1416,7 +1416,7 @@ public class CGlobal : MonoBehaviour
 		GUI_Text_Treasury.SetActive(true);
 	}
 
-	// Get back to main menu //OK
+	// Get back to main menu
 	public static void To_Main_Menu()
 	{
 		Menu_type = MENU_TYPE__START_GAME;

@@ -64,7 +64,7 @@ public class Save {
 				Save.Level_icon[Save.Current_world-1,CGlobal.Current_level-1]=ICON_COMPLETED;
 			}
 			
-			if(CGlobal.Current_level!=16)// яюёыхфэшщ єЁютхэ№ шуЁ√
+			if(CGlobal.Current_level!=16)// последний уровень игры
 			{
 				if(Save.Level_icon[Save.Current_world-1,CGlobal.Current_level]==ICON_LOCKED)
 				{
