@@ -391,23 +391,23 @@ public class Detail_Update: MonoBehaviour{
 					force_koef = MAGNET_GREAT_FORCE_KOEF;
 				}
 
-				GameObject temp = null;
-				GameObject temp2 = null;
+				GameObject magnet = null;
+				GameObject magnet_in_field = null;
 				float min_distance = INFINITY_DISTANCE;
 				foreach(Transform child in transform.FindChild("Energy_Magnet")){
 					foreach(Transform child_in_field in detail.transform.FindChild("Energy_Magnet")){
 						if(Vector3.Distance(child.position, child_in_field.position) < min_distance){
-							temp = child.gameObject;
-							temp2 = child_in_field.gameObject;
+							magnet = child.gameObject;
+							magnet_in_field = child_in_field.gameObject;
 							min_distance = Vector3.Distance(child.position, child_in_field.position);
 						}
 					}
 				}
-				float x = temp2.transform.position.x - temp.transform.position.x;
-				float y = temp2.transform.position.y - temp.transform.position.y;
+				float x = magnet_in_field.transform.position.x - magnet.transform.position.x;
+				float y = magnet_in_field.transform.position.y - magnet.transform.position.y;
 				float dist = Vector2.Distance(new Vector2(0,0), new Vector2(x,y));
 				if(dist != 0){
-					transform.rigidbody2D.AddForceAtPosition(new Vector2(x/dist,y/dist)*Magnet_force*force_koef*CGlobal.Time_Const(), temp.transform.position);
+					transform.rigidbody2D.AddForceAtPosition(new Vector2(x/dist,y/dist)*Magnet_force*force_koef*CGlobal.Time_Const(), magnet.transform.position);
 				}
 			}
 		}
@@ -431,71 +431,71 @@ public class Detail_Update: MonoBehaviour{
 
 	
 	private float Get_Material_Weight(PhysicsMaterial2D material){
-		float temp = 1;
+		float weight = 1;
 		
 		switch(material.name){
 			case "Crystal":
 			{
-				temp = MATERIAL_WEIGHT_CRYSTAL;
+				weight = MATERIAL_WEIGHT_CRYSTAL;
 				break;
 			}
 			case "Glass":
 			{
-				temp = MATERIAL_WEIGHT_GLASS;
+				weight = MATERIAL_WEIGHT_GLASS;
 				break;
 			}
 			case "Ice":
 			{
-				temp = MATERIAL_WEIGHT_ICE;
+				weight = MATERIAL_WEIGHT_ICE;
 				break;
 			}
 			case "Medium_Steel":
 			{
-				temp = MATERIAL_WEIGHT_MEDIUM_STEEL;
+				weight = MATERIAL_WEIGHT_MEDIUM_STEEL;
 				break;
 			}
 			case "Heavy_Steel":
 			{
-				temp = MATERIAL_WEIGHT_HEAVY_STEEL;
+				weight = MATERIAL_WEIGHT_HEAVY_STEEL;
 				break;
 			}
 			case "Light_Steel":
 			{
-				temp = MATERIAL_WEIGHT_LIGHT_STEEL;
+				weight = MATERIAL_WEIGHT_LIGHT_STEEL;
 				break;
 			}
 			case "Plastic":
 			{
-				temp = MATERIAL_WEIGHT_PLASTIC;
+				weight = MATERIAL_WEIGHT_PLASTIC;
 				break;
 			}
 			case "Rubber":
 			{
-				temp = MATERIAL_WEIGHT_RUBBER;
+				weight = MATERIAL_WEIGHT_RUBBER;
 				break;
 			}
 			case "Angrybird":
 			{
-				temp = MATERIAL_WEIGHT_ANGRYBIRD;
+				weight = MATERIAL_WEIGHT_ANGRYBIRD;
 				break;
 			}
 			case "Stone":
 			{
-				temp = MATERIAL_WEIGHT_STONE;
+				weight = MATERIAL_WEIGHT_STONE;
 				break;
 			}
 			case "Wood":
 			{
-				temp = MATERIAL_WEIGHT_WOOD;
+				weight = MATERIAL_WEIGHT_WOOD;
 				break;
 			}
 			case "Bone":
 			{
-				temp = MATERIAL_WEIGHT_BONE;
+				weight = MATERIAL_WEIGHT_BONE;
 				break;
 			}
 		}
-		return temp;
+		return weight;
 	}
 
 	private void Limit_Rotation_Speed(){

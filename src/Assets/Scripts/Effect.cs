@@ -147,47 +147,47 @@ public class Effect : MonoBehaviour {
   public static void Create_Effects(Vector3 position, string type, Vector3 color, int num) {
     for (int e = 0; e < num; e++) {
 
-      GameObject Effect = Instantiate(Resources.Load("Objects/Effects/" + type)) as GameObject;
+      GameObject effect = Instantiate(Resources.Load("Objects/Effects/" + type)) as GameObject;
   
       switch (type) {
 
         case TYPE__TREASURE_EXPLODE:
-          Effect.transform.position = new Vector3(position.x, position.y, -60f);
-          Effect.transform.rotation = Quaternion.Euler(new Vector3(0f, 0f, Random.Range(0, 360)));
-          Effect.transform.renderer.material.color = new Color(color.x, color.y, color.z, 1f);
+          effect.transform.position = new Vector3(position.x, position.y, -60f);
+          effect.transform.rotation = Quaternion.Euler(new Vector3(0f, 0f, Random.Range(0, 360)));
+          effect.transform.renderer.material.color = new Color(color.x, color.y, color.z, 1f);
           break;
 
         case TYPE__PORTAL_EXPLODE:
-            Effect.transform.position = new Vector3(position.x, position.y, -18f);
-            Effect.transform.rotation = Quaternion.Euler(new Vector3(0f, 0f, Random.Range(0, 360)));
-            Effect.transform.renderer.material.color = new Color(color.x, color.y, color.z, 1f);
+            effect.transform.position = new Vector3(position.x, position.y, -18f);
+            effect.transform.rotation = Quaternion.Euler(new Vector3(0f, 0f, Random.Range(0, 360)));
+            effect.transform.renderer.material.color = new Color(color.x, color.y, color.z, 1f);
           break;
 
         case TYPE__PORTAL_SPARKS:
-            Effect.transform.position = new Vector3(position.x, position.y, -18f);
-            Effect.transform.rotation = Quaternion.Euler(new Vector3(0f, 0f, Random.Range(0, 360)));
-            Effect.transform.renderer.material.color = new Color(color.x, color.y, color.z, 1f);
+            effect.transform.position = new Vector3(position.x, position.y, -18f);
+            effect.transform.rotation = Quaternion.Euler(new Vector3(0f, 0f, Random.Range(0, 360)));
+            effect.transform.renderer.material.color = new Color(color.x, color.y, color.z, 1f);
           break;
 
         case TYPE__SPARKS:
-          Effect.transform.position = new Vector3(position.x, position.y, -60f);
-          Effect.transform.rotation = Quaternion.Euler(new Vector3(0f, 0f, Random.Range(0, 360)));
-          Effect.transform.renderer.material.color = new Color(color.x, color.y, color.z, 1f);
+          effect.transform.position = new Vector3(position.x, position.y, -60f);
+          effect.transform.rotation = Quaternion.Euler(new Vector3(0f, 0f, Random.Range(0, 360)));
+          effect.transform.renderer.material.color = new Color(color.x, color.y, color.z, 1f);
           break;
 
         case TYPE__BIG_SPARKS:
-          Effect.transform.position = new Vector3(position.x, position.y, -60f);
-          Effect.transform.rotation = Quaternion.Euler(new Vector3(0f, 0f, Random.Range(0, 360)));
-          Effect.transform.renderer.material.color = new Color(color.x, color.y, color.z, 1f);
+          effect.transform.position = new Vector3(position.x, position.y, -60f);
+          effect.transform.rotation = Quaternion.Euler(new Vector3(0f, 0f, Random.Range(0, 360)));
+          effect.transform.renderer.material.color = new Color(color.x, color.y, color.z, 1f);
           break;
 
         case TYPE__SHARD:
-          Effect.transform.position = new Vector3(position.x, position.y, -60f);
-          Effect.transform.rotation = Quaternion.Euler(new Vector3(0f, 0f, Random.Range(0, 360)));
+          effect.transform.position = new Vector3(position.x, position.y, -60f);
+          effect.transform.rotation = Quaternion.Euler(new Vector3(0f, 0f, Random.Range(0, 360)));
           break;
 
         default:
-          Effect.transform.position = new Vector3(position.x, position.y, -60f);
+          effect.transform.position = new Vector3(position.x, position.y, -60f);
           break;
 
       }

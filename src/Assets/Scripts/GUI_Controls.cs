@@ -190,16 +190,16 @@ public class GUI_Controls : MonoBehaviour {
 		}
 
 		if(touch_phase != TouchPhase.Began || CGlobal.Pc_Build()) {
-			bool OK_ = false;
+			bool same_button = false;
 			if(button.transform.FindChild("Number_of_Level") != null) {
 				if(CGlobal.Pressed_Button == button.transform.FindChild("Number_of_Level").GetComponent<GUI_Size>().Type)
-					OK_ = true;
+					same_button = true;
  			}
 			else
 			if(CGlobal.Pressed_Button == button.GetComponent<GUI_Size>().Type)
-				OK_ = true;
+				same_button = true;
 			
-			if(OK_ || CGlobal.Pc_Build()) {
+			if(same_button || CGlobal.Pc_Build()) {
 				if(CGlobal.Pressed_Button != "level")
 					button.guiTexture.color = color;
 				else
@@ -344,47 +344,47 @@ public class GUI_Controls : MonoBehaviour {
 			if(CGlobal.Touch_GUI_Buttons.HitTest(click_position).transform.tag == "button") {
 				string Type	= CGlobal.Touch_GUI_Buttons.HitTest(click_position).transform.GetComponent<GUI_Size>().Type;
 				
-				bool OK_	= false;
-				bool BAD_	= false;
+				bool allowed	= false;
+				bool locked	= false;
 
 				if(Type == "level") {
 					if(Save.Level_icon[Save.Current_world-1,System.Convert.ToInt32(CGlobal.Touch_GUI_Buttons.HitTest(click_position).transform.root.FindChild("Number_of_Level").guiText.text) - 1] != 0)
-						OK_ = true;
+						allowed = true;
 					else
-						BAD_ = true;
+						locked = true;
 				}
 				else
 				if(Type == "world") {
 					if(CGlobal.Pc_Build() || (Sound__scrolling_worlds_now && !CGlobal.Pc_Build())) {
 						if(CGlobal.Touch_GUI_Buttons.HitTest(click_position).transform.GetComponent<GUI_Size>().Subtype_int != 0) {
 							if(Save.World_locked[CGlobal.Touch_GUI_Buttons.HitTest(click_position).transform.GetComponent<GUI_Size>().Subtype_int-1] != 0)
-								OK_ = true;
+								allowed = true;
 							else
-								BAD_ = true;
+								locked = true;
 						}
 						else
 						if(CGlobal.Treasury >= CGlobal.BONUS_LEVEL_TREASURES_REQUIRED[0])
-							OK_ = true;
+							allowed = true;
 						else
-							BAD_ = true;
+							locked = true;
 					}
 				}
 				else
 				if(Type == "bonus_level") {
 					if(CGlobal.Pc_Build() || (Sound__scrolling_worlds_now && !CGlobal.Pc_Build())) {
 						if(CGlobal.Treasury >= CGlobal.BONUS_LEVEL_TREASURES_REQUIRED[CGlobal.Touch_GUI_Buttons.HitTest(click_position).transform.GetComponent<GUI_Size>().Subtype_int])
-							OK_ = true;
+							allowed = true;
 						else
-							BAD_ = true;
+							locked = true;
 					}
 				}
 				else
-					OK_ = true;
+					allowed = true;
 
-				if(OK_)
+				if(allowed)
 					Sound.Play_GUI_Sound(1);
 				else
-				if(BAD_)
+				if(locked)
 					Sound.Play_GUI_Sound(3);
 
 				if((Type == CGlobal.Pressed_Button || !tap)) {

@@ -189,16 +189,16 @@ public class Game_Controls : MonoBehaviour {
 									Magic_Swipe_Reset();
 				    				//Запускаем сдвинутый зум:
 					    			CGlobal.Zooming_touch_2 = Input.touches[currentTouch].fingerId;
-									int rev2 = 0;
+									int zooming_touch_1_index = 0;
 									for (int j=0;j<Input.touches.Length;j++) {
 										if (Input.touches[j].fingerId==CGlobal.Zooming_touch_1) {
-											rev2 = j;
+											zooming_touch_1_index = j;
 											break;
 										}
 									}
-									CGlobal.Zooming_distance = Vector2.Distance(Input.touches[currentTouch].position,Input.touches[rev2].position);
+									CGlobal.Zooming_distance = Vector2.Distance(Input.touches[currentTouch].position,Input.touches[zooming_touch_1_index].position);
 									//Заранее запоминаем сдвиг:
-									CGlobal.raycast2d = Physics2D.Raycast(new Vector2(Camera.main.ScreenToWorldPoint(Input.touches[rev2].position).x,Camera.main.ScreenToWorldPoint(Input.touches[rev2].position).y),Vector2.zero,300f,(1<<9),-Mathf.Infinity,Mathf.Infinity);
+									CGlobal.raycast2d = Physics2D.Raycast(new Vector2(Camera.main.ScreenToWorldPoint(Input.touches[zooming_touch_1_index].position).x,Camera.main.ScreenToWorldPoint(Input.touches[zooming_touch_1_index].position).y),Vector2.zero,300f,(1<<9),-Mathf.Infinity,Mathf.Infinity);
 									Scrolling_Start(CGlobal.raycast2d);
 								}
 							}
@@ -297,16 +297,16 @@ public class Game_Controls : MonoBehaviour {
 								Magic_Swipe_Reset();
 				    			//Запускаем сдвинутый зум:
 				    			CGlobal.Zooming_touch_2 = Input.touches[currentTouch].fingerId;
-								int rev = 0;
+								int zooming_touch_1_index = 0;
 								for (int i=0;i<Input.touches.Length;i++) {
 									if (Input.touches[i].fingerId==CGlobal.Zooming_touch_1) {
-										rev = i;
+										zooming_touch_1_index = i;
 										break;
 									}
 								}
-								CGlobal.Zooming_distance = Vector2.Distance(Input.touches[currentTouch].position,Input.touches[rev].position);
+								CGlobal.Zooming_distance = Vector2.Distance(Input.touches[currentTouch].position,Input.touches[zooming_touch_1_index].position);
 								//Заранее запоминаем сдвиг:
-								CGlobal.raycast2d = Physics2D.Raycast(new Vector2(Camera.main.ScreenToWorldPoint(Input.touches[rev].position).x,Camera.main.ScreenToWorldPoint(Input.touches[rev].position).y),Vector2.zero,300f,(1<<9),-Mathf.Infinity,Mathf.Infinity);
+								CGlobal.raycast2d = Physics2D.Raycast(new Vector2(Camera.main.ScreenToWorldPoint(Input.touches[zooming_touch_1_index].position).x,Camera.main.ScreenToWorldPoint(Input.touches[zooming_touch_1_index].position).y),Vector2.zero,300f,(1<<9),-Mathf.Infinity,Mathf.Infinity);
 								Scrolling_Start(CGlobal.raycast2d);
 			    			}
 			    		} else if (CGlobal.Zooming_now==2) {
@@ -1064,33 +1064,33 @@ public class Game_Controls : MonoBehaviour {
 
 	private static void Move_Runner(Vector2 click_position, bool tap) {
 		//Если зажат ползунок громкости, то двигаем его
-		float l,r;
+		float left,right;
 		float relative;
 		if (CGlobal.Pressed_Runner != "") {
 			switch (CGlobal.Pressed_Runner) {
 				case "sound":
 					//Определяем длину бара
-					l = Screen.width*0.5f-Screen.height*0.5f*0.45f+Screen.height*0.085f+Screen.height*0.04f;
-					r = l+Screen.height*0.2850f;
-					if (click_position.x<l) {
+					left = Screen.width*0.5f-Screen.height*0.5f*0.45f+Screen.height*0.085f+Screen.height*0.04f;
+					right = left+Screen.height*0.2850f;
+					if (click_position.x<left) {
 						relative = 0f;
-					} else if (click_position.x>r) {
+					} else if (click_position.x>right) {
 						relative = 1f;
 					} else {
-						relative = (click_position.x-l)/(r-l);
+						relative = (click_position.x-left)/(right-left);
 					}
 					Save.Sound_volume = relative;
 					break;
 				case "music":
 					//Определяем длину бара
-					l = Screen.width*0.5f-Screen.height*0.5f*0.45f+Screen.height*0.085f+Screen.height*0.04f;
-					r = l+Screen.height*0.2850f;
-					if (click_position.x<l) {
+					left = Screen.width*0.5f-Screen.height*0.5f*0.45f+Screen.height*0.085f+Screen.height*0.04f;
+					right = left+Screen.height*0.2850f;
+					if (click_position.x<left) {
 						relative = 0f;
-					} else if (click_position.x>r) {
+					} else if (click_position.x>right) {
 						relative = 1f;
 					} else {
-						relative = (click_position.x-l)/(r-l);
+						relative = (click_position.x-left)/(right-left);
 					}
 					Save.Music_volume = relative;
 					break;

@@ -506,17 +506,17 @@ public class CGlobal : MonoBehaviour
 
 			if(Application.platform == RuntimePlatform.WindowsEditor && Type_of_level == "level" && Application.loadedLevelName != "TEST")
 			{
-				string[] temp_world_and_level = Application.loadedLevelName.Split('_');
+				string[] world_and_level = Application.loadedLevelName.Split('_');
 
-				if(temp_world_and_level[0] != "bonus")
+				if(world_and_level[0] != "bonus")
 				{
-					Save.Current_world = System.Convert.ToInt32(temp_world_and_level[0]);
-					Current_level = System.Convert.ToInt32(temp_world_and_level[1]);
+					Save.Current_world = System.Convert.ToInt32(world_and_level[0]);
+					Current_level = System.Convert.ToInt32(world_and_level[1]);
 				}
 				else
 				{
 					Save.Current_world = 0;
-					Current_level = System.Convert.ToInt32(temp_world_and_level[2]) - 1;
+					Current_level = System.Convert.ToInt32(world_and_level[2]) - 1;
 				}
 
 				Debug_restart = true;
@@ -949,12 +949,12 @@ public class CGlobal : MonoBehaviour
 
 		if(Detail_catched == true)
 		{
-			float temp_sound_volume = CGlobal.MAGIC_LEVITATION_SOUND_MIN_VOLUME + Selected_detail.rigidbody2D.velocity.magnitude * CGlobal.MAGIC_LEVITATION_SOUND_VOLUME_KOEF;
-			if(temp_sound_volume > 1)
+			float levitation_volume = CGlobal.MAGIC_LEVITATION_SOUND_MIN_VOLUME + Selected_detail.rigidbody2D.velocity.magnitude * CGlobal.MAGIC_LEVITATION_SOUND_VOLUME_KOEF;
+			if(levitation_volume > 1)
 			{
-				temp_sound_volume = 1;
+				levitation_volume = 1;
 			}
-			Levitation_sound.GetComponent<AudioSource>().volume = temp_sound_volume;
+			Levitation_sound.GetComponent<AudioSource>().volume = levitation_volume;
 			Levitation_sound.transform.position = Selected_detail.transform.position;
 		}
 
@@ -1303,19 +1303,19 @@ public class CGlobal : MonoBehaviour
 	// Save current open world to show proper pages in next steps.
 	static void Save_Current_World(int num)
 	{
-		int temp_save = num;
+		int world = num;
 
-		if(temp_save < 0)
+		if(world < 0)
 		{
-			temp_save = 0;
+			world = 0;
 		}
-		else if(temp_save > NUMBER_OF_WORLDS)
+		else if(world > NUMBER_OF_WORLDS)
 		{
-			temp_save = NUMBER_OF_WORLDS;
+			world = NUMBER_OF_WORLDS;
 		}
 
-		Save.Current_world = temp_save;
-		World_select_scroll = temp_save;
+		Save.Current_world = world;
+		World_select_scroll = world;
 		Save.Write_on_Disk();
 
 		// Force resize when menu windows has been changed.
@@ -1335,19 +1335,19 @@ public class CGlobal : MonoBehaviour
 	// Save current open bonus level to show proper pages in next steps.
 	static void Save_Current_Bonus_Level(int num)
 	{
-		int temp_save = num;
+		int bonus_level = num;
 		
-		if(temp_save < 0)
+		if(bonus_level < 0)
 		{
-			temp_save = 0;
+			bonus_level = 0;
 		}
-		else if(temp_save > NUMBER_OF_BONUS_LEVELS - 1)
+		else if(bonus_level > NUMBER_OF_BONUS_LEVELS - 1)
 		{
-			temp_save = NUMBER_OF_BONUS_LEVELS - 1;
+			bonus_level = NUMBER_OF_BONUS_LEVELS - 1;
 		}
 
-		Save.Current_bonus_level = temp_save;
-		Bonus_level_select_scroll = temp_save;
+		Save.Current_bonus_level = bonus_level;
+		Bonus_level_select_scroll = bonus_level;
 		Save.Write_on_Disk();
 		
 		// Force resize when menu windows has been changed.

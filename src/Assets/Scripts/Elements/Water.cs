@@ -49,18 +49,18 @@ public class Water : MonoBehaviour
 		if (other.transform.collider2D.isTrigger == false) {
 			
 			Colliders_in_water.Add(other);
-			bool add = false;
+			bool already_added = false;
 			
 			for (int index = 0; index < Objects_in_water.Count; index ++) 
 			{
 				if (other.transform.root.gameObject == Objects_in_water[index]) 
 				{
-					add = true;
+					already_added = true;
 					break;
 				}
 			}
 			
-			if (add == false) 
+			if (already_added == false) 
 			{
 				Objects_in_water.Add(other.transform.root.gameObject);
 			}

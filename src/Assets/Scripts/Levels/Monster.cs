@@ -76,16 +76,16 @@ public class Monster : MonoBehaviour {
 			if(other.transform.root.rigidbody2D!=null)
 			{
 				Colliders_collide.Add(other);
-				bool flag=false;
+				bool already_added=false;
 				for(int i=0;i<Objects_collide.Count;i++)
 				{
 					if(other.transform.root.gameObject==Objects_collide[i])
 					{
-						flag=true;
+						already_added=true;
 						break;
 					}
 				}
-				if(!flag)
+				if(!already_added)
 				{
 					Objects_collide.Add(other.transform.root.gameObject);
 				}

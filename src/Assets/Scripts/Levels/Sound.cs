@@ -17,14 +17,14 @@ public class Sound : MonoBehaviour {
 	{
 		if(Save.Master_sound_volume*Save.Sound_volume!=0)
 		{
-			AudioClip current_audio_clips=new AudioClip();
+			AudioClip current_audio_clip=new AudioClip();
 			switch(type_of_sound)
 			{
-			case TYPE_OF_SOUND__GUI_BUTTON_CLICK	: current_audio_clips=Resources.Load("Sound/GUI/Button_Click")	as AudioClip; break;
-			case TYPE_OF_SOUND__GUI_SELECT_BUTTON	: current_audio_clips=Resources.Load("Sound/GUI/Select_Button")	as AudioClip; break;
-			case TYPE_OF_SOUND__GUI_BUTTON_LOCKED	: current_audio_clips=Resources.Load("Sound/GUI/Button_Locked")	as AudioClip; break;
+			case TYPE_OF_SOUND__GUI_BUTTON_CLICK	: current_audio_clip=Resources.Load("Sound/GUI/Button_Click")	as AudioClip; break;
+			case TYPE_OF_SOUND__GUI_SELECT_BUTTON	: current_audio_clip=Resources.Load("Sound/GUI/Select_Button")	as AudioClip; break;
+			case TYPE_OF_SOUND__GUI_BUTTON_LOCKED	: current_audio_clip=Resources.Load("Sound/GUI/Button_Locked")	as AudioClip; break;
 			}
-			CGlobal.Sound_Source.PlayOneShot(current_audio_clips,1);
+			CGlobal.Sound_Source.PlayOneShot(current_audio_clip,1);
 		}
 	}
 

@@ -12,15 +12,15 @@ public class Detail_Forcefield : MonoBehaviour
 			if (other.transform.root.GetComponent<Detail_Update>().Charge_type=="detail"||other.transform.root.GetComponent<Detail_Update>().Charge_type=="receiver")
 			{
 				Colliders_in_field.Add(other);
-				bool needed = false;
+				bool already_added = false;
 				for (int j=0;j<other.transform.root.GetComponent<Detail_Update>().Details_in_field.Count;j++)
 				{
 					if (transform.root.gameObject==other.transform.root.GetComponent<Detail_Update>().Details_in_field[j]) 
 					{
-						needed = true;break;
+						already_added = true;break;
 					}
 				}
-				if (!needed)
+				if (!already_added)
 				{
 					other.transform.root.GetComponent<Detail_Update>().Details_in_field.Add(transform.root.gameObject);
 				}

@@ -161,30 +161,30 @@ public class Activate_Trigger : MonoBehaviour {
 
 	public static void Trigger_Activation_Public(string target, float power)
 	{
-		foreach (GameObject F in CGlobal.Triggered_objects)
+		foreach (GameObject triggered in CGlobal.Triggered_objects)
 		{
-			if (F.GetComponent<On_Trigger>().Name != string.Empty && F.GetComponent<On_Trigger>().Name == target)
+			if (triggered.GetComponent<On_Trigger>().Name != string.Empty && triggered.GetComponent<On_Trigger>().Name == target)
 			{
-				F.GetComponent<On_Trigger>().Activators_now[0] = On_Trigger.ACTIVATED_MAX;
-                F.GetComponent<On_Trigger>().Power_of_activation = power;
-                F.GetComponent<On_Trigger>().Activated = On_Trigger.ACTIVATED_MAX;
+				triggered.GetComponent<On_Trigger>().Activators_now[0] = On_Trigger.ACTIVATED_MAX;
+                triggered.GetComponent<On_Trigger>().Power_of_activation = power;
+                triggered.GetComponent<On_Trigger>().Activated = On_Trigger.ACTIVATED_MAX;
             }
 		}
 	}
     public void Trigger_Activation(float power)
     {
-        foreach (GameObject F in CGlobal.Triggered_objects)
+        foreach (GameObject triggered in CGlobal.Triggered_objects)
         {
-            if (F.GetComponent<On_Trigger>().Name != string.Empty)
+            if (triggered.GetComponent<On_Trigger>().Name != string.Empty)
             {
-                string[] target_splitted = F.GetComponent<On_Trigger>().Name.Split(new char[] { ';' });
+                string[] target_splitted = triggered.GetComponent<On_Trigger>().Name.Split(new char[] { ';' });
                 for (int i = 0; i < target_splitted.Length; i++)
                 {
                     if (Target.Contains(target_splitted[i]))
                     {
-						F.GetComponent<On_Trigger>().Activators_now[i] = On_Trigger.ACTIVATED_MAX;
-                        F.GetComponent<On_Trigger>().Power_of_activation = power;
-                        F.GetComponent<On_Trigger>().Activated = On_Trigger.ACTIVATED_MAX;
+						triggered.GetComponent<On_Trigger>().Activators_now[i] = On_Trigger.ACTIVATED_MAX;
+                        triggered.GetComponent<On_Trigger>().Power_of_activation = power;
+                        triggered.GetComponent<On_Trigger>().Activated = On_Trigger.ACTIVATED_MAX;
                     }
                 }
             }

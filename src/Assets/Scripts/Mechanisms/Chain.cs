@@ -18,14 +18,14 @@ public class Chain : MonoBehaviour {
         Thread_center += transform.position;
     }
     void FixedUpdate() {
-        float angle = Vector3.Distance(transform.position, Thread_center);
-        if (angle > Thread_length)
+        float distance = Vector3.Distance(transform.position, Thread_center);
+        if (distance > Thread_length)
         {
             Vector3 position_buffer = transform.position;
-            while (angle > Thread_length)
+            while (distance > Thread_length)
             {
                 position_buffer += (Thread_center - transform.position) * STOP_KOEF;
-                angle = Vector3.Distance(position_buffer, Thread_center);
+                distance = Vector3.Distance(position_buffer, Thread_center);
             }
             transform.position = position_buffer;
             transform.rigidbody2D.velocity = transform.rigidbody2D.velocity + transform.rigidbody2D.velocity.magnitude * ((Vector2)(Thread_center - position_buffer).normalized) * Time.deltaTime * 10.0f;
