@@ -145,8 +145,8 @@ public class Detail_Update: MonoBehaviour{
 			gameObject.rigidbody2D.mass = gameObject.rigidbody2D.mass*Get_Material_Weight(transform.FindChild("Model").collider2D.sharedMaterial);
 		}
 
-		Charge_potential = (int)CHARGER_POTENTIAL-1;
-		Last_charge_potential = (int)CHARGER_POTENTIAL-1;
+		Charge_potential = CHARGER_POTENTIAL-1;
+		Last_charge_potential = CHARGER_POTENTIAL-1;
 		Stuck_waiting_mode = 0.0f;
 	}
 
@@ -293,16 +293,16 @@ public class Detail_Update: MonoBehaviour{
 			//Вычисление потенциала
 			Last_charge_potential = Charge_potential;
 
-			int new_charge_potential = (int)ZERO_CHARGE_POTENTIAL;
+			int new_charge_potential = ZERO_CHARGE_POTENTIAL;
 
 			if(transform.GetComponent<Detail_Update>().Charge_type == CHARGE_TYPE_CHARGER){
-				new_charge_potential = (int)CHARGER_POTENTIAL;
+				new_charge_potential = CHARGER_POTENTIAL;
 			}else if(Details_in_field.Count > 0){
 					foreach(GameObject detail in Details_in_field){
-						if(detail.GetComponent<Detail_Update>().Charge_potential != (int)ZERO_CHARGE_POTENTIAL &&
+						if(detail.GetComponent<Detail_Update>().Charge_potential != ZERO_CHARGE_POTENTIAL &&
 					   detail.GetComponent<Detail_Update>().Charge_potential < new_charge_potential){
 							if(detail.GetComponent<Detail_Update>().Lighted > 0.015f ||
-							   detail.GetComponent<Detail_Update>().Charge_potential == (int)CHARGER_POTENTIAL){
+							   detail.GetComponent<Detail_Update>().Charge_potential == CHARGER_POTENTIAL){
 								new_charge_potential = detail.GetComponent<Detail_Update>().Charge_potential+1;
 					}
 				}
@@ -314,7 +314,7 @@ public class Detail_Update: MonoBehaviour{
 				Charge_potential = new_charge_potential;
 			}
 			if(transform.GetComponent<Detail_Update>().Charge_type == CHARGE_TYPE_DETAIL || transform.GetComponent<Detail_Update>().Charge_type == CHARGE_TYPE_RECEIVER){
-				if(Charge_potential != (int)ZERO_CHARGE_POTENTIAL){
+				if(Charge_potential != ZERO_CHARGE_POTENTIAL){
 					Last_frame_ligthed = true;
 					if(Lighted == 0)Sound_Effect.Create_Sound3D(transform.position, "energy_charge", 1.0f, 1.0f);
 					if(Lighted < LIGHTED_SHIFT){
@@ -426,7 +426,7 @@ public class Detail_Update: MonoBehaviour{
 				Reset_Potential(detail);
 			}
 		}
-		obj.GetComponent<Detail_Update>().Charge_potential = (int)ZERO_CHARGE_POTENTIAL;
+		obj.GetComponent<Detail_Update>().Charge_potential = ZERO_CHARGE_POTENTIAL;
 	}
 
 	
@@ -530,7 +530,7 @@ public class Detail_Update: MonoBehaviour{
 	public void Destroy_Detail(int death_type){
 		if(Is_flying_skull){
 			Effect.Create_Effects(gameObject.transform.position, "big_sparks", new Vector3(MAX_DARKER_TRANSPARENSY, MAX_DARKER_TRANSPARENSY, MAX_DARKER_TRANSPARENSY), 5);
-			Effect.Create_Effects(gameObject.transform.position, "sparks", new Vector3(MAX_DARKER_TRANSPARENSY, MAX_DARKER_TRANSPARENSY, MAX_DARKER_TRANSPARENSY), (int)ANGRYBIRD_MAX_NUMBER_KILLED);
+			Effect.Create_Effects(gameObject.transform.position, "sparks", new Vector3(MAX_DARKER_TRANSPARENSY, MAX_DARKER_TRANSPARENSY, MAX_DARKER_TRANSPARENSY), ANGRYBIRD_MAX_NUMBER_KILLED);
 			
 			int shards = Random.Range(5, 8);
 			for(int i = 0; i < shards; ++i){
@@ -558,11 +558,11 @@ public class Detail_Update: MonoBehaviour{
 		
 		int shards_count = 0;
 		if(death_type == DESTROY_DEATH_TYPE__COLLECTED){
-			shards_count = Random.Range((int)SHARD_MIN_NUMBER_COLLECTED, (int)SHARD_MAX_NUMBER_COLLECTED+1);
+			shards_count = Random.Range(SHARD_MIN_NUMBER_COLLECTED, SHARD_MAX_NUMBER_COLLECTED+1);
 		}else if(death_type == DESTROY_DEATH_TYPE__KILLED){
-			shards_count = Random.Range((int)SHARD_MIN_NUMBER_KILLED, (int)SHARD_MAX_NUMBER_KILLED+1);
+			shards_count = Random.Range(SHARD_MIN_NUMBER_KILLED, SHARD_MAX_NUMBER_KILLED+1);
 		}else if(death_type == DESTROY_DEATH_TYPE__ANGRYBIRD){
-			shards_count = Random.Range((int)(ANGRYBIRD_MIN_NUMBER_KILLED), (int)(ANGRYBIRD_MAX_NUMBER_KILLED)+1);
+			shards_count = Random.Range(ANGRYBIRD_MIN_NUMBER_KILLED, ANGRYBIRD_MAX_NUMBER_KILLED+1);
 		}
 		for(int i = 0; i < shards_count; ++i){
 			GameObject shard = Instantiate(Resources.Load("Objects/Treasures/Shards/Crystal_Shard_Blue_" + Random.Range(1, RANDOM_SHARD_NUMBER+1))) as GameObject;

@@ -248,11 +248,8 @@ public class GUI_Size : MonoBehaviour
 				}
 				else if(Type == "world" || Type == "bonus_level")
 				{
-					float scroll = 0f;
-					float button_size = 0f;
-
-					scroll = Subtype_int;
-					button_size = BUTTON_WORLD_WIDTH;
+					float scroll = Subtype_int;
+					float button_size = BUTTON_WORLD_WIDTH;
 
 					float offset = 0f;
 
@@ -320,8 +317,7 @@ public class GUI_Size : MonoBehaviour
 				else if(Type == "game_name")
 				{
 					gameObject.GetComponent<Game_Name>().Change_Locale();
-					float GUI_Height = Screen.height;
-					guiTexture.pixelInset = new Rect(Screen.width / 2f - GUI_Height / 2f * GAME_NAME_WIDTH, Screen.height - GUI_Height * GAME_NAME_HEIGHT - GUI_Height * GAME_NAME_INTERVAL, GUI_Height * GAME_NAME_WIDTH, GUI_Height * GAME_NAME_HEIGHT);
+					guiTexture.pixelInset = new Rect(Screen.width / 2f - Screen.height / 2f * GAME_NAME_WIDTH, Screen.height - Screen.height * GAME_NAME_HEIGHT - Screen.height * GAME_NAME_INTERVAL, Screen.height * GAME_NAME_WIDTH, Screen.height * GAME_NAME_HEIGHT);
 				}
 				else if(Type =="unlocked_level_glow")
 				{

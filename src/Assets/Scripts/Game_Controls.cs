@@ -162,11 +162,10 @@ public class Game_Controls : MonoBehaviour {
 						);
 						//Вычисляем расстояние сдвига
 						float click_size = (0.25f*Camera.main.orthographicSize);
-						Vector2 buff = new Vector2(
+						Vector2 shift_from_finger_levitation = new Vector2(
 							Mathf.Cos(Save.Shift_pivot_angle)*CGlobal.Shift_pivot_radius*click_size,
 							Mathf.Sin(Save.Shift_pivot_angle)*CGlobal.Shift_pivot_radius*click_size
 						);
-						Vector2 shift_from_finger_levitation = buff;
 			    		//Если это захватившее палец, то тащим за захватываемый для перемещения объект
 						if (Input.touches[currentTouch].fingerId==CGlobal.Catched_finger_id) {
 							//Движение тащим объект соответственно захватываемому пальцем узлу:
@@ -990,11 +989,10 @@ public class Game_Controls : MonoBehaviour {
 			);
 			//Х и Y смешения для сдвига захвата
 			float click_size = (0.25f*Camera.main.orthographicSize);
-			Vector2 buff = new Vector2(
+			Vector2 shift_from_finger_levitation = new Vector2(
 				Mathf.Cos(Save.Shift_pivot_angle)*CGlobal.Shift_pivot_radius*click_size,
 				Mathf.Sin(Save.Shift_pivot_angle)*CGlobal.Shift_pivot_radius*click_size
 			);
-			Vector2 shift_from_finger_levitation = buff;
 			if (CGlobal.Pc_Build()) {
 				shift_from_finger_levitation = new Vector2(0,0);
 			}
@@ -1039,11 +1037,10 @@ public class Game_Controls : MonoBehaviour {
 			//Выбор координат, которые фиксированы по отношению к захвату:
 			//Х и Y смешения для сдвига захвата
 			float click_size = (0.25f*Camera.main.orthographicSize);
-			Vector2 buff = new Vector2(
+			Vector2 shift_from_finger_levitation = new Vector2(
 				Mathf.Cos(Save.Shift_pivot_angle)*CGlobal.Shift_pivot_radius*click_size,
 				Mathf.Sin(Save.Shift_pivot_angle)*CGlobal.Shift_pivot_radius*click_size
 			);
-			Vector2 shift_from_finger_levitation = buff;
 			if (CGlobal.Pc_Build()) {
 				shift_from_finger_levitation = new Vector2(0,0);
 			}

@@ -51,7 +51,7 @@ public class Portal : MonoBehaviour {
 		for(int i = 0; i < CGlobal.Treasure_win_min;i++){
 			GameObject newCrystal = Instantiate(Resources.Load("Objects/Machines/Parts/Portal_Crystal")) as GameObject;
 			newCrystal.transform.parent = transform.FindChild("Crystals");
-			float ang =  Mathf.PI/2 - i * Mathf.PI * 2 / (float) CGlobal.Treasure_win_min;
+			float ang =  Mathf.PI/2 - i * Mathf.PI * 2 / CGlobal.Treasure_win_min;
 			Vector2 pos = 1.2f * new Vector2(Mathf.Cos(ang),Mathf.Sin(ang));
 			newCrystal.transform.localPosition = new Vector3(pos.x,pos.y,newCrystal.transform.localPosition.z);
 			if (CGlobal.Treasure_win_min > PORTAL_MIN_NUMBER_TO_SCALE) {

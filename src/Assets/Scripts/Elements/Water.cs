@@ -75,7 +75,7 @@ public class Water : MonoBehaviour
 			//An object with several colliders stays in the water while any of them is inside
 			Transform root = other.transform.root;
 			if (!Colliders_in_water.Exists(c => c != null && c.transform.root == root))
-				Objects_in_water.Remove(other.transform.root.gameObject as GameObject);
+				Objects_in_water.Remove(other.transform.root.gameObject);
 			
 		}
 	}

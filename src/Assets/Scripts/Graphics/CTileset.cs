@@ -11,9 +11,8 @@ tile_position=0;
 }
 int x = tile_position%tileset_size[0];
 int y = tile_position/tileset_size[0];
-float x_coord = (float)x/(float)tileset_size[0];
-float y_coord = (float)y/(float)tileset_size[1];
-Vector2 result = new Vector2(x_coord,y_coord);
-return result;
+float x_coord = (float)x/tileset_size[0];
+float y_coord = (float)y/tileset_size[1];
+return new Vector2(x_coord,y_coord);
 }
 }

@@ -16,7 +16,7 @@ public class Spider : MonoBehaviour {
 	void FixedUpdate () {
 		float dist=Vector3.Distance(transform.FindChild("Model").position,Thread_center);
 		
-		Rigidbody2D rbody=(Rigidbody2D)transform.FindChild("Model").GetComponent(typeof(Rigidbody2D));
+		Rigidbody2D rbody=transform.FindChild("Model").GetComponent<Rigidbody2D>();
 		if(dist>Thread_length)
 		{		
 			rbody.AddForce((Thread_center-transform.FindChild("Model").position)*FORCE_KOEF/Thread_length*CGlobal.Time_Const());	

@@ -23,7 +23,7 @@ void Rotate_Rope()
 float angle;
 Vector3 new_position;
 float length;
-angle = Mathf.Atan2(CGlobal.Selected_detail.transform.position.y-0,CGlobal.Selected_detail.transform.position.x);
+angle = Mathf.Atan2(CGlobal.Selected_detail.transform.position.y,CGlobal.Selected_detail.transform.position.x);
 new_position = CGlobal.Selected_detail.transform.position + new Vector3 (Mathf.Cos(angle) * ROPE_EXTRA_LENGHT, Mathf.Sin(angle) * ROPE_EXTRA_LENGHT,0 );
 length =  Vector2.Distance(Thread_center,new_position);
 if (!Circle)

@@ -69,11 +69,9 @@ mass2/=0.5f;
 if ((mass<=mass2)&&relative_velocity>=SOUND_MIN_VELOCITY&&transform.root.GetComponent<Detail_Update>().Disappearing<=0) 
 {
 float sound_volume = 0.0025f + ((relative_velocity-SOUND_MIN_VELOCITY)/(SOUND_MAX_VELOCITY-SOUND_MIN_VELOCITY)*(1-0.0025f));
-float sound_vol_1 = sound_volume;
-float sound_pitch_1 = Sound.Mass_to_Pitch(mass);
 
 Mute_time = MAX_MUTE_TIME;
-Sound_Effect.Create_Sound3D(col.contacts[0].point, Get_Material_HitSound(transform.collider2D.sharedMaterial), sound_vol_1, sound_pitch_1);
+Sound_Effect.Create_Sound3D(col.contacts[0].point, Get_Material_HitSound(transform.collider2D.sharedMaterial), sound_volume, Sound.Mass_to_Pitch(mass));
 }
 }
 }

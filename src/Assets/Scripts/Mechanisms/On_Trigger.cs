@@ -440,14 +440,11 @@ public class On_Trigger : MonoBehaviour
             {
                 if (All_Activators_Alive())
                 {
-                    if (All_Activators_Alive())
+                    if (transform.FindChild("Sound").GetComponent<AudioSource>().enabled == false)
                     {
-                        if (transform.FindChild("Sound").GetComponent<AudioSource>().enabled == false)
-                        {
-                            transform.FindChild("Sound").GetComponent<AudioSource>().enabled = true;
-                        }
-                        transform.FindChild("Sound").GetComponent<AudioSource>().volume = Power_of_activation;
+                        transform.FindChild("Sound").GetComponent<AudioSource>().enabled = true;
                     }
+                    transform.FindChild("Sound").GetComponent<AudioSource>().volume = Power_of_activation;
                 }
                 else
                 {
