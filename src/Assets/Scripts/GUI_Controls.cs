@@ -83,26 +83,26 @@ public class GUI_Controls : MonoBehaviour {
 
 	public static void Menu_Scrolling() {
 		if(CGlobal.Type_of_level == "start_menu") {
-			if(CGlobal.Menu_type == 1 || CGlobal.Menu_type == 3) {
+			if(CGlobal.Menu_type == CGlobal.MENU_TYPE__SELECT_WORLD || CGlobal.Menu_type == CGlobal.MENU_TYPE__SELECT_BONUS_LEVEL) {
 			 if(CGlobal.Scrolling_now) {
 					if(CGlobal.Pc_Build()) {
 						if(new Vector2(Input.mousePosition.x,Input.mousePosition.y) != CGlobal.Zooming_touch_1_last_pos) {
-							if(CGlobal.Menu_type == 1) {
-								CGlobal.World_select_scroll 	= CGlobal.World_select_start_scroll - (Input.mousePosition.x - CGlobal.Zooming_touch_1_pos.x)/Screen.height/0.4f;
-								CGlobal.Check_Float_Range(ref CGlobal.World_select_scroll,	0,	3);
+							if(CGlobal.Menu_type == CGlobal.MENU_TYPE__SELECT_WORLD) {
+								CGlobal.World_select_scroll 	= CGlobal.World_select_start_scroll - (Input.mousePosition.x - CGlobal.Zooming_touch_1_pos.x)/Screen.height/GUI_Size.BUTTON_WORLD_INTERVAL;
+								CGlobal.Check_Float_Range(ref CGlobal.World_select_scroll,	0,	CGlobal.NUMBER_OF_WORLDS);
 							}
 							else
-							if(CGlobal.Menu_type == 3) {
-								CGlobal.Bonus_level_select_scroll 	= CGlobal.Bonus_level_select_start_scroll - (Input.mousePosition.x - CGlobal.Zooming_touch_1_pos.x)/Screen.height/0.4f;
-								CGlobal.Check_Float_Range(ref CGlobal.Bonus_level_select_scroll,	0,	2);
+							if(CGlobal.Menu_type == CGlobal.MENU_TYPE__SELECT_BONUS_LEVEL) {
+								CGlobal.Bonus_level_select_scroll 	= CGlobal.Bonus_level_select_start_scroll - (Input.mousePosition.x - CGlobal.Zooming_touch_1_pos.x)/Screen.height/GUI_Size.BUTTON_WORLD_INTERVAL;
+								CGlobal.Check_Float_Range(ref CGlobal.Bonus_level_select_scroll,	0,	CGlobal.NUMBER_OF_BONUS_LEVELS-1);
 							}
 							
-							if(Mathf.Abs((Input.mousePosition.x - CGlobal.Zooming_touch_1_pos.x)/Screen.height/0.4f)>=0.05f) {
+							if(Mathf.Abs((Input.mousePosition.x - CGlobal.Zooming_touch_1_pos.x)/Screen.height/GUI_Size.BUTTON_WORLD_INTERVAL)>=CGlobal.WORLD_SELECT_SCROLL_ALLOWED) {
 								CGlobal.Pressed_Button		= string.Empty;
 								Sound__scrolling_worlds_now	= false;
 							}
 							
-							CGlobal.Change_GUI				= 0.5f;
+							CGlobal.Change_GUI				= CGlobal.CHANGE_GUI_MAX;
 						}
 						CGlobal.Zooming_touch_1_last_pos 	= new Vector2(Input.mousePosition.x,Input.mousePosition.y);
 					}
@@ -111,69 +111,69 @@ public class GUI_Controls : MonoBehaviour {
 						for(int i=0;i<Input.touches.Length;i++)
 							if(Input.touches[i].fingerId == CGlobal.Zooming_touch_1) {
 								if(Input.touches[i].position != CGlobal.Zooming_touch_1_last_pos) {
-									if(CGlobal.Menu_type == 1) {
-										CGlobal.World_select_scroll 	= CGlobal.World_select_start_scroll - (Input.touches[i].position.x - CGlobal.Zooming_touch_1_pos.x)/Screen.height/0.4f;
-										CGlobal.Check_Float_Range(ref CGlobal.World_select_scroll,	0,	3);
+									if(CGlobal.Menu_type == CGlobal.MENU_TYPE__SELECT_WORLD) {
+										CGlobal.World_select_scroll 	= CGlobal.World_select_start_scroll - (Input.touches[i].position.x - CGlobal.Zooming_touch_1_pos.x)/Screen.height/GUI_Size.BUTTON_WORLD_INTERVAL;
+										CGlobal.Check_Float_Range(ref CGlobal.World_select_scroll,	0,	CGlobal.NUMBER_OF_WORLDS);
 									}
 									else
-									if(CGlobal.Menu_type == 3) {
-										CGlobal.Bonus_level_select_scroll 	= CGlobal.Bonus_level_select_start_scroll - (Input.touches[i].position.x - CGlobal.Zooming_touch_1_pos.x)/Screen.height/0.4f;
-										CGlobal.Check_Float_Range(ref CGlobal.Bonus_level_select_scroll,	0,	2);
+									if(CGlobal.Menu_type == CGlobal.MENU_TYPE__SELECT_BONUS_LEVEL) {
+										CGlobal.Bonus_level_select_scroll 	= CGlobal.Bonus_level_select_start_scroll - (Input.touches[i].position.x - CGlobal.Zooming_touch_1_pos.x)/Screen.height/GUI_Size.BUTTON_WORLD_INTERVAL;
+										CGlobal.Check_Float_Range(ref CGlobal.Bonus_level_select_scroll,	0,	CGlobal.NUMBER_OF_BONUS_LEVELS-1);
 									}
 									
-									if(Mathf.Abs((Input.touches[i].position.x - CGlobal.Zooming_touch_1_pos.x)/Screen.height/0.4f)>=0.05f) {
+									if(Mathf.Abs((Input.touches[i].position.x - CGlobal.Zooming_touch_1_pos.x)/Screen.height/GUI_Size.BUTTON_WORLD_INTERVAL)>=CGlobal.WORLD_SELECT_SCROLL_ALLOWED) {
 										CGlobal.Pressed_Button		= string.Empty;
 										Sound__scrolling_worlds_now	= false;
 									}
 									
-									CGlobal.Change_GUI				= 0.5f;
+									CGlobal.Change_GUI				= CGlobal.CHANGE_GUI_MAX;
 								}
 								CGlobal.Zooming_touch_1_last_pos 	= Input.touches[i].position;
 								break;
 							}
 				}
 				else {
-					if(CGlobal.Menu_type == 1) {
+					if(CGlobal.Menu_type == CGlobal.MENU_TYPE__SELECT_WORLD) {
 						if((CGlobal.World_select_scroll+10)%Mathf.Floor(CGlobal.World_select_scroll+10) >= 0.5f) {
-							CGlobal.World_select_scroll		        += 4.5f * CGlobal.Time_Const();
+							CGlobal.World_select_scroll		        += CGlobal.WORLD_SELECT_AUTOSCROLL_SPEED * CGlobal.Time_Const();
 							if((CGlobal.World_select_scroll+10)%Mathf.Floor(CGlobal.World_select_scroll+10) < 0.5f)
 								CGlobal.World_select_scroll 		= Mathf.Floor(CGlobal.World_select_scroll);
 							
-							CGlobal.Check_Float_Range(ref CGlobal.World_select_scroll,	0,	3);
+							CGlobal.Check_Float_Range(ref CGlobal.World_select_scroll,	0,	CGlobal.NUMBER_OF_WORLDS);
 							
-							CGlobal.Change_GUI						= 0.5f;
+							CGlobal.Change_GUI						= CGlobal.CHANGE_GUI_MAX;
 						}
 						else
 						if((CGlobal.World_select_scroll+10)%Mathf.Floor(CGlobal.World_select_scroll+10) > 0) {
-							CGlobal.World_select_scroll		        -= 4.5f * CGlobal.Time_Const();
+							CGlobal.World_select_scroll		        -= CGlobal.WORLD_SELECT_AUTOSCROLL_SPEED * CGlobal.Time_Const();
 							if((CGlobal.World_select_scroll+10)%Mathf.Floor(CGlobal.World_select_scroll+10) >= 0.5f)
 								CGlobal.World_select_scroll 		= Mathf.Ceil(CGlobal.World_select_scroll);
 							
-							CGlobal.Check_Float_Range(ref CGlobal.World_select_scroll,	0,	3);
+							CGlobal.Check_Float_Range(ref CGlobal.World_select_scroll,	0,	CGlobal.NUMBER_OF_WORLDS);
 							
-							CGlobal.Change_GUI						= 0.5f;
+							CGlobal.Change_GUI						= CGlobal.CHANGE_GUI_MAX;
 						}
 					}
 					else
-					if(CGlobal.Menu_type == 3) {
+					if(CGlobal.Menu_type == CGlobal.MENU_TYPE__SELECT_BONUS_LEVEL) {
 						if((CGlobal.Bonus_level_select_scroll+10)%Mathf.Floor(CGlobal.Bonus_level_select_scroll+10) >= 0.5f) {
-							CGlobal.Bonus_level_select_scroll	    += 4.5f * CGlobal.Time_Const();
+							CGlobal.Bonus_level_select_scroll	    += CGlobal.WORLD_SELECT_AUTOSCROLL_SPEED * CGlobal.Time_Const();
 							if((CGlobal.Bonus_level_select_scroll+10)%Mathf.Floor(CGlobal.Bonus_level_select_scroll+10) < 0.5f)
 								CGlobal.Bonus_level_select_scroll 	= Mathf.Floor(CGlobal.Bonus_level_select_scroll);
 							
-							CGlobal.Check_Float_Range(ref CGlobal.Bonus_level_select_scroll,	0,	2);
+							CGlobal.Check_Float_Range(ref CGlobal.Bonus_level_select_scroll,	0,	CGlobal.NUMBER_OF_BONUS_LEVELS-1);
 							
-							CGlobal.Change_GUI						= 0.5f;
+							CGlobal.Change_GUI						= CGlobal.CHANGE_GUI_MAX;
 						}
 						else
 						if((CGlobal.Bonus_level_select_scroll+10)%Mathf.Floor(CGlobal.Bonus_level_select_scroll+10) > 0) {
-							CGlobal.Bonus_level_select_scroll	    -= 4.5f * CGlobal.Time_Const();
+							CGlobal.Bonus_level_select_scroll	    -= CGlobal.WORLD_SELECT_AUTOSCROLL_SPEED * CGlobal.Time_Const();
 							if((CGlobal.Bonus_level_select_scroll+10)%Mathf.Floor(CGlobal.Bonus_level_select_scroll+10) >= 0.5f)
 								CGlobal.Bonus_level_select_scroll 	= Mathf.Ceil(CGlobal.Bonus_level_select_scroll);
 							
-							CGlobal.Check_Float_Range(ref CGlobal.Bonus_level_select_scroll,	0,	2);
+							CGlobal.Check_Float_Range(ref CGlobal.Bonus_level_select_scroll,	0,	CGlobal.NUMBER_OF_BONUS_LEVELS-1);
 							
-							CGlobal.Change_GUI						= 0.5f;
+							CGlobal.Change_GUI						= CGlobal.CHANGE_GUI_MAX;
 						}
 					}
 				}
@@ -220,14 +220,14 @@ public class GUI_Controls : MonoBehaviour {
 				if(CGlobal.Pressed_Button != Type && Type != "pause") {
 					if(Type == "level") {
 						Sound__level_num = System.Convert.ToInt32(CGlobal.Touch_GUI_Buttons.HitTest(click_position).transform.root.FindChild("Number_of_Level").guiText.text);
-						if(Save.Level_icon[Save.Current_world-1,Sound__level_num-1] != 0)
+						if(Save.Level_icon[Save.Current_world-1,Sound__level_num-1] != Save.ICON_LOCKED)
 							New = true;
 					}
 					else
 					if(Type == "world") {
 						Sound__world_num = CGlobal.Touch_GUI_Buttons.HitTest(click_position).transform.GetComponent<GUI_Size>().Subtype_int;
 						if(CGlobal.Touch_GUI_Buttons.HitTest(click_position).transform.GetComponent<GUI_Size>().Subtype_int != 0) {
-							if(Save.World_locked[Sound__world_num-1] != 0)
+							if(Save.World_locked[Sound__world_num-1] != Save.WORLD_LOCKED)
 								New = true;
 						}
 						else
@@ -248,7 +248,7 @@ public class GUI_Controls : MonoBehaviour {
 				if(Type == "pause") {
 					if(!CGlobal.Pc_Build())
 						if(touch_phase == TouchPhase.Began)
-							Sound.Play_GUI_Sound(1);
+							Sound.Play_GUI_Sound(Sound.TYPE_OF_SOUND__GUI_BUTTON_CLICK);
 				}
 				else
 				if(Type == "level") {
@@ -266,7 +266,7 @@ public class GUI_Controls : MonoBehaviour {
 				}
 
 				if(New && CGlobal.Pc_Build())
-					Sound.Play_GUI_Sound(2);
+					Sound.Play_GUI_Sound(Sound.TYPE_OF_SOUND__GUI_SELECT_BUTTON);
 
 				if(Type == "pause") {
 					if(!CGlobal.Pc_Build()) {
@@ -276,7 +276,7 @@ public class GUI_Controls : MonoBehaviour {
 				}
 				else
 				if(Type == "level") {
-					if(Save.Level_icon[Save.Current_world-1,System.Convert.ToInt32(CGlobal.Touch_GUI_Buttons.HitTest(click_position).transform.root.FindChild("Number_of_Level").guiText.text) - 1] != 0)
+					if(Save.Level_icon[Save.Current_world-1,System.Convert.ToInt32(CGlobal.Touch_GUI_Buttons.HitTest(click_position).transform.root.FindChild("Number_of_Level").guiText.text) - 1] != Save.ICON_LOCKED)
 						Set_Button_Pressed(touch_phase,CGlobal.GUI_Levels[Save.Current_world-1,System.Convert.ToInt32(CGlobal.Touch_GUI_Buttons.HitTest(click_position).transform.root.FindChild("Number_of_Level").guiText.text)-1], BUTTON_LEVEL_COLOR_PRESSED);
 				}
 				else
@@ -313,7 +313,7 @@ public class GUI_Controls : MonoBehaviour {
 							Set_Button_Pressed(touch_phase,CGlobal.GUI_Worlds[0],BUTTON_WORLD_COLOR_PRESSED);
 					}
 					else
-					if(Save.World_locked[CGlobal.Touch_GUI_Buttons.HitTest(click_position).transform.GetComponent<GUI_Size>().Subtype_int-1] != 0)
+					if(Save.World_locked[CGlobal.Touch_GUI_Buttons.HitTest(click_position).transform.GetComponent<GUI_Size>().Subtype_int-1] != Save.WORLD_LOCKED)
 						Set_Button_Pressed(touch_phase,CGlobal.GUI_Worlds[CGlobal.Touch_GUI_Buttons.HitTest(click_position).transform.GetComponent<GUI_Size>().Subtype_int],BUTTON_BONUS_LEVEL_COLOR_PRESSED);
 				}
 				else
@@ -348,7 +348,7 @@ public class GUI_Controls : MonoBehaviour {
 				bool locked	= false;
 
 				if(Type == "level") {
-					if(Save.Level_icon[Save.Current_world-1,System.Convert.ToInt32(CGlobal.Touch_GUI_Buttons.HitTest(click_position).transform.root.FindChild("Number_of_Level").guiText.text) - 1] != 0)
+					if(Save.Level_icon[Save.Current_world-1,System.Convert.ToInt32(CGlobal.Touch_GUI_Buttons.HitTest(click_position).transform.root.FindChild("Number_of_Level").guiText.text) - 1] != Save.ICON_LOCKED)
 						allowed = true;
 					else
 						locked = true;
@@ -357,7 +357,7 @@ public class GUI_Controls : MonoBehaviour {
 				if(Type == "world") {
 					if(CGlobal.Pc_Build() || (Sound__scrolling_worlds_now && !CGlobal.Pc_Build())) {
 						if(CGlobal.Touch_GUI_Buttons.HitTest(click_position).transform.GetComponent<GUI_Size>().Subtype_int != 0) {
-							if(Save.World_locked[CGlobal.Touch_GUI_Buttons.HitTest(click_position).transform.GetComponent<GUI_Size>().Subtype_int-1] != 0)
+							if(Save.World_locked[CGlobal.Touch_GUI_Buttons.HitTest(click_position).transform.GetComponent<GUI_Size>().Subtype_int-1] != Save.WORLD_LOCKED)
 								allowed = true;
 							else
 								locked = true;
@@ -382,10 +382,10 @@ public class GUI_Controls : MonoBehaviour {
 					allowed = true;
 
 				if(allowed)
-					Sound.Play_GUI_Sound(1);
+					Sound.Play_GUI_Sound(Sound.TYPE_OF_SOUND__GUI_BUTTON_CLICK);
 				else
 				if(locked)
-					Sound.Play_GUI_Sound(3);
+					Sound.Play_GUI_Sound(Sound.TYPE_OF_SOUND__GUI_BUTTON_LOCKED);
 
 				if((Type == CGlobal.Pressed_Button || !tap)) {
 					if(!tap && Type == "pause")
@@ -397,10 +397,10 @@ public class GUI_Controls : MonoBehaviour {
 					if(Type == "next") {
 						CGlobal.Pause_Game(false,false);
 
-						if(CGlobal.Current_level < 16)
+						if(CGlobal.Current_level < CGlobal.NUMBER_OF_LEVELS_IN_WORLD)
 							CGlobal.Load_Level(CGlobal.Current_level + 1);
 						else
-							CGlobal.Load_Scene_Main_Menu(2);
+							CGlobal.Load_Scene_Main_Menu(CGlobal.MENU_TYPE__SELECT_LEVEL);
 					}
 					else
 					if(Type == "restart") {
@@ -411,7 +411,7 @@ public class GUI_Controls : MonoBehaviour {
 					else
 					if(Type == "quit") {
 						CGlobal.Pause_Game(false,false);
-						CGlobal.Load_Scene_Main_Menu(2);
+						CGlobal.Load_Scene_Main_Menu(CGlobal.MENU_TYPE__SELECT_LEVEL);
 					}
 					else
 					if(Type == "start_game")
@@ -428,13 +428,13 @@ public class GUI_Controls : MonoBehaviour {
 						Localization.Change_Locale();
 					else
 					if(Type == "back") {
-						if(CGlobal.Menu_type == 1)
+						if(CGlobal.Menu_type == CGlobal.MENU_TYPE__SELECT_WORLD)
 							CGlobal.To_Main_Menu();
 						else
-						if(CGlobal.Menu_type == 2)
+						if(CGlobal.Menu_type == CGlobal.MENU_TYPE__SELECT_LEVEL)
 							CGlobal.Load_Select_World();
 						else
-						if(CGlobal.Menu_type == 3)
+						if(CGlobal.Menu_type == CGlobal.MENU_TYPE__SELECT_BONUS_LEVEL)
 							CGlobal.Load_Select_World();
 					}
 					else
@@ -444,7 +444,7 @@ public class GUI_Controls : MonoBehaviour {
 								CGlobal.Load_Select_Level(CGlobal.Touch_GUI_Buttons.HitTest(click_position).transform.GetComponent<GUI_Size>().Subtype_int);
 						}
 						else
-						if(Save.World_locked[CGlobal.Touch_GUI_Buttons.HitTest(click_position).transform.GetComponent<GUI_Size>().Subtype_int-1] != 0)
+						if(Save.World_locked[CGlobal.Touch_GUI_Buttons.HitTest(click_position).transform.GetComponent<GUI_Size>().Subtype_int-1] != Save.WORLD_LOCKED)
 							CGlobal.Load_Select_Level(CGlobal.Touch_GUI_Buttons.HitTest(click_position).transform.GetComponent<GUI_Size>().Subtype_int);
 					}
 					else
@@ -454,7 +454,7 @@ public class GUI_Controls : MonoBehaviour {
 					}
 					else
 					if(Type == "level") {
-						if(Save.Level_icon[Save.Current_world-1,System.Convert.ToInt32(CGlobal.Touch_GUI_Buttons.HitTest(click_position).transform.root.FindChild("Number_of_Level").guiText.text) - 1] != 0)
+						if(Save.Level_icon[Save.Current_world-1,System.Convert.ToInt32(CGlobal.Touch_GUI_Buttons.HitTest(click_position).transform.root.FindChild("Number_of_Level").guiText.text) - 1] != Save.ICON_LOCKED)
 							CGlobal.Load_Level(System.Convert.ToInt32(CGlobal.Touch_GUI_Buttons.HitTest(click_position).transform.root.FindChild("Number_of_Level").guiText.text));
 					}
 				}

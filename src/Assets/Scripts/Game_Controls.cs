@@ -42,22 +42,22 @@ public class Game_Controls : MonoBehaviour {
 	public static void Game_Controls_Common() {
 		Angry_Birds_Physics();
 		if (Input.GetKeyDown(KeyCode.Escape)) {
-			Sound.Play_GUI_Sound(1);
+			Sound.Play_GUI_Sound(Sound.TYPE_OF_SOUND__GUI_BUTTON_CLICK);
 			if (CGlobal.Type_of_level=="level") {
 				if (CGlobal.Level_complete) {
 					CGlobal.Pause_Game(false,false);
-					CGlobal.Load_Scene_Main_Menu(2);
+					CGlobal.Load_Scene_Main_Menu(CGlobal.MENU_TYPE__SELECT_LEVEL);
 				}
 				else CGlobal.Pause_Game(!CGlobal.Game_paused,false);
 			} else if (CGlobal.Type_of_level=="start_menu") {
 				switch (CGlobal.Menu_type) {
 					//Стартовая страница
-					case 2: CGlobal.Load_Select_World(); break;
+					case CGlobal.MENU_TYPE__SELECT_LEVEL: CGlobal.Load_Select_World(); break;
 					//Выбор уровней
-					case 1: CGlobal.To_Main_Menu(); break;
-					case 3: CGlobal.Load_Select_World(); break;
+					case CGlobal.MENU_TYPE__SELECT_WORLD: CGlobal.To_Main_Menu(); break;
+					case CGlobal.MENU_TYPE__SELECT_BONUS_LEVEL: CGlobal.Load_Select_World(); break;
 					//Отсюда выходим
-					case 0: Application.Quit(); break;
+					case CGlobal.MENU_TYPE__START_GAME: Application.Quit(); break;
 				}
 			}
 		}
@@ -82,7 +82,7 @@ public class Game_Controls : MonoBehaviour {
 			}
 			//Если выбран режим списка уровней
 			if (CGlobal.Type_of_level=="start_menu") {
-				if ((CGlobal.Menu_type==1) || (CGlobal.Menu_type==3)) {
+				if ((CGlobal.Menu_type==CGlobal.MENU_TYPE__SELECT_WORLD) || (CGlobal.Menu_type==CGlobal.MENU_TYPE__SELECT_BONUS_LEVEL)) {
 					if (!(CGlobal.Scrolling_now)) {
 						if (Input.touches[currentTouch].phase==TouchPhase.Began) {
 							CGlobal.Scrolling_now = true;
@@ -90,9 +90,9 @@ public class Game_Controls : MonoBehaviour {
 				    		CGlobal.Zooming_touch_1 = Input.touches[currentTouch].fingerId;
 				    		CGlobal.Zooming_touch_1_pos = Input.touches[currentTouch].position;
 							CGlobal.Zooming_touch_1_last_pos = CGlobal.Zooming_touch_1_pos;
-							if (CGlobal.Menu_type==1) {
+							if (CGlobal.Menu_type==CGlobal.MENU_TYPE__SELECT_WORLD) {
 								CGlobal.World_select_start_scroll = CGlobal.World_select_scroll;
-							} else  if (CGlobal.Menu_type==3) {
+							} else  if (CGlobal.Menu_type==CGlobal.MENU_TYPE__SELECT_BONUS_LEVEL) {
 								CGlobal.Bonus_level_select_start_scroll = CGlobal.Bonus_level_select_scroll;
 							}
 						}
@@ -372,24 +372,24 @@ public class Game_Controls : MonoBehaviour {
 			//Если деталь не кэтчена, то нажимать будем на кнопку
 			GUI_Controls.Select_GUI_Button(Input.mousePosition,default(TouchPhase),false);
 			//Выбираем планету на уровне выбора планет
-			if ((CGlobal.Menu_type==1) || (CGlobal.Menu_type==3)) {
+			if ((CGlobal.Menu_type==CGlobal.MENU_TYPE__SELECT_WORLD) || (CGlobal.Menu_type==CGlobal.MENU_TYPE__SELECT_BONUS_LEVEL)) {
 				if (Input.GetKeyDown(KeyCode.A)) {
-					if (CGlobal.Menu_type==1) {
+					if (CGlobal.Menu_type==CGlobal.MENU_TYPE__SELECT_WORLD) {
 						CGlobal.World_select_scroll--;
-					} else if (CGlobal.Menu_type==3) {
+					} else if (CGlobal.Menu_type==CGlobal.MENU_TYPE__SELECT_BONUS_LEVEL) {
 						CGlobal.Bonus_level_select_scroll--;
 					}
-					CGlobal.Change_GUI = 0.5f;
+					CGlobal.Change_GUI = CGlobal.CHANGE_GUI_MAX;
 				} else if (Input.GetKeyDown(KeyCode.D)) {
-					if (CGlobal.Menu_type==1) {
+					if (CGlobal.Menu_type==CGlobal.MENU_TYPE__SELECT_WORLD) {
 						CGlobal.World_select_scroll++;
-					} else if (CGlobal.Menu_type==3) {
+					} else if (CGlobal.Menu_type==CGlobal.MENU_TYPE__SELECT_BONUS_LEVEL) {
 						CGlobal.Bonus_level_select_scroll++;
 					}
-					CGlobal.Change_GUI = 0.5f;
+					CGlobal.Change_GUI = CGlobal.CHANGE_GUI_MAX;
 				}
-				CGlobal.Check_Float_Range(ref CGlobal.World_select_scroll,0,3);
-				CGlobal.Check_Float_Range(ref CGlobal.Bonus_level_select_scroll,0,2);
+				CGlobal.Check_Float_Range(ref CGlobal.World_select_scroll,0,CGlobal.NUMBER_OF_WORLDS);
+				CGlobal.Check_Float_Range(ref CGlobal.Bonus_level_select_scroll,0,CGlobal.NUMBER_OF_BONUS_LEVELS-1);
 			}
 			//Нажатие ЛКМ
 			if (Input.GetMouseButtonDown(0)) {
@@ -398,14 +398,14 @@ public class Game_Controls : MonoBehaviour {
 				CGlobal.Cursor_type = 1;
 				//Если выбран режим списка уровней
 				if (CGlobal.Type_of_level=="start_menu") {
-					if ((CGlobal.Menu_type==1) || (CGlobal.Menu_type==3)) {
+					if ((CGlobal.Menu_type==CGlobal.MENU_TYPE__SELECT_WORLD) || (CGlobal.Menu_type==CGlobal.MENU_TYPE__SELECT_BONUS_LEVEL)) {
 						CGlobal.Scrolling_now = true;
 						GUI_Controls.Sound__scrolling_worlds_now = true;
 			    		CGlobal.Zooming_touch_1_pos = Input.mousePosition;
 						CGlobal.Zooming_touch_1_last_pos = CGlobal.Zooming_touch_1_pos;
-						if (CGlobal.Menu_type==1) {
+						if (CGlobal.Menu_type==CGlobal.MENU_TYPE__SELECT_WORLD) {
 							CGlobal.World_select_start_scroll = CGlobal.World_select_scroll;
-						} else  if (CGlobal.Menu_type==3) {
+						} else  if (CGlobal.Menu_type==CGlobal.MENU_TYPE__SELECT_BONUS_LEVEL) {
 							CGlobal.Bonus_level_select_start_scroll = CGlobal.Bonus_level_select_scroll;
 						}
 					}
@@ -419,7 +419,7 @@ public class Game_Controls : MonoBehaviour {
 				}
 				//Если выбран режим списка уровней
 				if (CGlobal.Type_of_level=="start_menu") {
-					if ((CGlobal.Menu_type==1) || (CGlobal.Menu_type==3)) {
+					if ((CGlobal.Menu_type==CGlobal.MENU_TYPE__SELECT_WORLD) || (CGlobal.Menu_type==CGlobal.MENU_TYPE__SELECT_BONUS_LEVEL)) {
 						CGlobal.Scrolling_now = false;
 						GUI_Controls.Sound__scrolling_worlds_now = false;
 					}
@@ -1092,7 +1092,7 @@ public class Game_Controls : MonoBehaviour {
 					Save.Music_volume = relative;
 					break;
 			}
-			CGlobal.Change_GUI = 0.5f;
+			CGlobal.Change_GUI = CGlobal.CHANGE_GUI_MAX;
 		}
 	}
 }

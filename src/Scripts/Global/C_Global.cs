@@ -551,10 +551,10 @@ public class CGlobal : MonoBehaviour
 			{
 				for(int world_cnt = 0; world_cnt < NUMBER_OF_WORLDS; world_cnt ++)
 				{
-					Save.World_locked[world_cnt] = 1;
+					Save.World_locked[world_cnt] = Save.WORLD_UNLOCKED;
 					for(int level_cnt = 0; level_cnt < NUMBER_OF_LEVELS_IN_WORLD; level_cnt ++)
 					{
-						Save.Level_icon[world_cnt, level_cnt] = 1;
+						Save.Level_icon[world_cnt, level_cnt] = Save.ICON_UNLOCKED;
 					}
 				}
 				Save.Write_on_Disk();
@@ -1275,7 +1275,7 @@ public class CGlobal : MonoBehaviour
 
 			if(cnt > 0)
 			{
-				if(Save.World_locked[cnt - 1] == 1)
+				if(Save.World_locked[cnt - 1] == Save.WORLD_UNLOCKED)
 				{
 					GUI_Worlds[cnt].transform.FindChild("World_Locked").gameObject.SetActive(false);
 				}
@@ -1456,7 +1456,7 @@ public class CGlobal : MonoBehaviour
 		for(int level = 0; level < NUMBER_OF_LEVELS_IN_WORLD; level ++)
 		{
 			GUI_Levels[world, level].SetActive(true);
-			if(Save.Level_icon[world, level] == 0)
+			if(Save.Level_icon[world, level] == Save.ICON_LOCKED)
 			{
 				GUI_Levels[world, level].transform.FindChild("Completed").gameObject.SetActive(false);
 				GUI_Levels[world, level].transform.FindChild("Perfect").gameObject.SetActive(false);
@@ -1464,7 +1464,7 @@ public class CGlobal : MonoBehaviour
 				GUI_Levels[world, level].transform.FindChild("Unlocked").gameObject.SetActive(false);
 				GUI_Levels[world, level].transform.FindChild("Number_of_Level").gameObject.SetActive(false);
 			}
-			else if(Save.Level_icon[world, level] == 1)
+			else if(Save.Level_icon[world, level] == Save.ICON_UNLOCKED)
 			{
 				GUI_Levels[world, level].transform.FindChild("Completed").gameObject.SetActive(false);
 				GUI_Levels[world, level].transform.FindChild("Perfect").gameObject.SetActive(false);
@@ -1472,7 +1472,7 @@ public class CGlobal : MonoBehaviour
 				GUI_Levels[world, level].transform.FindChild("Unlocked").gameObject.SetActive(true);
 				GUI_Levels[world, level].transform.FindChild("Number_of_Level").gameObject.SetActive(true);
 			}
-			else if(Save.Level_icon[world, level] == 2)
+			else if(Save.Level_icon[world, level] == Save.ICON_COMPLETED)
 			{
 				GUI_Levels[world, level].transform.FindChild("Completed").gameObject.SetActive(true);
 				GUI_Levels[world, level].transform.FindChild("Perfect").gameObject.SetActive(false);
@@ -1480,7 +1480,7 @@ public class CGlobal : MonoBehaviour
 				GUI_Levels[world, level].transform.FindChild("Unlocked").gameObject.SetActive(false);
 				GUI_Levels[world, level].transform.FindChild("Number_of_Level").gameObject.SetActive(true);
 			}
-			else if(Save.Level_icon[world, level] == 3)
+			else if(Save.Level_icon[world, level] == Save.ICON_PERFECT)
 			{
 				GUI_Levels[world, level].transform.FindChild("Completed").gameObject.SetActive(false);
 				GUI_Levels[world, level].transform.FindChild("Perfect").gameObject.SetActive(true);

@@ -34,19 +34,19 @@ public class Save {
 	public const int FIRST_GAME=1;
 
 	public static int Locale=0;
-	public static int[,] Level_progress=new int[3,16];
-	public static int[,] Level_icon=new int[3,16];
-	public static int[] World_locked=new int[3];
-	public static int[] Bonus_level_record=new int[3];
+	public static int[,] Level_progress=new int[CGlobal.NUMBER_OF_WORLDS,CGlobal.NUMBER_OF_LEVELS_IN_WORLD];
+	public static int[,] Level_icon=new int[CGlobal.NUMBER_OF_WORLDS,CGlobal.NUMBER_OF_LEVELS_IN_WORLD];
+	public static int[] World_locked=new int[CGlobal.NUMBER_OF_WORLDS];
+	public static int[] Bonus_level_record=new int[CGlobal.NUMBER_OF_BONUS_LEVELS];
 	public static int Current_world=1;
 	public static int Current_bonus_level=0;
 	
 	public static float Shift_pivot_max_radius=1.0f;
-	public static float Shift_pivot_angle=315.000000f*Mathf.PI/180;
+	public static float Shift_pivot_angle=315f*Mathf.PI/180;
 	
-	public static float Master_sound_volume=1.0f;
-	public static float Sound_volume=0.8f;
-	public static float Music_volume=0.5f;
+	public static float Master_sound_volume=DEFAULT_MASTER_SOUND_VOLUME;
+	public static float Sound_volume=DEFAULT_SOUND_VOLUME;
+	public static float Music_volume=DEFAULT_MUSIC_VOLUME;
 
 	/*========= Save_Level_Score =========*/
 	public static void Save_Level_Score()
@@ -64,7 +64,7 @@ public class Save {
 				Save.Level_icon[Save.Current_world-1,CGlobal.Current_level-1]=ICON_COMPLETED;
 			}
 			
-			if(CGlobal.Current_level!=16)// последний уровень игры
+			if(CGlobal.Current_level!=CGlobal.NUMBER_OF_LEVELS_IN_WORLD)// последний уровень игры
 			{
 				if(Save.Level_icon[Save.Current_world-1,CGlobal.Current_level]==ICON_LOCKED)
 				{
@@ -81,17 +81,17 @@ public class Save {
 	{
 		PlayerPrefs.SetInt(Save.PLAYER_PREFS__SAVE_VERSION,Save.SAVE_VERSION__CURRENT);
 		
-		for(int world=0;world<3;world++)
+		for(int world=0;world<CGlobal.NUMBER_OF_WORLDS;world++)
 		{
 			PlayerPrefs.SetInt(Save.PLAYER_PREFS__WORLD_LOCKED+"__"+System.Convert.ToString(world),Save.World_locked[world]);
 			
-			for(int level=0;level<16;level++)
+			for(int level=0;level<CGlobal.NUMBER_OF_LEVELS_IN_WORLD;level++)
 			{
 				PlayerPrefs.SetInt(Save.PLAYER_PREFS__LEVEL_PROGRESS+"__"+System.Convert.ToString(world)+"_"+System.Convert.ToString(level),Save.Level_progress[world,level]);
 				PlayerPrefs.SetInt(Save.PLAYER_PREFS__LEVEL_ICON+"__"+System.Convert.ToString(world)+"_"+System.Convert.ToString(level),Save.Level_icon[world,level]);	
 			}
 		}
-		for(int i=0;i<3;i++)
+		for(int i=0;i<CGlobal.NUMBER_OF_BONUS_LEVELS;i++)
 		{
 			PlayerPrefs.SetInt(Save.PLAYER_PREFS__BONUS_LEVEL_RECORD+"__"+System.Convert.ToString(i),Save.Bonus_level_record[i]);
 		}
@@ -139,7 +139,7 @@ public class Save {
 	{
 		bool out_of_date=false;
 		
-		for(int world=0;world<3;world++)
+		for(int world=0;world<CGlobal.NUMBER_OF_WORLDS;world++)
 		{
 			if(world==0)
 			{
@@ -150,7 +150,7 @@ public class Save {
 				Save.World_locked[world]=PlayerPrefs.GetInt(Save.PLAYER_PREFS__WORLD_LOCKED+"__"+System.Convert.ToString(world),WORLD_LOCKED);
 			}
 			
-			for(int level=0;level<16;level++)
+			for(int level=0;level<CGlobal.NUMBER_OF_LEVELS_IN_WORLD;level++)
 			{
 				Save.Level_progress[world,level]=PlayerPrefs.GetInt(Save.PLAYER_PREFS__LEVEL_PROGRESS+"__"+System.Convert.ToString(world)+"_"+System.Convert.ToString(level),0);
 				if(world==0 && level==0)
@@ -163,7 +163,7 @@ public class Save {
 				}
 			}
 		}
-		for(int i=0;i<3;i++)
+		for(int i=0;i<CGlobal.NUMBER_OF_BONUS_LEVELS;i++)
 		{
 			Save.Bonus_level_record[i]=PlayerPrefs.GetInt(Save.PLAYER_PREFS__BONUS_LEVEL_RECORD+"__"+System.Convert.ToString(i),0);
 		}
@@ -191,7 +191,7 @@ public class Save {
 		Save.Current_bonus_level=0;
 		CGlobal.Bonus_level_select_scroll=Save.Current_bonus_level;
 		
-		for(int world=0;world<3;world++)
+		for(int world=0;world<CGlobal.NUMBER_OF_WORLDS;world++)
 		{
 			if(world==0)
 			{
@@ -201,7 +201,7 @@ public class Save {
 			{
 				Save.World_locked[world]=WORLD_LOCKED;
 			}
-			for(int level=0;level<16;level++)
+			for(int level=0;level<CGlobal.NUMBER_OF_LEVELS_IN_WORLD;level++)
 			{
 				Save.Level_progress[world,level]=0;
 				if(level==0)
@@ -214,7 +214,7 @@ public class Save {
 				}
 			}
 		}
-		for(int i=0;i<3;i++)
+		for(int i=0;i<CGlobal.NUMBER_OF_BONUS_LEVELS;i++)
 		{
 			Save.Bonus_level_record[i]=0;
 		}
