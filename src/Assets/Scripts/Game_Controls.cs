@@ -112,7 +112,7 @@ public class Game_Controls : MonoBehaviour {
 			    if ((Input.touches[currentTouch].phase!=TouchPhase.Ended)
 			    	&& (Input.touches[currentTouch].phase!=TouchPhase.Canceled)) {
 			    	//Если деталь не кэтчена и не проходят вычисления сдвинутого зума, то дальше:
-				    if (!CGlobal.Detail_catched && (CGlobal.Zooming_now==0)) {
+				    if (!CGlobal.Detail_catched && (CGlobal.Zooming_now==CGlobal.ZOOMING_NO)) {
 						bool detail_found = false;
 						if (Input.touches[currentTouch].phase==TouchPhase.Began) {
 					    	//Проверяем косание при помощи рейкаста
@@ -124,8 +124,8 @@ public class Game_Controls : MonoBehaviour {
 							}
 							//Если не попали, то ищем деталь по кольцам вокруг пальца
 							if (!detail_found) {
-								float ring_step = 0.125f*CGlobal.Screen_dpi/2.54f;
-								float ring_max_radius = 0.5f*CGlobal.Screen_dpi/2.54f;
+								float ring_step = 0.125f*CGlobal.Screen_dpi/CGlobal.INCH_TO_CENTIMETERS;
+								float ring_max_radius = CGlobal.FINGER_RADIUS*CGlobal.Screen_dpi/CGlobal.INCH_TO_CENTIMETERS;
 								float ring_points = 16f;
 								for (float ring_radius=ring_step;ring_radius<=ring_max_radius;ring_radius+=ring_step) {
 									for (int k=0;k<ring_points;k++) {
@@ -161,7 +161,7 @@ public class Game_Controls : MonoBehaviour {
 							Mathf.Sin(angle)*CGlobal.Selected_detail_pivot_radius
 						);
 						//Вычисляем расстояние сдвига
-						float click_size = (0.25f*Camera.main.orthographicSize);
+						float click_size = (CGlobal.SHIFT_PIVOT_RADIUS_KOEF*Camera.main.orthographicSize);
 						Vector2 shift_from_finger_levitation = new Vector2(
 							Mathf.Cos(Save.Shift_pivot_angle)*CGlobal.Shift_pivot_radius*click_size,
 							Mathf.Sin(Save.Shift_pivot_angle)*CGlobal.Shift_pivot_radius*click_size
@@ -181,8 +181,8 @@ public class Game_Controls : MonoBehaviour {
 								} else {
 					    			CGlobal.Zooming_touch_1 = CGlobal.Catched_finger_id;
 									Catched_Stop();
-									CGlobal.Zooming_now = 2;
-									CGlobal.Zooming_lock_on_scrolling = 0.375f;
+									CGlobal.Zooming_now = CGlobal.ZOOMING_YES;
+									CGlobal.Zooming_lock_on_scrolling = CGlobal.ZOOMING_LOCK_ON_SCROLLING_MAX;
 									CGlobal.Zooming_permament_zoom_unlock = false;
 									CGlobal.Scrolling_now = false;
 									Magic_Swipe_Reset();
@@ -208,7 +208,7 @@ public class Game_Controls : MonoBehaviour {
 									&& !(CGlobal.Zoom_pivot_catched)
 									&& (Input.touches[currentTouch].fingerId==CGlobal.Universal_pivot_finger_id)) {
 									//2,5 миллиметра
-									float max_distance_between_pivots = (0.25f/2.54f)*CGlobal.Screen_dpi;
+									float max_distance_between_pivots = (0.25f/CGlobal.INCH_TO_CENTIMETERS)*CGlobal.Screen_dpi;
 									if (Vector2.Distance(Input.touches[currentTouch].position,CGlobal.Universal_pivot_start_position)>max_distance_between_pivots) {
 										//Записываем координаты сдвинутого захвата
 										pivot = new Vector2(0,0);
@@ -274,23 +274,23 @@ public class Game_Controls : MonoBehaviour {
 						}
 					} else {
 						//Если зумируем или нет, то запускаем зум
-				    	if (CGlobal.Zooming_now==0) {
+				    	if (CGlobal.Zooming_now==CGlobal.ZOOMING_NO) {
 							if (Input.touches[currentTouch].phase==TouchPhase.Began) {
 					    		//Начинаем проверку зума:
-				    			CGlobal.Zooming_now = 1;
+				    			CGlobal.Zooming_now = CGlobal.ZOOMING_READY;
 								CGlobal.Scrolling_now = true;
 								//Запоминаем ID первого нажавшегося пальца:
 				    			CGlobal.Zooming_touch_1 = Input.touches[currentTouch].fingerId;
 								Magic_Swipe_Start();
 							}
-			    		} else if (CGlobal.Zooming_now==1) {
+			    		} else if (CGlobal.Zooming_now==CGlobal.ZOOMING_READY) {
 			    			//Если есть ещё палец, то прекращаем проверку одиночного зумения
 			    			//Если это палец, не совпадающий с первым нажавшим:
 			    			if ((CGlobal.Zooming_touch_1!=Input.touches[currentTouch].fingerId) && (Input.touches[currentTouch].phase==TouchPhase.Began)) {
 			    				//Не зумируем, а сдвигаемся вокруг захваченной нажатием точки:
-				    			CGlobal.Zooming_now = 2;
+				    			CGlobal.Zooming_now = CGlobal.ZOOMING_YES;
 				    			//Устанавливаем отставание игры от захвата точки при сдвиге
-				    			CGlobal.Zooming_lock_on_scrolling = 0.375f;
+				    			CGlobal.Zooming_lock_on_scrolling = CGlobal.ZOOMING_LOCK_ON_SCROLLING_MAX;
 				    			CGlobal.Zooming_permament_zoom_unlock = false;
 								CGlobal.Scrolling_now = false;
 								Magic_Swipe_Reset();
@@ -308,7 +308,7 @@ public class Game_Controls : MonoBehaviour {
 								CGlobal.raycast2d = Physics2D.Raycast(new Vector2(Camera.main.ScreenToWorldPoint(Input.touches[zooming_touch_1_index].position).x,Camera.main.ScreenToWorldPoint(Input.touches[zooming_touch_1_index].position).y),Vector2.zero,300f,(1<<9),-Mathf.Infinity,Mathf.Infinity);
 								Scrolling_Start(CGlobal.raycast2d);
 			    			}
-			    		} else if (CGlobal.Zooming_now==2) {
+			    		} else if (CGlobal.Zooming_now==CGlobal.ZOOMING_YES) {
 			    			if (CGlobal.Zooming_touch_1==Input.touches[currentTouch].fingerId) {
 								CGlobal.raycast2d = Physics2D.Raycast(new Vector2(Camera.main.ScreenToWorldPoint(Input.touches[currentTouch].position).x,Camera.main.ScreenToWorldPoint(Input.touches[currentTouch].position).y),Vector2.zero,300f,(1<<9),-Mathf.Infinity,Mathf.Infinity);
 								Scroll_Camera(CGlobal.raycast2d);
@@ -319,13 +319,13 @@ public class Game_Controls : MonoBehaviour {
 			    } else {
 			    	//Если это был зумирующийся палец, то прекращаем зум
 			    	if ((CGlobal.Zooming_touch_1==Input.touches[currentTouch].fingerId) || (CGlobal.Zooming_touch_2==Input.touches[currentTouch].fingerId)) {
-			    		if (CGlobal.Zooming_now==2) {
-							CGlobal.Zooming_now = 1;
+			    		if (CGlobal.Zooming_now==CGlobal.ZOOMING_YES) {
+							CGlobal.Zooming_now = CGlobal.ZOOMING_READY;
 							if (CGlobal.Zooming_touch_1==Input.touches[currentTouch].fingerId) {
 								CGlobal.Zooming_touch_1 = CGlobal.Zooming_touch_2;
 							}
-			    		} else if (CGlobal.Zooming_now==1) {
-							CGlobal.Zooming_now = 0;
+			    		} else if (CGlobal.Zooming_now==CGlobal.ZOOMING_READY) {
+							CGlobal.Zooming_now = CGlobal.ZOOMING_NO;
 							Magic_Swipe_Release();
 			    		}
 			    	}
@@ -350,7 +350,7 @@ public class Game_Controls : MonoBehaviour {
 			}
 		}
 		//Достаём через индексы координаты дополнительных пальцев
-		if (CGlobal.Zooming_now==2) {
+		if (CGlobal.Zooming_now==CGlobal.ZOOMING_YES) {
 			for (int i=0;i<Input.touches.Length;i++) {
 				//Если мы захватили первый палец
 				if (Input.touches[i].fingerId==CGlobal.Zooming_touch_1) {
@@ -481,12 +481,12 @@ public class Game_Controls : MonoBehaviour {
 				    	//Проверяем косание при помощи рейкаста
 	        			CGlobal.raycast2d = Physics2D.Raycast(new Vector2(Camera.main.ScreenToWorldPoint(Input.mousePosition).x,Camera.main.ScreenToWorldPoint(Input.mousePosition).y),Vector2.zero,300f,(1<<9),-Mathf.Infinity,Mathf.Infinity);
 						Scrolling_Start(CGlobal.raycast2d);
-		    			CGlobal.Zooming_now = 2;
+		    			CGlobal.Zooming_now = CGlobal.ZOOMING_YES;
 						CGlobal.Scrolling_now = true;
 					}
 				}
 		    	if (Input.GetMouseButtonUp(1) && !(CGlobal.Mouse_wheel_pressed)) {
-		    		CGlobal.Zooming_now = 0;
+		    		CGlobal.Zooming_now = CGlobal.ZOOMING_NO;
 					CGlobal.Scrolling_now = false;
 					//Если левая кнопка была нажата, она восстанавливается после правой
 					if (CGlobal.Mouse_left_pressed) {
@@ -502,12 +502,12 @@ public class Game_Controls : MonoBehaviour {
 				    	//Проверяем косание при помощи рейкаста
 	        			CGlobal.raycast2d = Physics2D.Raycast(new Vector2(Camera.main.ScreenToWorldPoint(Input.mousePosition).x,Camera.main.ScreenToWorldPoint(Input.mousePosition).y),Vector2.zero,300f,(1<<9),-Mathf.Infinity,Mathf.Infinity);
 						Scrolling_Start(CGlobal.raycast2d);
-		    			CGlobal.Zooming_now = 2;
+		    			CGlobal.Zooming_now = CGlobal.ZOOMING_YES;
 						CGlobal.Scrolling_now = true;
 					}
 				}
 		    	if (Input.GetMouseButtonUp(2) && !(CGlobal.Mouse_right_pressed)) {
-		    		CGlobal.Zooming_now = 0;
+		    		CGlobal.Zooming_now = CGlobal.ZOOMING_NO;
 					CGlobal.Scrolling_now = false;
 					//Если левая кнопка была нажата, она восстанавливается после колёсика
 					if (CGlobal.Mouse_left_pressed) {
@@ -541,7 +541,7 @@ public class Game_Controls : MonoBehaviour {
 	}
 
 	private static void Mouse_Start_Left_Press() {
-  		if (CGlobal.Zooming_now==0) {
+  		if (CGlobal.Zooming_now==CGlobal.ZOOMING_NO) {
 			RaycastHit2D raycast = Physics2D.Raycast(new Vector2(Camera.main.ScreenToWorldPoint(Input.mousePosition).x,Camera.main.ScreenToWorldPoint(Input.mousePosition).y),Vector2.zero,300f,(1<<8)|(1<<14)|(1<<20),-Mathf.Infinity,Mathf.Infinity);
 			if ((raycast.collider!=null)
 				&& (raycast.collider.gameObject.layer==8)) {
@@ -561,7 +561,7 @@ public class Game_Controls : MonoBehaviour {
 	public static void Magic_Swipe_Reset() {
 		Magic_Swipe_Release();
 		CGlobal.Magic_swipe_num = 0;
-		for (int j=0;j<4;j++) {
+		for (int j=0;j<CGlobal.MAGIC_SWIPE_MAX_NUM-1;j++) {
     		CGlobal.Magic_swipe[j].SetActive(false);
     	}
     	CGlobal.Magic_swipe_end.SetActive(false);
@@ -574,10 +574,10 @@ public class Game_Controls : MonoBehaviour {
 
 	private static void Magic_Swipe_Start() {
 		//Запускаем магический свайп при нажатии:
-		if (CGlobal.Level_Complete_Fade==-999f && !CGlobal.Game_paused) {
-            if ((CGlobal.Pc_Build() && (CGlobal.Zooming_now==0)) || !CGlobal.Pc_Build()) {
+		if (CGlobal.Level_Complete_Fade==CGlobal.LEVEL_COMPLETE_FADE_NONE && !CGlobal.Game_paused) {
+            if ((CGlobal.Pc_Build() && (CGlobal.Zooming_now==CGlobal.ZOOMING_NO)) || !CGlobal.Pc_Build()) {
 		    	CGlobal.Magic_swipe_now = true;
-		    	CGlobal.Magic_swipe_num = 5;
+		    	CGlobal.Magic_swipe_num = CGlobal.MAGIC_SWIPE_MAX_NUM;
 				CGlobal.Magic_swipe_start_position_leave = false;
 				CGlobal.Magic_swipe_sound.SetActive(true);
 				CGlobal.Magic_swipe_start_position = Get_Magic_Swipe_Coords();
@@ -611,7 +611,7 @@ public class Game_Controls : MonoBehaviour {
 	private static void Magic_Swipe_Move() {
 		if (CGlobal.Magic_swipe_now) {
 	    	//Выставляем ноты свайпа, начиная с последней:
-            if ((CGlobal.Pc_Build() && (CGlobal.Zooming_now==0)) || !CGlobal.Pc_Build()) {
+            if ((CGlobal.Pc_Build() && (CGlobal.Zooming_now==CGlobal.ZOOMING_NO)) || !CGlobal.Pc_Build()) {
 		    	for (int j=CGlobal.Magic_swipe_num-1;j>0;j--) {
 		    		CGlobal.Magic_swipe_position[j] = CGlobal.Magic_swipe_position[j-1];
 		    	}
@@ -624,8 +624,8 @@ public class Game_Controls : MonoBehaviour {
 				}
 			}
 			//Вычисляем громкость эффекта от свайпа
-			float vol = 0.0f;
-			vol += (CGlobal.Magic_swipe_position[0]-CGlobal.Magic_swipe_position[1]).magnitude/Screen.height*7.5f;
+			float vol = CGlobal.MAGIC_SWIPE_SOUND_MIN_VOLUME;
+			vol += (CGlobal.Magic_swipe_position[0]-CGlobal.Magic_swipe_position[1]).magnitude/Screen.height*CGlobal.MAGIC_SWIPE_SOUND_VOLUME_KOEF;
 			if (vol>1) vol = 1;
 			if (CGlobal.Magic_swipe_sound.GetComponent<AudioSource>()!=null) {
 				CGlobal.Magic_swipe_sound.GetComponent<AudioSource>().volume = vol;
@@ -650,10 +650,10 @@ public class Game_Controls : MonoBehaviour {
 	    		//Определяем направление, чтобы можно было двигать объекты
 	    		Vector2 deviation = (CGlobal.Magic_swipe_position[j]-CGlobal.Magic_swipe_position[j+1]).normalized;
 	    		//Проверяем всю длину ноты в данном цикле
-	    		for (int k=0;k<12;k++) {
+	    		for (int k=0;k<CGlobal.MAGIC_SWIPE_HIT_ITERATIONS;k++) {
 	    			Vector3 add = new Vector3(CGlobal.Magic_swipe_position[j+1].x-CGlobal.Magic_swipe_position[j].x,CGlobal.Magic_swipe_position[j+1].y-CGlobal.Magic_swipe_position[j].y,0);
 	    			Vector3 pos = new Vector3(CGlobal.Magic_swipe_position[j].x,CGlobal.Magic_swipe_position[j].y);
-	    			pos += add*k/12f;
+	    			pos += add*k/CGlobal.MAGIC_SWIPE_HIT_ITERATIONS;
 					//Выполняем рейкаст в нужном направлении
 					RaycastHit2D raycast = Physics2D.Raycast(new Vector2(Camera.main.ScreenToWorldPoint(pos).x,Camera.main.ScreenToWorldPoint(pos).y),Vector2.zero,300f,(1<<8)|(1<<14)|(1<<20),-Mathf.Infinity,Mathf.Infinity);
 					if (raycast.collider!=null) {
@@ -676,16 +676,16 @@ public class Game_Controls : MonoBehaviour {
 				size = 0;
 			}
 			CGlobal.Magic_swipe[j].transform.localScale = new Vector3(1,1,1);
-			CGlobal.Magic_swipe[j].transform.FindChild("Swipe").position = new Vector3(touch_middle.x,touch_middle.y,-55);
+			CGlobal.Magic_swipe[j].transform.FindChild("Swipe").position = new Vector3(touch_middle.x,touch_middle.y,CLayers.LAYER_SPELLS);
 			CGlobal.Magic_swipe[j].transform.FindChild("Swipe").rotation = Quaternion.Euler(0,0,90+Mathf.Atan2(touch_pos1.y-touch_pos2.y,touch_pos1.x-touch_pos2.x)*180/Mathf.PI);
     		CGlobal.Magic_swipe[j].transform.FindChild("Swipe").localScale = new Vector3(size,distance,1);
-			CGlobal.Magic_swipe[j].transform.FindChild("Circle").position = new Vector3(touch_pos1.x,touch_pos1.y,-55);
+			CGlobal.Magic_swipe[j].transform.FindChild("Circle").position = new Vector3(touch_pos1.x,touch_pos1.y,CLayers.LAYER_SPELLS);
 			CGlobal.Magic_swipe[j].transform.FindChild("Circle").localScale = new Vector3(size,size,1);
 			//Отображаем место захвата свайпом в виде треугольника:
 			if (j==0) {
-				CGlobal.Magic_swipe_end.transform.FindChild("Triangle").position = new Vector3(touch_pos1.x+(touch_pos1.x-touch_pos2.x)*0.25f/2,touch_pos1.y+(touch_pos1.y-touch_pos2.y)*0.25f/2,-55);
+				CGlobal.Magic_swipe_end.transform.FindChild("Triangle").position = new Vector3(touch_pos1.x+(touch_pos1.x-touch_pos2.x)*CGlobal.MAGIC_SWIPE_END_LENGTH/2,touch_pos1.y+(touch_pos1.y-touch_pos2.y)*CGlobal.MAGIC_SWIPE_END_LENGTH/2,CLayers.LAYER_SPELLS);
 				CGlobal.Magic_swipe_end.transform.FindChild("Triangle").rotation = Quaternion.Euler(0,0,90+Mathf.Atan2(touch_pos1.y-touch_pos2.y,touch_pos1.x-touch_pos2.x)*180/Mathf.PI);
-	    		CGlobal.Magic_swipe_end.transform.FindChild("Triangle").localScale = new Vector3(size,distance*0.25f,1);
+	    		CGlobal.Magic_swipe_end.transform.FindChild("Triangle").localScale = new Vector3(size,distance*CGlobal.MAGIC_SWIPE_END_LENGTH,1);
 			}
 		}
 	}
@@ -723,24 +723,24 @@ public class Game_Controls : MonoBehaviour {
 		);
 	    //Выбираем оригинальные элементы перемещения
 		if (!CGlobal.Selected_detail.GetComponent<Detail_Update>().Kinematic_object) {
-	    	Vector2 velocity = (raycast.point-shift_from_finger_object)*10;
+	    	Vector2 velocity = (raycast.point-shift_from_finger_object)*CGlobal.SPEED_OF_DETAIL;
 			//Если скорость больше некоторой, то сбрасываем её до неё
-			while (velocity.magnitude>200/CGlobal.Selected_detail.rigidbody2D.mass) velocity -= velocity*0.1f;
-			while (velocity.magnitude>70) velocity -= velocity*0.1f;
+			while (velocity.magnitude>CGlobal.MAX_SPEED_OF_CATCHED_DETAIL/CGlobal.Selected_detail.rigidbody2D.mass) velocity -= velocity*0.1f;
+			while (velocity.magnitude>CGlobal.MAX_SPEED_OF_ALL_CATCHED_DETAILS) velocity -= velocity*0.1f;
 			CGlobal.Selected_detail.rigidbody2D.velocity = velocity;
 		} else {
 			//Если деталь кинематическая, то не перемещаем, а добавляем ей ускорение
-			Vector2 force = (raycast.point-shift_from_finger_object)*50;
+			Vector2 force = (raycast.point-shift_from_finger_object)*CGlobal.ROTATE_SPEED_OF_KINEMATIC_DETAIL;
 			//Если скорость больше некоторой, то сбрасываем её до неё
-			if (force.magnitude>600) {
-				force = (raycast.point-shift_from_finger_object).normalized*600;
+			if (force.magnitude>CGlobal.ROTATE_MAX_SPEED_OF_KINEMATIC_DETAIL) {
+				force = (raycast.point-shift_from_finger_object).normalized*CGlobal.ROTATE_MAX_SPEED_OF_KINEMATIC_DETAIL;
 			}
-			CGlobal.Selected_detail.rigidbody2D.AddForceAtPosition(force*2,shift_from_finger_object);
+			CGlobal.Selected_detail.rigidbody2D.AddForceAtPosition(force*CGlobal.FORCE_KOEF_KINEMATIC_DETAIL,shift_from_finger_object);
 		}
 		//Выбираем особые элементы перемещения для соблюдения физики
 		if (!CGlobal.Selected_detail.GetComponent<Detail_Update>().Kinematic_object) {
 			if (CGlobal.Shift_pivot_radius<Save.Shift_pivot_max_radius) {
-				CGlobal.Shift_pivot_radius += Vector3.Distance(CGlobal.Selected_detail_last_position,CGlobal.Selected_detail.transform.position)*0.2f;
+				CGlobal.Shift_pivot_radius += Vector3.Distance(CGlobal.Selected_detail_last_position,CGlobal.Selected_detail.transform.position)*CGlobal.SHIFT_PIVOT_SPEED_KOEF;
 				if (CGlobal.Shift_pivot_radius>Save.Shift_pivot_max_radius) CGlobal.Shift_pivot_radius = Save.Shift_pivot_max_radius;
 			}
 			CGlobal.Selected_detail_last_position = CGlobal.Selected_detail.transform.position;
@@ -806,7 +806,7 @@ public class Game_Controls : MonoBehaviour {
 
 	public static bool Hit_Object(RaycastHit2D raycast, bool swipe, float power, Vector2 direction) {
 		//Ограничиваем максимальное воздействие для невыполнимых условий
-		if (power>0.1f) power = 0.1f;
+		if (power>CGlobal.MAGIC_SWIPE_MAX_POWER) power = CGlobal.MAGIC_SWIPE_MAX_POWER;
 		//Результат: портал открыт или объект захвачен
 		bool open_portal_effect = false;
 		bool hit_wood = false;
@@ -815,14 +815,14 @@ public class Game_Controls : MonoBehaviour {
 		//Проверяем коллайдер, который подлежит удару
 		if (CGlobal.Pressed_Button == "" && !gm.GetComponent<Detail_Update>().Is_Being_Destroyed()) {
 			//Проверяем, есть ли ворота
-			if (gm.GetComponent<Detail_Update>().Portal_state != 0) {
+			if (gm.GetComponent<Detail_Update>().Portal_state != Detail_Update.PORTAL_STATE_NOT_PORTAL) {
 				//Если портал закрыт
-				if (gm.GetComponent<Detail_Update>().Portal_state == 1) {
+				if (gm.GetComponent<Detail_Update>().Portal_state == Detail_Update.PORTAL_STATE_CLOSED) {
 					//Действие при условии наличия достаточного количества кристаллов,
 					//силы удара, а так же малой дистанции от центра портала
-					if (Vector2.Distance(raycast.point,new Vector2(gm.transform.position.x,gm.transform.position.y))<=0.6f && power>=gm.GetComponent<Detail_Update>().Armor && CGlobal.Treasures_collected>=CGlobal.Treasure_win_min) {
+					if (Vector2.Distance(raycast.point,new Vector2(gm.transform.position.x,gm.transform.position.y))<=Portal.PORTAL_LOCK_RADIUS && power>=gm.GetComponent<Detail_Update>().Armor && CGlobal.Treasures_collected>=CGlobal.Treasure_win_min) {
 						open_portal_effect = true;
-                        gm.GetComponent<Detail_Update>().Portal_state = 2;
+                        gm.GetComponent<Detail_Update>().Portal_state = Detail_Update.PORTAL_STATE_OPENED;
                         gm.transform.FindChild("Energy").gameObject.SetActive(true);
 						gm.transform.FindChild("Energy2").gameObject.SetActive(true);
 						gm.transform.FindChild("Unlocked").gameObject.SetActive(false);
@@ -838,10 +838,10 @@ public class Game_Controls : MonoBehaviour {
                 	}
                 }
                 //Если ворота открыты, то открытие уровня:
-                else if (gm.GetComponent<Detail_Update>().Portal_state == 2) {
+                else if (gm.GetComponent<Detail_Update>().Portal_state == Detail_Update.PORTAL_STATE_OPENED) {
                 	//Уровень открывается только нажатием, не свайпом
                 	if (!swipe) {
-                		if (Vector2.Distance(raycast.point,new Vector2(gm.transform.position.x,gm.transform.position.y))<=1f) {
+                		if (Vector2.Distance(raycast.point,new Vector2(gm.transform.position.x,gm.transform.position.y))<=Portal.PORTAL_TELEPORT_RADIUS) {
 	                    	open_portal_effect = true;
 							//Проигрываем звук телепортации
 							Sound_Effect.Create_Sound3D(new Vector2(raycast.point.x,raycast.point.y),"portal_teleport",1,1);
@@ -871,7 +871,7 @@ public class Game_Controls : MonoBehaviour {
 						if ((gm.GetComponent<Detail_Update>().Is_energy_stone) && (gm.rigidbody2D.isKinematic)) {
 							gm.rigidbody2D.isKinematic = false;
 							gm.GetComponent<Detail_Update>().Socket.transform.FindChild("Model").GetComponent<Socket>().Filled = false;
-							gm.GetComponent<Detail_Update>().Socket.transform.FindChild("Model").GetComponent<Socket>().Fill_cooldown = 0.25f;
+							gm.GetComponent<Detail_Update>().Socket.transform.FindChild("Model").GetComponent<Socket>().Fill_cooldown = Socket.MAX_FILL_COOLDOWN;
 							gm.transform.FindChild("Darker").gameObject.SetActive(true);
 							gm.transform.FindChild("Sprite").GetComponent<Energy_Shining>().enabled = false;
 							gm.transform.FindChild("Sprite").transform.localPosition = new Vector3(0,0,0);
@@ -887,7 +887,7 @@ public class Game_Controls : MonoBehaviour {
 						}
 						//После всех извращений - захватываем объект
 						open_portal_effect = true;
-		    			CGlobal.Two_finger_gesture_time_left = 0.25f;
+		    			CGlobal.Two_finger_gesture_time_left = CGlobal.TWO_FINGER_GESTURE_INTERVAL;
 						CGlobal.Selected_detail = raycast.transform.root.gameObject;
 						CGlobal.Selected_detail.rigidbody2D.gravityScale = 0;
 						if ((CGlobal.Current_level==6) && (CGlobal.Selected_detail.GetComponent<Detail_Update>().Kinematic_object)) {
@@ -895,9 +895,9 @@ public class Game_Controls : MonoBehaviour {
 						}
 						CGlobal.Mass_of_selected_detail = CGlobal.Selected_detail.rigidbody2D.mass;
 						if (!CGlobal.Selected_detail.GetComponent<Detail_Update>().Kinematic_object) {
-							CGlobal.Selected_detail.rigidbody2D.mass *= 0.5f;
+							CGlobal.Selected_detail.rigidbody2D.mass *= CGlobal.MASS_DECREASE_DETAIL;
 						} else {
-							CGlobal.Selected_detail.rigidbody2D.mass *= 0.0075f;
+							CGlobal.Selected_detail.rigidbody2D.mass *= CGlobal.MASS_DECREASE_KINEMATIC_DETAIL;
 						}
 						CGlobal.Detail_catched = true;
 						//Устанавливаем зону, в которой зум будет ощущаться постоянным внутри неё
@@ -928,26 +928,26 @@ public class Game_Controls : MonoBehaviour {
 				//Удар объекта свайпом
 				} else if (gm.GetComponent<Detail_Update>().Damaged_time == 0 && power>=gm.GetComponent<Detail_Update>().Armor) {
 					//Длительность эффекта от попадания по объекту
-					gm.GetComponent<Detail_Update>().Damaged_time = 0.25f;
+					gm.GetComponent<Detail_Update>().Damaged_time = Detail_Update.ATTACK_DAMAGED_TIME;
 					if (gm.GetComponent<Detail_Update>().Treasure>0) {
 						collect_treasure = true;
 					} else if (gm.GetComponent<Detail_Update>().Is_monster) {
 						//Наносим урон и уничтожаем монстра:
-						if (gm.GetComponent<Detail_Update>().Damage(power*10)) {
+						if (gm.GetComponent<Detail_Update>().Damage(power*CGlobal.MAGIC_SWIPE_POWER_DAMAGE_KOEF)) {
 							gm.GetComponent<Monster>().Destroy();
 							//Проигрываем звук уничтожения монстра
 							Sound_Effect.Create_Sound3D(new Vector2(raycast.point.x,raycast.point.y),"destroy_ghost",1,1);
 						//Иначе отталкиваем монстра ударом:
 						} else {
-							gm.rigidbody2D.AddForceAtPosition(direction*power*5000,new Vector2(raycast.point.x,raycast.point.y));
+							gm.rigidbody2D.AddForceAtPosition(direction*power*CGlobal.MAGIC_SWIPE_POWER_FORCE_KOEF_MONSTER,new Vector2(raycast.point.x,raycast.point.y));
 						}
 						//Создаём эффект частиц у удара
 						Effect.Create_Effects(new Vector2(raycast.point.x,raycast.point.y),"sparks",new Vector3(0.75f,0.75f,0.75f),5);
-						Sound_Effect.Create_Sound3D(new Vector2(raycast.point.x,raycast.point.y),"swipe_hit_monster",power/0.1f,1);
+						Sound_Effect.Create_Sound3D(new Vector2(raycast.point.x,raycast.point.y),"swipe_hit_monster",power/CGlobal.MAGIC_SWIPE_MAX_POWER,1);
 					//Если это летающий череп, то отнимаем жизнь и уничтожаем его:
 					} else if (gm.GetComponent<Detail_Update>().Is_flying_skull) {
 						Gameplay_Bonus_Level_1.Decrase_Live();
-						gm.GetComponent<Detail_Update>().Destroy_Detail(0);
+						gm.GetComponent<Detail_Update>().Destroy_Detail(Detail_Update.DESTROY_DEATH_TYPE__KILLED);
 					//Если честный, характерный объект, то отмечаем удар по нему:
 					} else if (!(gm.GetComponent<Detail_Update>().Is_wall || gm.GetComponent<Detail_Update>().Is_angry_bird || gm.GetComponent<Detail_Update>().Is_red_button)) {
 						hit_sound = true;
@@ -957,7 +957,7 @@ public class Game_Controls : MonoBehaviour {
 				//Действие со сбором сокровища:
 				if (collect_treasure) {
 					gm.GetComponent<Treasure_Collect>().Collect_Treasure();
-					gm.GetComponent<Detail_Update>().Destroy_Detail(1);
+					gm.GetComponent<Detail_Update>().Destroy_Detail(Detail_Update.DESTROY_DEATH_TYPE__COLLECTED);
 					hit_sound = true;
 				}
 			}
@@ -965,10 +965,10 @@ public class Game_Controls : MonoBehaviour {
 		//Проигрываем звук удара объектом, если зафиксировали удар:
 		if ((gm.transform.FindChild("Model").collider2D.sharedMaterial).name=="Wood") {
 			if (hit_wood) Effect.Create_Effects(new Vector2(raycast.point.x,raycast.point.y),"sparks",new Vector3(0.48f,0.375f,0.225f),3);
-			if (hit_sound) Sound_Effect.Create_Sound3D(new Vector2(raycast.point.x,raycast.point.y),"swipe_hit_wood",power/0.1f,1);
+			if (hit_sound) Sound_Effect.Create_Sound3D(new Vector2(raycast.point.x,raycast.point.y),"swipe_hit_wood",power/CGlobal.MAGIC_SWIPE_MAX_POWER,1);
 		} else {
 			if (hit_wood) Effect.Create_Effects(new Vector2(raycast.point.x,raycast.point.y),"sparks",new Vector3(0.15f,0.85f,1),3);
-			if (hit_sound) Sound_Effect.Create_Sound3D(new Vector2(raycast.point.x,raycast.point.y),"swipe_hit_object",power/0.1f,1);
+			if (hit_sound) Sound_Effect.Create_Sound3D(new Vector2(raycast.point.x,raycast.point.y),"swipe_hit_object",power/CGlobal.MAGIC_SWIPE_MAX_POWER,1);
 		}
 		return open_portal_effect;
 	}
@@ -988,7 +988,7 @@ public class Game_Controls : MonoBehaviour {
 				Mathf.Sin(angle)*CGlobal.Selected_detail_pivot_radius
 			);
 			//Х и Y смешения для сдвига захвата
-			float click_size = (0.25f*Camera.main.orthographicSize);
+			float click_size = (CGlobal.SHIFT_PIVOT_RADIUS_KOEF*Camera.main.orthographicSize);
 			Vector2 shift_from_finger_levitation = new Vector2(
 				Mathf.Cos(Save.Shift_pivot_angle)*CGlobal.Shift_pivot_radius*click_size,
 				Mathf.Sin(Save.Shift_pivot_angle)*CGlobal.Shift_pivot_radius*click_size
@@ -1027,7 +1027,7 @@ public class Game_Controls : MonoBehaviour {
 				)*180/Mathf.PI;
 				//Сдвигаем угол на то, каким он был в момент захвата
 				angle_resize += CGlobal.Rotation_pivot_angle_shift;
-				CGlobal.Selected_detail.rigidbody2D.AddTorque(100*CGlobal.Selected_detail.GetComponent<Detail_Update>().Length*CGlobal.Selected_detail.rigidbody2D.mass*CGlobal.Time_Const()*Mathf.DeltaAngle(CGlobal.Selected_detail.transform.rotation.eulerAngles.z,angle_resize-CGlobal.Rotation_pivot_start_angle));
+				CGlobal.Selected_detail.rigidbody2D.AddTorque(CGlobal.DETAIL_ROTATION_ACCELERATION*CGlobal.Selected_detail.GetComponent<Detail_Update>().Length*CGlobal.Selected_detail.rigidbody2D.mass*CGlobal.Time_Const()*Mathf.DeltaAngle(CGlobal.Selected_detail.transform.rotation.eulerAngles.z,angle_resize-CGlobal.Rotation_pivot_start_angle));
 			}
 		}
 	}
@@ -1036,7 +1036,7 @@ public class Game_Controls : MonoBehaviour {
 		if (CGlobal.Detail_catched) {
 			//Выбор координат, которые фиксированы по отношению к захвату:
 			//Х и Y смешения для сдвига захвата
-			float click_size = (0.25f*Camera.main.orthographicSize);
+			float click_size = (CGlobal.SHIFT_PIVOT_RADIUS_KOEF*Camera.main.orthographicSize);
 			Vector2 shift_from_finger_levitation = new Vector2(
 				Mathf.Cos(Save.Shift_pivot_angle)*CGlobal.Shift_pivot_radius*click_size,
 				Mathf.Sin(Save.Shift_pivot_angle)*CGlobal.Shift_pivot_radius*click_size
@@ -1067,7 +1067,7 @@ public class Game_Controls : MonoBehaviour {
 			switch (CGlobal.Pressed_Runner) {
 				case "sound":
 					//Определяем длину бара
-					left = Screen.width*0.5f-Screen.height*0.5f*0.45f+Screen.height*0.085f+Screen.height*0.04f;
+					left = Screen.width*0.5f-Screen.height*0.5f*GUI_Size.BUTTON_SETTINGS_WIDTH+Screen.height*GUI_Size.BUTTON_SETTINGS_HEIGHT+Screen.height*GUI_Size.BUTTON_SETTINGS_LINE_INTERVAL;
 					right = left+Screen.height*0.2850f;
 					if (click_position.x<left) {
 						relative = 0f;
@@ -1080,7 +1080,7 @@ public class Game_Controls : MonoBehaviour {
 					break;
 				case "music":
 					//Определяем длину бара
-					left = Screen.width*0.5f-Screen.height*0.5f*0.45f+Screen.height*0.085f+Screen.height*0.04f;
+					left = Screen.width*0.5f-Screen.height*0.5f*GUI_Size.BUTTON_SETTINGS_WIDTH+Screen.height*GUI_Size.BUTTON_SETTINGS_HEIGHT+Screen.height*GUI_Size.BUTTON_SETTINGS_LINE_INTERVAL;
 					right = left+Screen.height*0.2850f;
 					if (click_position.x<left) {
 						relative = 0f;

@@ -38,7 +38,7 @@ public class CGlobal : MonoBehaviour
 
 	#region Calculate screen dpi to resize GUI
 	public const float SCREEN_DEFAULT_DPI = 160.0f;
-	public static float Screen_dpi = 160.0f;
+	public static float Screen_dpi = SCREEN_DEFAULT_DPI;
 	public const float INCH_TO_CENTIMETERS = 2.54f;
 	#endregion
 	#region Some Finger Parameters
@@ -76,7 +76,7 @@ public class CGlobal : MonoBehaviour
 	public static int Zooming_touch_1 = 0; //Scrolling finger 
 	public static int Zooming_touch_2 = 0; //Zooming finger
 	public static float Zooming_distance = 0.0f; //Distance between screen center and position of finger on screen
-	public static float Zoom_on_start = 7.5f;
+	public static float Zoom_on_start = Camera_Zoom.BEGIN_ZOOM;
 	//New positions of fingers /last positions matter only with 2 fingers/
 	public static Vector2 Zooming_touch_1_pos = new Vector2(0.0f, 0.0f);
 	public static Vector2 Zooming_touch_1_last_pos = new Vector2(0.0f, 0.0f);

@@ -51,12 +51,12 @@ mouse_zoom = true;
 bool Zooming = false;
 float zoom = 0;
 float current_length = Vector2.Distance(CGlobal.Zooming_touch_1_pos,CGlobal.Zooming_touch_2_pos);
-if (CGlobal.Zooming_now==2)
+if (CGlobal.Zooming_now==CGlobal.ZOOMING_YES)
 {
 //прокрутка во время обоюдного зума
 if (CGlobal.Current_level==1) {if ((CGlobal.Scrolling_camera_last_pos.x-CGlobal.Scrolling_camera_pos.x!=0)||(CGlobal.Scrolling_camera_last_pos.y-CGlobal.Scrolling_camera_pos.y!=0)) {Activate_Trigger.Trigger_Activation_Public("move_camera",1);}}
 //блокировка добавочной прокрутки когда пальцы находятся на почти одном расстоянии друг от друга
-if (CGlobal.Zooming_lock_on_scrolling>0&&Mathf.Abs(current_length-CGlobal.Zooming_distance)<=0.6f*CGlobal.Screen_dpi/2.54f) 
+if (CGlobal.Zooming_lock_on_scrolling>0&&Mathf.Abs(current_length-CGlobal.Zooming_distance)<=CGlobal.ZOOMING_DETECT_ZOOM*CGlobal.Screen_dpi/CGlobal.INCH_TO_CENTIMETERS) 
 {
 CGlobal.Zooming_lock_on_scrolling -= Vector2.Distance(CGlobal.Scrolling_camera_pos,CGlobal.Scrolling_camera_last_pos)/camera.orthographicSize;
 if (CGlobal.Zooming_lock_on_scrolling<0) 
@@ -74,7 +74,7 @@ if (!CGlobal.Pc_Build())
 //блокировка прокрутки позволит убрать добавленое смещение и сделать зум
 if ((CGlobal.Zooming_lock_on_scrolling>0||CGlobal.Zooming_permament_zoom_unlock))
 {
-if ((current_length>=1*CGlobal.Screen_dpi/2.54f))
+if ((current_length>=CGlobal.ZOOM_DISTANCE_BETWEEN_FINGER*CGlobal.Screen_dpi/CGlobal.INCH_TO_CENTIMETERS))
 {
 Zooming = true;
 if (Mathf.Abs(current_length)<0.001f) {current_length=1;}
@@ -136,7 +136,7 @@ zoom = MAX_ZOOM;
 
 
 //если зум был изменён достаточно, отменить лимит
-if (!CGlobal.Zooming_permament_zoom_unlock&&Mathf.Abs(zoom-CGlobal.Zoom_on_start)>=2) CGlobal.Zooming_permament_zoom_unlock=true;
+if (!CGlobal.Zooming_permament_zoom_unlock&&Mathf.Abs(zoom-CGlobal.Zoom_on_start)>=CGlobal.ZOOMING_PERMANENT_ZOOM_UNLOCK) CGlobal.Zooming_permament_zoom_unlock=true;
 camera.orthographicSize = zoom;
 }
 
