@@ -152,42 +152,42 @@ public class Effect : MonoBehaviour {
       switch (type) {
 
         case TYPE__TREASURE_EXPLODE:
-          effect.transform.position = new Vector3(position.x, position.y, -60f);
+          effect.transform.position = new Vector3(position.x, position.y, CLayers.LAYER_EFFECTS);
           effect.transform.rotation = Quaternion.Euler(new Vector3(0f, 0f, Random.Range(0, 360)));
           effect.transform.renderer.material.color = new Color(color.x, color.y, color.z, 1f);
           break;
 
         case TYPE__PORTAL_EXPLODE:
-            effect.transform.position = new Vector3(position.x, position.y, -18f);
+            effect.transform.position = new Vector3(position.x, position.y, CLayers.LAYER_EFFECTS_UNDER_DECOR);
             effect.transform.rotation = Quaternion.Euler(new Vector3(0f, 0f, Random.Range(0, 360)));
             effect.transform.renderer.material.color = new Color(color.x, color.y, color.z, 1f);
           break;
 
         case TYPE__PORTAL_SPARKS:
-            effect.transform.position = new Vector3(position.x, position.y, -18f);
+            effect.transform.position = new Vector3(position.x, position.y, CLayers.LAYER_EFFECTS_UNDER_DECOR);
             effect.transform.rotation = Quaternion.Euler(new Vector3(0f, 0f, Random.Range(0, 360)));
             effect.transform.renderer.material.color = new Color(color.x, color.y, color.z, 1f);
           break;
 
         case TYPE__SPARKS:
-          effect.transform.position = new Vector3(position.x, position.y, -60f);
+          effect.transform.position = new Vector3(position.x, position.y, CLayers.LAYER_EFFECTS);
           effect.transform.rotation = Quaternion.Euler(new Vector3(0f, 0f, Random.Range(0, 360)));
           effect.transform.renderer.material.color = new Color(color.x, color.y, color.z, 1f);
           break;
 
         case TYPE__BIG_SPARKS:
-          effect.transform.position = new Vector3(position.x, position.y, -60f);
+          effect.transform.position = new Vector3(position.x, position.y, CLayers.LAYER_EFFECTS);
           effect.transform.rotation = Quaternion.Euler(new Vector3(0f, 0f, Random.Range(0, 360)));
           effect.transform.renderer.material.color = new Color(color.x, color.y, color.z, 1f);
           break;
 
         case TYPE__SHARD:
-          effect.transform.position = new Vector3(position.x, position.y, -60f);
+          effect.transform.position = new Vector3(position.x, position.y, CLayers.LAYER_EFFECTS);
           effect.transform.rotation = Quaternion.Euler(new Vector3(0f, 0f, Random.Range(0, 360)));
           break;
 
         default:
-          effect.transform.position = new Vector3(position.x, position.y, -60f);
+          effect.transform.position = new Vector3(position.x, position.y, CLayers.LAYER_EFFECTS);
           break;
 
       }

@@ -15,7 +15,7 @@ public class Energy_Darker : MonoBehaviour {
       float Lighted = transform.parent.GetComponent<Detail_Update>().Lighted;
 
       if (Lighted > 0f) {
-        transform.renderer.material.color = new Color(1f, 1f, 1f, MAX_TRANSPARENSY - (Lighted / 0.5f * MAX_TRANSPARENSY));
+        transform.renderer.material.color = new Color(1f, 1f, 1f, MAX_TRANSPARENSY - (Lighted / Detail_Update.LIGHTED_SHIFT * MAX_TRANSPARENSY));
       } else {
         if (transform.renderer.material.color.a < MAX_TRANSPARENSY) {
           transform.renderer.material.color = new Color(1f, 1f, 1f, MAX_TRANSPARENSY);

@@ -14,7 +14,7 @@ public class Energy_Shining : MonoBehaviour {
       float Lighted = transform.root.GetComponent<Detail_Update>().Lighted;
   
       if (Regular) {
-        Lighted = 0.5f;
+        Lighted = Detail_Update.MAX_LIGHTED;
       }
 
       if (Lighted > 0f) {

@@ -21,7 +21,7 @@ public class Map_Size : MonoBehaviour {
 		//
 		back_name = "Objects/Backgrounds/Background_Stone";
 		GameObject backgr = Instantiate (Resources.Load (back_name)) as GameObject;
-		backgr.transform.position = new Vector3(transform.position.x,transform.position.y,40f);
+		backgr.transform.position = new Vector3(transform.position.x,transform.position.y,CLayers.LAYER_BACKGROUND);
 		backgr.transform.localScale = transform.localScale;
 		backgr.renderer.material.mainTextureScale = transform.localScale * BACKDROUND_TILING_CONST;
 	}

@@ -70,7 +70,7 @@ public class Portal : MonoBehaviour {
 		//
 		//   Анимация открытого портала
 		//
-		if (Portal_opened && GetComponent<Detail_Update>().Portal_state != 2) {
+		if (Portal_opened && GetComponent<Detail_Update>().Portal_state != Detail_Update.PORTAL_STATE_OPENED) {
 			//
 			//   Поворачиваем замок
 			//

@@ -49,9 +49,9 @@ public class Saw_Damage : MonoBehaviour {
 			if (col.collider.transform.root.gameObject.layer == 8) { // ЕСЛИ это кристалл
 				if (col.collider.sharedMaterial.name == "Crystal" || col.collider.sharedMaterial.name == "Angrybird") {
 					if (col.collider.sharedMaterial.name == "Crystal") {
-						col.collider.transform.root.gameObject.GetComponent<Detail_Update> ().Destroy_Detail (0);
+						col.collider.transform.root.gameObject.GetComponent<Detail_Update> ().Destroy_Detail (Detail_Update.DESTROY_DEATH_TYPE__KILLED);
 					} else if (col.collider.sharedMaterial.name == "Angrybird") {
-						col.collider.transform.root.gameObject.GetComponent<Detail_Update> ().Destroy_Detail (2);
+						col.collider.transform.root.gameObject.GetComponent<Detail_Update> ().Destroy_Detail (Detail_Update.DESTROY_DEATH_TYPE__ANGRYBIRD);
 					}
 					//
 					//   Game over

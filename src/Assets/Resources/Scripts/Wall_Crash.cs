@@ -52,7 +52,7 @@ public class Wall_Crash : MonoBehaviour {
 				for (int k = 0; k < Mathf.FloorToInt(endLocalScale.x); k++) {
 					for (int p = 0; p < Mathf.FloorToInt(endLocalScale.y); p++) {
 						for(int j = 0; j< Random.Range(1,3);j++){
-							GameObject newPiece = Instantiate(Resources.Load(STONE_NAME_PREFIX + Random.Range(1,5))) as GameObject;
+							GameObject newPiece = Instantiate(Resources.Load(STONE_NAME_PREFIX + Random.Range(1,RANDOM_STONE_NUMBER+1))) as GameObject;
 							newPiece.transform.position = transform.position - endLocalScale/2 + new Vector3(0.5f+k,0.5f+p,0);
 							Pieces.Add(newPiece);
 							//
@@ -68,7 +68,7 @@ public class Wall_Crash : MonoBehaviour {
 				for (int k = 0; k < Mathf.FloorToInt(endLocalScale.x*2); k++) {
 					for (int p = 0; p < Mathf.FloorToInt(endLocalScale.y*2); p++) {
 						for(int j = 0; j< Random.Range(1,3);j++){
-							GameObject newPiece = Instantiate(Resources.Load(WOOD_NAME_PREFIX + Random.Range(1,5))) as GameObject;
+							GameObject newPiece = Instantiate(Resources.Load(WOOD_NAME_PREFIX + Random.Range(1,RANDOM_WOOD_NUMBER+1))) as GameObject;
 							newPiece.transform.position = transform.position - endLocalScale/2 + new Vector3(0.5f+k * 0.5f,0.5f + p * 0.5f,0);
 							Pieces.Add(newPiece);
 							//

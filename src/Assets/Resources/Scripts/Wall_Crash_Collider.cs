@@ -25,7 +25,7 @@ public class Wall_Crash_Collider : MonoBehaviour {
 		float def_mass = collision.collider.transform.root.rigidbody2D.mass;
 		//
 		if(CGlobal.Detail_catched && collision.collider.transform.root.gameObject == CGlobal.Selected_detail){
-			def_mass /= 0.5f;
+			def_mass /= CGlobal.MASS_DECREASE_DETAIL;
 		}
 		//
 		//   Получив массу и скорость столкновения рассчитываем возможность разрушения

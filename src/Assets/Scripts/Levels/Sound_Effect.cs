@@ -111,7 +111,7 @@ public class Sound_Effect : MonoBehaviour {
 				sound3D.GetComponent<AudioSource>().clip=(Resources.Load("Sound/Effects/"+type) as AudioClip);
 				sound3D.GetComponent<AudioSource>().Play();
 				sound3D.GetComponent<Sound_Effect>().enabled=true;
-				sound3D.transform.position=new Vector3(position.x,position.y,-150);
+				sound3D.transform.position=new Vector3(position.x,position.y,CLayers.LAYER_SOUND_EFFECTS);
 				sound3D.GetComponent<AudioSource>().volume=volume;
 				if(pitch!=1)sound3D.GetComponent<AudioSource>().pitch=pitch;
 			}

@@ -48,7 +48,7 @@ mass/=0.75f*0.01f;
 }
 else
 {
-mass/=0.5f;
+mass/=CGlobal.MASS_DECREASE_DETAIL;
 }
 }
 else if (CGlobal.Selected_detail==col.transform.root.gameObject)
@@ -59,7 +59,7 @@ mass2/=0.75f*0.01f;
 }
 else 
 {
-mass2/=0.5f;
+mass2/=CGlobal.MASS_DECREASE_DETAIL;
 }
 }
 }
@@ -68,7 +68,7 @@ mass2/=0.5f;
 //отыгрывать звук столкновения
 if ((mass<=mass2)&&relative_velocity>=SOUND_MIN_VELOCITY&&transform.root.GetComponent<Detail_Update>().Disappearing<=0) 
 {
-float sound_volume = 0.0025f + ((relative_velocity-SOUND_MIN_VELOCITY)/(SOUND_MAX_VELOCITY-SOUND_MIN_VELOCITY)*(1-0.0025f));
+float sound_volume = Sound.HITSOUND_MIN_VOLUME + ((relative_velocity-SOUND_MIN_VELOCITY)/(SOUND_MAX_VELOCITY-SOUND_MIN_VELOCITY)*(1-Sound.HITSOUND_MIN_VOLUME));
 
 Mute_time = MAX_MUTE_TIME;
 Sound_Effect.Create_Sound3D(col.contacts[0].point, Get_Material_HitSound(transform.collider2D.sharedMaterial), sound_volume, Sound.Mass_to_Pitch(mass));

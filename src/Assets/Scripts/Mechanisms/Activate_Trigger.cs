@@ -48,7 +48,7 @@ public class Activate_Trigger : MonoBehaviour {
 	void Update () {
         if (Activation == ACTIVATION__ENERGY_FULL)
         {
-            if (transform.GetComponent<Detail_Update>().Lighted >= 0.5f)
+            if (transform.GetComponent<Detail_Update>().Lighted >= Detail_Update.MAX_LIGHTED)
             {
                 Trigger_Activation(1);
             }
@@ -57,7 +57,7 @@ public class Activate_Trigger : MonoBehaviour {
         {
             if (transform.GetComponent<Detail_Update>().Lighted > 0)
             {
-                Trigger_Activation(transform.GetComponent<Detail_Update>().Lighted / 0.5f);
+                Trigger_Activation(transform.GetComponent<Detail_Update>().Lighted / Detail_Update.MAX_LIGHTED);
             }
         }
         else if (Activation == ACTIVATION__PRESSURE_PLATE)
