@@ -364,8 +364,8 @@ public class Detail_Update: MonoBehaviour{
 							Sound_Effect.Create_Sound3D(new Vector3(0, 0, 0), "socket_fill",   	1.0f, 1.0f);
 							Sound_Effect.Create_Sound3D(new Vector3(0, 0, 0), "portal_teleport",   	1.0f, 1.0f);
 							
-							Effect.Create_Effects(new Vector3(0, 0, 0), "portal_explode", new Vector3(0f, MAX_DARKER_TRANSPARENSY, 1f), 1);
-							Effect.Create_Effects(new Vector3(0, 0, 0), "portal_sparks", new Vector3(0f, 0.64f, 1f), ANGRYBIRD_MAX_NUMBER_KILLED);
+							Effect.Create_Effects(new Vector3(0, 0, 0), "portal_explode", new Vector3(0f, 0.75f, 1f), 1);
+							Effect.Create_Effects(new Vector3(0, 0, 0), "portal_sparks", new Vector3(0f, 0.64f, 1f), 15);
 							
 							Angry_bird_left_zone = false;
 							gameObject.rigidbody2D.velocity = new Vector2(0, 0);
@@ -529,8 +529,8 @@ public class Detail_Update: MonoBehaviour{
 
 	public void Destroy_Detail(int death_type){
 		if(Is_flying_skull){
-			Effect.Create_Effects(gameObject.transform.position, "big_sparks", new Vector3(MAX_DARKER_TRANSPARENSY, MAX_DARKER_TRANSPARENSY, MAX_DARKER_TRANSPARENSY), 5);
-			Effect.Create_Effects(gameObject.transform.position, "sparks", new Vector3(MAX_DARKER_TRANSPARENSY, MAX_DARKER_TRANSPARENSY, MAX_DARKER_TRANSPARENSY), ANGRYBIRD_MAX_NUMBER_KILLED);
+			Effect.Create_Effects(gameObject.transform.position, "big_sparks", new Vector3(0.75f, 0.75f, 0.75f), 5);
+			Effect.Create_Effects(gameObject.transform.position, "sparks", new Vector3(0.75f, 0.75f, 0.75f), 15);
 			
 			int shards = Random.Range(5, 8);
 			for(int i = 0; i < shards; ++i){
