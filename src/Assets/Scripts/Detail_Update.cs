@@ -316,7 +316,7 @@ public class Detail_Update: MonoBehaviour{
 			if(transform.GetComponent<Detail_Update>().Charge_type == CHARGE_TYPE_DETAIL || transform.GetComponent<Detail_Update>().Charge_type == CHARGE_TYPE_RECEIVER){
 				if(Charge_potential != ZERO_CHARGE_POTENTIAL){
 					Last_frame_ligthed = true;
-					if(Lighted == 0)Sound_Effect.Create_Sound3D(transform.position, "energy_charge", 1.0f, 1.0f);
+					if(Lighted == 0)Sound_Effect.Create_Sound3D(transform.position, Sound_Effect.TYPE__ENERGY_CHARGE, 1.0f, 1.0f);
 					if(Lighted < LIGHTED_SHIFT){
 						Lighted += SPEED_OF_LIGHTING_UP*CGlobal.Time_Const();
 						if(Lighted > LIGHTED_SHIFT){
@@ -324,7 +324,7 @@ public class Detail_Update: MonoBehaviour{
 						}
 					}
 				}else{
-					if(Last_frame_ligthed == true)Sound_Effect.Create_Sound3D(transform.position, "energy_discharge", 1.0f, 1.0f);
+					if(Last_frame_ligthed == true)Sound_Effect.Create_Sound3D(transform.position, Sound_Effect.TYPE__ENERGY_DISCHARGE, 1.0f, 1.0f);
 					Last_frame_ligthed = false;
 					if(Lighted > 0){
 						Lighted -= SPEED_OF_LIGHTING_DOWN*CGlobal.Time_Const();
@@ -361,11 +361,11 @@ public class Detail_Update: MonoBehaviour{
 							Angry_bird_left_zone = true;
 						}
 						if(distance <= ANGRY_BIRD_RELAUNCH_ZONE && Angry_bird_left_zone){
-							Sound_Effect.Create_Sound3D(new Vector3(0, 0, 0), "socket_fill",   	1.0f, 1.0f);
-							Sound_Effect.Create_Sound3D(new Vector3(0, 0, 0), "portal_teleport",   	1.0f, 1.0f);
+							Sound_Effect.Create_Sound3D(new Vector3(0, 0, 0), Sound_Effect.TYPE__SOCKET_FILL,   	1.0f, 1.0f);
+							Sound_Effect.Create_Sound3D(new Vector3(0, 0, 0), Sound_Effect.TYPE__PORTAL_TELEPORT,   	1.0f, 1.0f);
 							
-							Effect.Create_Effects(new Vector3(0, 0, 0), "portal_explode", new Vector3(0f, 0.75f, 1f), 1);
-							Effect.Create_Effects(new Vector3(0, 0, 0), "portal_sparks", new Vector3(0f, 0.64f, 1f), 15);
+							Effect.Create_Effects(new Vector3(0, 0, 0), Effect.TYPE__PORTAL_EXPLODE, new Vector3(0f, 0.75f, 1f), 1);
+							Effect.Create_Effects(new Vector3(0, 0, 0), Effect.TYPE__PORTAL_SPARKS, new Vector3(0f, 0.64f, 1f), 15);
 							
 							Angry_bird_left_zone = false;
 							gameObject.rigidbody2D.velocity = new Vector2(0, 0);
@@ -529,8 +529,8 @@ public class Detail_Update: MonoBehaviour{
 
 	public void Destroy_Detail(int death_type){
 		if(Is_flying_skull){
-			Effect.Create_Effects(gameObject.transform.position, "big_sparks", new Vector3(0.75f, 0.75f, 0.75f), 5);
-			Effect.Create_Effects(gameObject.transform.position, "sparks", new Vector3(0.75f, 0.75f, 0.75f), 15);
+			Effect.Create_Effects(gameObject.transform.position, Effect.TYPE__BIG_SPARKS, new Vector3(0.75f, 0.75f, 0.75f), 5);
+			Effect.Create_Effects(gameObject.transform.position, Effect.TYPE__SPARKS, new Vector3(0.75f, 0.75f, 0.75f), 15);
 			
 			int shards = Random.Range(5, 8);
 			for(int i = 0; i < shards; ++i){
@@ -543,7 +543,7 @@ public class Detail_Update: MonoBehaviour{
 				
 				bone.transform.position = transform.position + new Vector3(move_speed.x, move_speed.y, 0)*SHARD_START_RADIUS;
 			}
-			Sound_Effect.Create_Sound3D(gameObject.transform.position, "destroy_ghost",   	1.0f, 1.0f);
+			Sound_Effect.Create_Sound3D(gameObject.transform.position, Sound_Effect.TYPE__DESTROY_GHOST,   	1.0f, 1.0f);
 			gameObject.SetActive(false);
 			return;
 		}
@@ -565,7 +565,7 @@ public class Detail_Update: MonoBehaviour{
 			shards_count = Random.Range(ANGRYBIRD_MIN_NUMBER_KILLED, ANGRYBIRD_MAX_NUMBER_KILLED+1);
 		}
 		for(int i = 0; i < shards_count; ++i){
-			GameObject shard = Instantiate(Resources.Load("Objects/Treasures/Shards/Crystal_Shard_Blue_" + Random.Range(1, RANDOM_SHARD_NUMBER+1))) as GameObject;
+			GameObject shard = Instantiate(Resources.Load(SHARD_NAME_PREFIX + SHARD_NAME_RANDOM + Random.Range(1, RANDOM_SHARD_NUMBER+1))) as GameObject;
 			
 			float speed = Random.Range(SHARD_MIN_SPEED,SHARD_MAX_SPEED);
 			float degree = Random.Range(0,2*Mathf.PI);
@@ -575,7 +575,7 @@ public class Detail_Update: MonoBehaviour{
 			shard.transform.position = transform.position + new Vector3(move_speed.x, move_speed.y, 0)*SHARD_START_RADIUS;
 		}
 		
-		Sound_Effect.Create_Sound3D(gameObject.transform.position, "destroy_crystal",   	1.0f, 1.0f);
+		Sound_Effect.Create_Sound3D(gameObject.transform.position, Sound_Effect.TYPE__DESTROY_CRYSTAL,   	1.0f, 1.0f);
 		
 		if(CGlobal.Detail_catched && CGlobal.Selected_detail == gameObject){
 			Game_Controls.Catched_Stop();

@@ -781,7 +781,7 @@ public class Game_Controls : MonoBehaviour {
 						-Mathf.Sin(angry_bird_angle)*ANGRY_BIRD_SPEED_KOEF*shift_fix_radius/ANGRY_BIRD_MAX_RADIUS
 					);
 					//Проигрываем звук запуска птицы:
-					Sound_Effect.Create_Sound3D(new Vector3(0,0,0),"launch_angrybird",3,1);
+					Sound_Effect.Create_Sound3D(new Vector3(0,0,0),Sound_Effect.TYPE__LAUNCH_ANGRYBIRD,3,1);
 				}
 			} else if (CGlobal.Selected_detail.GetComponent<Detail_Update>().Is_red_button) {
 				CGlobal.Selected_detail.transform.FindChild("Sprite").gameObject.SetActive(true);
@@ -827,10 +827,10 @@ public class Game_Controls : MonoBehaviour {
 						gm.transform.FindChild("Energy2").gameObject.SetActive(true);
 						gm.transform.FindChild("Unlocked").gameObject.SetActive(false);
 						gm.transform.FindChild("Back").gameObject.SetActive(false);
-						Effect.Create_Effects(gm.transform.position,"portal_sparks",new Vector3(0,0.64f,1),15);
+						Effect.Create_Effects(gm.transform.position,Effect.TYPE__PORTAL_SPARKS,new Vector3(0,0.64f,1),15);
 						hit_sound = true;
 						//Проигрываем звук открытия портала
-						Sound_Effect.Create_Sound3D(new Vector2(raycast.point.x,raycast.point.y),"destroy_lock",1,1);
+						Sound_Effect.Create_Sound3D(new Vector2(raycast.point.x,raycast.point.y),Sound_Effect.TYPE__DESTROY_LOCK,1,1);
 						//Засчитываем индикатор уровня
 						if (CGlobal.Current_level==1) {
                 			Activate_Trigger.Trigger_Activation_Public("swipe_lock",1);
@@ -844,7 +844,7 @@ public class Game_Controls : MonoBehaviour {
                 		if (Vector2.Distance(raycast.point,new Vector2(gm.transform.position.x,gm.transform.position.y))<=Portal.PORTAL_TELEPORT_RADIUS) {
 	                    	open_portal_effect = true;
 							//Проигрываем звук телепортации
-							Sound_Effect.Create_Sound3D(new Vector2(raycast.point.x,raycast.point.y),"portal_teleport",1,1);
+							Sound_Effect.Create_Sound3D(new Vector2(raycast.point.x,raycast.point.y),Sound_Effect.TYPE__PORTAL_TELEPORT,1,1);
 		                    //Переходим на следующий уровень
 							CGlobal.Pause_Game(true,true);
 	                	}
@@ -865,7 +865,7 @@ public class Game_Controls : MonoBehaviour {
 							gm.transform.FindChild("Sprite").gameObject.SetActive(false);
 						}
 						if (gm.GetComponent<Detail_Update>().Is_angry_bird) {
-							Sound_Effect.Create_Sound3D(new Vector3(0,0,0),"catch_angrybird",3,1);
+							Sound_Effect.Create_Sound3D(new Vector3(0,0,0),Sound_Effect.TYPE__CATCH_ANGRYBIRD,3,1);
 						}
 						//Вынимаем энергетические камни из розеток
 						if ((gm.GetComponent<Detail_Update>().Is_energy_stone) && (gm.rigidbody2D.isKinematic)) {
@@ -879,8 +879,8 @@ public class Game_Controls : MonoBehaviour {
 							gm.transform.FindChild("Model").GetComponent<CircleCollider2D>().isTrigger = false;									
 							//Проигрываем эффект отключения розетки только в том случае, если она была подключена к тригеру!
 							if (!(gm.GetComponent<Detail_Update>().Socket.transform.FindChild("Model").GetComponent<Socket>().Channeling_socket)) gm.GetComponent<Detail_Update>().Socket.GetComponent<Activate_Trigger>().Trigger_Activation(1);
-							Sound_Effect.Create_Sound3D(gm.transform.position,"socket_unfill",1,1);
-							Sound_Effect.Create_Sound3D(gm.transform.position,"socket_switch",1,1);
+							Sound_Effect.Create_Sound3D(gm.transform.position,Sound_Effect.TYPE__SOCKET_UNFILL,1,1);
+							Sound_Effect.Create_Sound3D(gm.transform.position,Sound_Effect.TYPE__SOCKET_SWITCH,1,1);
 							if (CGlobal.Current_level==7) {
 								Activate_Trigger.Trigger_Activation_Public("socket_remove",1);
 							}
@@ -922,7 +922,7 @@ public class Game_Controls : MonoBehaviour {
 							CGlobal.Levitation_sound.SetActive(true);
 							CGlobal.Shift_pivot.SetActive(true);
 						} else if (CGlobal.Selected_detail.GetComponent<Detail_Update>().Is_red_button) {
-							Sound_Effect.Create_Sound3D(CGlobal.Selected_detail.transform.position,"click_red_button",1,1);
+							Sound_Effect.Create_Sound3D(CGlobal.Selected_detail.transform.position,Sound_Effect.TYPE__CLICK_RED_BUTTON,1,1);
 						}
 					}
 				//Удар объекта свайпом
@@ -936,14 +936,14 @@ public class Game_Controls : MonoBehaviour {
 						if (gm.GetComponent<Detail_Update>().Damage(power*CGlobal.MAGIC_SWIPE_POWER_DAMAGE_KOEF)) {
 							gm.GetComponent<Monster>().Destroy();
 							//Проигрываем звук уничтожения монстра
-							Sound_Effect.Create_Sound3D(new Vector2(raycast.point.x,raycast.point.y),"destroy_ghost",1,1);
+							Sound_Effect.Create_Sound3D(new Vector2(raycast.point.x,raycast.point.y),Sound_Effect.TYPE__DESTROY_GHOST,1,1);
 						//Иначе отталкиваем монстра ударом:
 						} else {
 							gm.rigidbody2D.AddForceAtPosition(direction*power*CGlobal.MAGIC_SWIPE_POWER_FORCE_KOEF_MONSTER,new Vector2(raycast.point.x,raycast.point.y));
 						}
 						//Создаём эффект частиц у удара
-						Effect.Create_Effects(new Vector2(raycast.point.x,raycast.point.y),"sparks",new Vector3(0.75f,0.75f,0.75f),5);
-						Sound_Effect.Create_Sound3D(new Vector2(raycast.point.x,raycast.point.y),"swipe_hit_monster",power/CGlobal.MAGIC_SWIPE_MAX_POWER,1);
+						Effect.Create_Effects(new Vector2(raycast.point.x,raycast.point.y),Effect.TYPE__SPARKS,new Vector3(0.75f,0.75f,0.75f),5);
+						Sound_Effect.Create_Sound3D(new Vector2(raycast.point.x,raycast.point.y),Sound_Effect.TYPE__SWIPE_HIT_MONSTER,power/CGlobal.MAGIC_SWIPE_MAX_POWER,1);
 					//Если это летающий череп, то отнимаем жизнь и уничтожаем его:
 					} else if (gm.GetComponent<Detail_Update>().Is_flying_skull) {
 						Gameplay_Bonus_Level_1.Decrase_Live();
@@ -964,11 +964,11 @@ public class Game_Controls : MonoBehaviour {
 		}
 		//Проигрываем звук удара объектом, если зафиксировали удар:
 		if ((gm.transform.FindChild("Model").collider2D.sharedMaterial).name=="Wood") {
-			if (hit_wood) Effect.Create_Effects(new Vector2(raycast.point.x,raycast.point.y),"sparks",new Vector3(0.48f,0.375f,0.225f),3);
-			if (hit_sound) Sound_Effect.Create_Sound3D(new Vector2(raycast.point.x,raycast.point.y),"swipe_hit_wood",power/CGlobal.MAGIC_SWIPE_MAX_POWER,1);
+			if (hit_wood) Effect.Create_Effects(new Vector2(raycast.point.x,raycast.point.y),Effect.TYPE__SPARKS,new Vector3(0.48f,0.375f,0.225f),3);
+			if (hit_sound) Sound_Effect.Create_Sound3D(new Vector2(raycast.point.x,raycast.point.y),Sound_Effect.TYPE__SWIPE_HIT_WOOD,power/CGlobal.MAGIC_SWIPE_MAX_POWER,1);
 		} else {
-			if (hit_wood) Effect.Create_Effects(new Vector2(raycast.point.x,raycast.point.y),"sparks",new Vector3(0.15f,0.85f,1),3);
-			if (hit_sound) Sound_Effect.Create_Sound3D(new Vector2(raycast.point.x,raycast.point.y),"swipe_hit_object",power/CGlobal.MAGIC_SWIPE_MAX_POWER,1);
+			if (hit_wood) Effect.Create_Effects(new Vector2(raycast.point.x,raycast.point.y),Effect.TYPE__SPARKS,new Vector3(0.15f,0.85f,1),3);
+			if (hit_sound) Sound_Effect.Create_Sound3D(new Vector2(raycast.point.x,raycast.point.y),Sound_Effect.TYPE__SWIPE_HIT_OBJECT,power/CGlobal.MAGIC_SWIPE_MAX_POWER,1);
 		}
 		return open_portal_effect;
 	}

@@ -22,7 +22,7 @@ public class Bonus_Bumper : MonoBehaviour
 
     void OnCollisionEnter2D(Collision2D coll)
     {
-        Sound_Effect.Create_Sound3D(transform.position, "hit_bumper", 1, 1);
+        Sound_Effect.Create_Sound3D(transform.position, Sound_Effect.TYPE__HIT_BUMPER, 1, 1);
 
         Treasure_Collect.Collect_Bonus_Points(1);
 

@@ -23,7 +23,7 @@ public class Bonus_Ring : MonoBehaviour
 
     void OnTriggerEnter2D(Collider2D other) 
     {
-        Sound_Effect.Create_Sound3D(transform.position, "activate_bonus_ring", 1, 1);
+        Sound_Effect.Create_Sound3D(transform.position, Sound_Effect.TYPE__ACTIVATE_BONUS_RING, 1, 1);
 
         Treasure_Collect.Collect_Bonus_Points(1);
 

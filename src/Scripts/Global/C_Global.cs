@@ -527,7 +527,7 @@ public class CGlobal : MonoBehaviour
 
 			bool save_loading_error = false;
 
-			if(PlayerPrefs.HasKey("first_game") == true && PlayerPrefs.GetInt("first_game") != 1 && DEBUG_RESET_SAVE == false)
+			if(PlayerPrefs.HasKey(Save.PLAYER_PREFS__FIRST_GAME) == true && PlayerPrefs.GetInt(Save.PLAYER_PREFS__FIRST_GAME) != Save.FIRST_GAME && DEBUG_RESET_SAVE == false)
 			{
 				save_loading_error = Save.Read_from_Disk();
 
@@ -542,7 +542,7 @@ public class CGlobal : MonoBehaviour
 				}
 			}
 
-			if(PlayerPrefs.HasKey("first_game") == false || PlayerPrefs.GetInt("first_game") == 1 || DEBUG_RESET_SAVE == true || save_loading_error == true)
+			if(PlayerPrefs.HasKey(Save.PLAYER_PREFS__FIRST_GAME) == false || PlayerPrefs.GetInt(Save.PLAYER_PREFS__FIRST_GAME) == Save.FIRST_GAME || DEBUG_RESET_SAVE == true || save_loading_error == true)
 			{
 				Save.Set_Default_Progress();
 			}

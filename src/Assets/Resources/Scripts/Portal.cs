@@ -110,8 +110,8 @@ public class Portal : MonoBehaviour {
 				transform.FindChild("Unlocked").gameObject.SetActive (true);
 				transform.FindChild("Locked").gameObject.SetActive (false);
 				//
-				Effect.Create_Effects(transform.position,"portal_explode",new Vector3(0,0.75f,1),1);
-				Sound_Effect.Create_Sound3D(transform.position,"portal_teleport");
+				Effect.Create_Effects(transform.position,Effect.TYPE__PORTAL_EXPLODE,new Vector3(0,0.75f,1),1);
+				Sound_Effect.Create_Sound3D(transform.position,Sound_Effect.TYPE__PORTAL_TELEPORT);
 				//
 				Portal_opened = true;
 			}

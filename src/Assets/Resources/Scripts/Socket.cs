@@ -84,8 +84,8 @@ public class Socket : MonoBehaviour {
 			//  Звук
 			//
 			if (Time.timeSinceLevelLoad > SOCKET_SOUND_AWAITS) {
-				Sound_Effect.Create_Sound3D(transform.position,"socket_fill");
-				Sound_Effect.Create_Sound3D(transform.position,"socket_switch");
+				Sound_Effect.Create_Sound3D(transform.position,Sound_Effect.TYPE__SOCKET_FILL);
+				Sound_Effect.Create_Sound3D(transform.position,Sound_Effect.TYPE__SOCKET_SWITCH);
 			}
 			//
 			//   Присваиваем объект для проверки триггера  

@@ -132,10 +132,10 @@ public class Wall_Crash : MonoBehaviour {
 		//			
 		switch (Crash_type){
 			case CRASH_TYPE__STONE:
-				Sound_Effect.Create_Sound3D(transform.position,"destroy_wood_wall");
+				Sound_Effect.Create_Sound3D(transform.position,Sound_Effect.TYPE__DESTROY_WOOD_WALL);
 				break;
 			case CRASH_TYPE__WOOD:
-				Sound_Effect.Create_Sound3D(transform.position,"destroy_wood_wall");
+				Sound_Effect.Create_Sound3D(transform.position,Sound_Effect.TYPE__DESTROY_WOOD_WALL);
 				break;
 		}
 	}

@@ -99,14 +99,14 @@ public class Wall_Crash_Collider : MonoBehaviour {
 					//   Отображаем искры
 					//
 					if (impulse * collision.collider.transform.root.rigidbody2D.mass >= IMPULSE_FOR_SPARKS) {
-						Effect.Create_Effects (collision.contacts [0].point, "sparks", new Vector3 (0.35f, 0.35f, 0.35f), 5);
+						Effect.Create_Effects (collision.contacts [0].point, Effect.TYPE__SPARKS, new Vector3 (0.35f, 0.35f, 0.35f), 5);
 					}
 					//
 					float kofImpact = (impulse * collision.collider.transform.root.rigidbody2D.mass - IMPULSE_FOR_SOUND)/(IMPULSE_FOR_SOUND_MAX_VOLUME - IMPULSE_FOR_SOUND);
 					//
 					if (kofImpact > 1){ kofImpact = 1; }
 					//
-					Sound_Effect.Create_Sound3D(collision.contacts[0].point,"hit_stone",kofImpact);
+					Sound_Effect.Create_Sound3D(collision.contacts[0].point,Sound_Effect.TYPE__HIT_STONE,kofImpact);
 					break;
 				//
 				//   Стена из дерева
@@ -116,14 +116,14 @@ public class Wall_Crash_Collider : MonoBehaviour {
 					//   Отображаем искры
 					//
 					if (impulse * collision.collider.transform.root.rigidbody2D.mass >= IMPULSE_FOR_SPARKS) {
-						Effect.Create_Effects (collision.contacts [0].point, "sparks", new Vector3 (0.48f, 0.375f, 0.225f), 5);
+						Effect.Create_Effects (collision.contacts [0].point, Effect.TYPE__SPARKS, new Vector3 (0.48f, 0.375f, 0.225f), 5);
 					}
 					//
 					float kofImpact2 = (impulse * collision.collider.transform.root.rigidbody2D.mass - IMPULSE_FOR_SOUND)/(IMPULSE_FOR_SOUND_MAX_VOLUME - IMPULSE_FOR_SOUND);
 					//
 					if (kofImpact2 > 1){ kofImpact2 = 1; }
 					//
-					Sound_Effect.Create_Sound3D(collision.contacts[0].point,"hit_wood",kofImpact2);
+					Sound_Effect.Create_Sound3D(collision.contacts[0].point,Sound_Effect.TYPE__HIT_WOOD,kofImpact2);
 					break;
 			}
 		}

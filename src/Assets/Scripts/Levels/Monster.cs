@@ -110,7 +110,7 @@ public class Monster : MonoBehaviour {
 
 	public void Destroy()
 	{
-		Effect.Create_Effects(transform.position,"big_sparks",new Vector3(0.75f,0.75f,0.75f),10);
+		Effect.Create_Effects(transform.position,Effect.TYPE__BIG_SPARKS,new Vector3(0.75f,0.75f,0.75f),10);
 		gameObject.SetActive(false);
 	}
 }

@@ -4,7 +4,7 @@ public class Treasure_Collect : MonoBehaviour {
 
 	public void Collect_Treasure()
 	{
-		Effect.Create_Effects(transform.position,"treasure_explode",new Vector3(0,0.5f,1),1);
+		Effect.Create_Effects(transform.position,Effect.TYPE__TREASURE_EXPLODE,new Vector3(0,0.5f,1),1);
 		if(Save.Current_world!=0)
 		{
 			CGlobal.Treasures_collected+=gameObject.GetComponent<Detail_Update>().Treasure;
@@ -25,7 +25,7 @@ public class Treasure_Collect : MonoBehaviour {
 
 				CGlobal.Change_Max_Treasures(true);
 
-				Effect.Create_Effects(CGlobal.Portal.transform.position,"portal_explode",new Vector3(0,0.75f,1),1);
+				Effect.Create_Effects(CGlobal.Portal.transform.position,Effect.TYPE__PORTAL_EXPLODE,new Vector3(0,0.75f,1),1);
 				Sound_Effect.Create_Sound3D(CGlobal.Portal.transform.position,Sound_Effect.TYPE__PORTAL_TELEPORT,1,1);
 			}
 

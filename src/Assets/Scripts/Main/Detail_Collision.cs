@@ -86,21 +86,21 @@ Sound_Effect.Create_Sound3D(col.contacts[0].point, Get_Material_HitSound(transfo
 			default:
 				break;
 
-			case "Crystal": result = "hit_crystal"; break;
-			case "Glass":   result = "hit_crystal"; break;
-			case "Ice":     result = "hit_crystal"; break;
+			case "Crystal": result = Sound_Effect.TYPE__HIT_CRYSTAL; break;
+			case "Glass":   result = Sound_Effect.TYPE__HIT_CRYSTAL; break;
+			case "Ice":     result = Sound_Effect.TYPE__HIT_CRYSTAL; break;
 
-			case "Medium_Steel": result = "hit_metal_medium"; break;
-			case "Heavy_Steel":  result = "hit_metal_heavy"; break;
-			case "Light_Steel":  result = "hit_metal_medium"; break;
-			case "Plastic":      result = "hit_metal_medium"; break;
+			case "Medium_Steel": result = Sound_Effect.TYPE__HIT_METAL_MEDIUM; break;
+			case "Heavy_Steel":  result = Sound_Effect.TYPE__HIT_METAL_HEAVY; break;
+			case "Light_Steel":  result = Sound_Effect.TYPE__HIT_METAL_MEDIUM; break;
+			case "Plastic":      result = Sound_Effect.TYPE__HIT_METAL_MEDIUM; break;
 
-			case "Angrybird": result = "hit_angrybird_" + UnityEngine.Random.Range(1, 6); break;
+			case "Angrybird": result = Sound_Effect.TYPE__HIT_ANGRYBIRD + UnityEngine.Random.Range(1, 6); break;
 
 			case "Rubber": break;
-			case "Stone":  result = "hit_stone"; break;
-			case "Wood":   result = "hit_wood"; break;
-			case "Bone":   result = "hit_bone"; break;
+			case "Stone":  result = Sound_Effect.TYPE__HIT_STONE; break;
+			case "Wood":   result = Sound_Effect.TYPE__HIT_WOOD; break;
+			case "Bone":   result = Sound_Effect.TYPE__HIT_BONE; break;
 		}
 
 		return result;

@@ -9,7 +9,7 @@ public class Detail_Forcefield : MonoBehaviour
 	{
 		if (other.transform.gameObject.layer==8||other.transform.gameObject.layer==12)
 		{
-			if (other.transform.root.GetComponent<Detail_Update>().Charge_type=="detail"||other.transform.root.GetComponent<Detail_Update>().Charge_type=="receiver")
+			if (other.transform.root.GetComponent<Detail_Update>().Charge_type==Detail_Update.CHARGE_TYPE_DETAIL||other.transform.root.GetComponent<Detail_Update>().Charge_type==Detail_Update.CHARGE_TYPE_RECEIVER)
 			{
 				Colliders_in_field.Add(other);
 				bool already_added = false;
@@ -32,7 +32,7 @@ public class Detail_Forcefield : MonoBehaviour
 	{
 		if (other.transform.gameObject.layer==8||other.transform.gameObject.layer==12)
 		{
-			if (other.transform.root.GetComponent<Detail_Update>().Charge_type=="detail"||other.transform.root.GetComponent<Detail_Update>().Charge_type=="receiver")
+			if (other.transform.root.GetComponent<Detail_Update>().Charge_type==Detail_Update.CHARGE_TYPE_DETAIL||other.transform.root.GetComponent<Detail_Update>().Charge_type==Detail_Update.CHARGE_TYPE_RECEIVER)
 			{
 				Colliders_in_field.Remove(other);
 				//A detail with several colliders stays in the field while any of them is inside

@@ -471,7 +471,7 @@ public class On_Trigger : MonoBehaviour
                         transform.FindChild("Sound").GetComponent<AudioSource>().enabled = false;
                     }
                 }
-                Sound_Effect.Create_Sound3D(transform.position, "mech_stop", 1, 1);
+                Sound_Effect.Create_Sound3D(transform.position, Sound_Effect.TYPE__MECH_STOP, 1, 1);
             }
         }
     }
