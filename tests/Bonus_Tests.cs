@@ -3,7 +3,7 @@ using UnityEngine;
 using static Game;
 using Xunit;
 
-// Jobs 13 and 14: the slingshot bird and the bonus levels.
+// The slingshot bird and the bonus levels.
 public class Bonus_Tests
 {
 	static void Hold_Bird_At(Vector2 screen_point)

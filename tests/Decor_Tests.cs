@@ -3,7 +3,7 @@ using UnityEngine;
 using static Game;
 using Xunit;
 
-// Job 15: creatures, effects and decor.
+// Creatures, effects and decor.
 public class Decor_Tests
 {
 	[Fact]

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Job 10: a charger lights the details in its field, the charge passes on and fades when cut off.
+// A charger lights the details in its field, the charge passes on and fades when cut off.
 public class Energy_Tests
 {
 	static Detail_Update Detail(string name) { return Game.Find(name).GetComponent<Detail_Update>(); }

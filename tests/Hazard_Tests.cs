@@ -3,7 +3,7 @@ using UnityEngine;
 using static Game;
 using Xunit;
 
-// Job 12: saws, crashing walls, water, acid and lava, and the angry bird that stays still.
+// Saws, crashing walls, water, acid and lava, and the angry bird that stays still.
 public class Hazard_Tests
 {
 	static void Hit(string a, string b, float speed) { Physics2D.Send_Collision(Find(a), Find(b), new Vector2(speed, 0)); }

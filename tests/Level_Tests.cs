@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 5, 7, 8 and 9 in the sample level, world 1 level 1.
+// Grab and drag, the magic swipe and the portal, pause and the camera in the sample level, world 1 level 1.
 public class Level_Tests
 {
 	static void Start_Level()

@@ -3,7 +3,7 @@ using UnityEngine;
 using static Game;
 using Xunit;
 
-// Job 11: activators drive the On_Trigger objects whose names they target, and each kind acts.
+// Activators drive the On_Trigger objects whose names they target, and each kind acts.
 public class Mechanism_Tests
 {
 	static void Grab(string name) { Game.Grab(Game.Screen_Point(name)); }

@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 1-3: the main menu, the language and the reset of progress, from the start menu scene.
+// The main menu, the language and the reset of progress, from the start menu scene.
 public class Menu_Tests
 {
 	static void Start_Menu()

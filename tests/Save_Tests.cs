@@ -2,7 +2,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// Job 4: progress kept between runs.
+// Progress kept between runs.
 public class Save_Tests
 {
 	[Fact]

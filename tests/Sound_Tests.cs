@@ -3,7 +3,7 @@ using UnityEngine;
 using static Game;
 using Xunit;
 
-// Job 16: collision sounds, GUI sounds, 3D sounds and the music.
+// Collision sounds, GUI sounds, 3D sounds and the music.
 public class Sound_Tests
 {
 	static int Heard(string sound) { return Host.Printed.Count(p => p.StartsWith("sound " + sound + " ")); }

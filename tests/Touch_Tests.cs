@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Job 6: touch controls on Android in the sample level.
+// Touch controls on Android in the sample level.
 public class Touch_Tests
 {
 	static void Start_Touch_Level()
