@@ -22,10 +22,10 @@ public class Wall_Crash_Collider : MonoBehaviour {
 		//
 		//   Проверка виде массы детали или детали, удерживаемой контроллером (детали, которая в данный момент перетаскиваема с помощью Cut Touch Engine)
 		//
-		float def_mass = collision.collider.transform.root.rigidbody2D.mass;
+		float detail_mass = collision.collider.transform.root.rigidbody2D.mass;
 		//
 		if(CGlobal.Detail_catched && collision.collider.transform.root.gameObject == CGlobal.Selected_detail){
-			def_mass /= CGlobal.MASS_DECREASE_DETAIL;
+			detail_mass /= CGlobal.MASS_DECREASE_DETAIL;
 		}
 		//
 		//   Получив массу и скорость столкновения рассчитываем возможность разрушения
@@ -83,7 +83,7 @@ public class Wall_Crash_Collider : MonoBehaviour {
 		//
 		//   Если обе массы первышают заданные условия группы материалов
 		//
-		else if (def_mass >= mass_destroy && impulse * collision.collider.transform.root.rigidbody2D.mass >= impulse_destroy) {
+		else if (detail_mass >= mass_destroy && impulse * collision.collider.transform.root.rigidbody2D.mass >= impulse_destroy) {
 			transform.root.gameObject.GetComponent<Wall_Crash> ().Destroy_Wall (collision.relativeVelocity);
 		}
 		//
