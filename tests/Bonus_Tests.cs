@@ -121,8 +121,7 @@ public class Bonus_Tests
 		Assert.Null(Find("Skull_1"));
 
 		Gameplay_Bonus_Level_1.Decrase_Live();
-		foreach (GameObject root in Host.Roots) if (root != CGlobal.Game_Object_Music) Object.Destroy(root);
-		Game.Frames(1);
+		Host.Unload_Scene();
 		Game.Load_File("bonus");
 		Assert.Equal(Gameplay_Bonus_Level_1.MAX_LIVES, Gameplay_Bonus_Level_1.Lives);
 	}

@@ -92,14 +92,20 @@ namespace UnityEngine
 				Print("scene " + n + " is missing: " + path + "; the current scene stays");
 				return false;
 			}
-			foreach (GameObject root in roots.ToArray())
-			{
-				if (!root.Kept_on_load) { Mark_Destroyed(root); roots.Remove(root); }
-			}
+			Unload_Scene();
 			Application.loadedLevel = n;
 			Time.timeSinceLevelLoad = 0;
 			Load_Objects(Prefab_File.Read_Scene(File.ReadAllText(path)));
 			return true;
+		}
+
+		// Removes the scene's objects; those kept by DontDestroyOnLoad stay.
+		public static void Unload_Scene()
+		{
+			foreach (GameObject root in roots.ToArray())
+			{
+				if (!root.Kept_on_load) { Mark_Destroyed(root); roots.Remove(root); }
+			}
 		}
 
 		// Puts root objects in the scene and wakes them once all are there, as a scene load does.
